@@ -1,0 +1,42 @@
+namespace Eldetro.IXPL.Compiling
+{
+    /// <summary>
+    /// Always reported as having side effects; enclosing loops and ifs end their body at it and cut
+    /// what follows.
+    /// </summary>
+    public class LoopBreakJump : IStatement
+    {
+        public void ScanUsedAsRR(bool mark)
+        {
+        }
+
+        public void OptScanForUsage()
+        {
+        }
+
+        public IStatement OptSubstituteUnusedVars()
+        {
+            return this;
+        }
+
+        public bool OptScanHasSideEffects()
+        {
+            return true;
+        }
+
+        public IStatement[] OptSimplifyFlow(ref bool changed)
+        {
+            return new IStatement[] { this };
+        }
+
+
+
+        public void OptScanForConstVars()
+        {
+        }
+
+        public void OptConstMathOpt(ref bool changed)
+        {
+        }
+    }
+}

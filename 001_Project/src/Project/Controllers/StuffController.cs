@@ -1,0 +1,52 @@
+using project.Models;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace project.Controllers
+{
+    public class StuffController : Controller
+    {
+        Database1Entities3 db = new Database1Entities3();
+        // GET: Stuff
+        public ViewResult thetaStuff()
+        {
+            var fileList = db.Files.ToList<project.Models.File>();
+
+            ViewBag.listFile = fileList;
+
+            return View();
+        }
+       
+        public ViewResult stuffSearch()
+        {
+
+            var search = int.Parse(Request["search"]);
+            var singleFile = db.Files.Where(f => f.id == search).ToList<project.Models.File>();
+
+            ViewBag.singleFile = singleFile;
+
+            return View();
+        }
+        public ViewResult stuffDelete()
+        {
+
+
+            var search = int.Parse(Request["delete"]);
+            project.Models.File file = db.Files.Find(search);
+
+            if (file != null)
+            {
+                db.Files.Remove(file);
+                db.SaveChanges();
+            }
+            var fileList = db.Files.ToList<project.Models.File>();
+
+            ViewBag.listFile = fileList;
+
+
+            return View("../Stuff/thetaStuff");
+        }
+
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+
+namespace Project.Models
+{
+    public class CustomerRepository:ICustomerRepository
+    {
+
+        Database1Entities8 db = new Database1Entities8();
+       
+
+          public void signup_func(Register r)
+        {
+            Database1Entities8 db = new Database1Entities8();
+            var regis = db.Registers;
+            regis.Add(r);
+            db.SaveChanges();
+        }
+
+         public List<Register> customerlist()
+        {
+            Database1Entities8 db = new Database1Entities8();
+            var reglist = db.Registers;
+            List<Register> list = reglist.ToList();
+            return list;
+        }
+
+         public List<Register> getUserData()
+         {
+             var UserData = db.Registers;
+
+             var result = (from x in UserData select x).ToList();
+             return result;
+         }
+
+
+         public List<Admin> adminlist()
+         {
+             Database1Entities8 db = new Database1Entities8();
+             var adminlist = db.Admins;
+             List<Admin> list = adminlist.ToList();
+             return list;
+         }
+
+         public void emptycart(int id)
+         {
+             Database1Entities8 db = new Database1Entities8();
+             var storedorders = db.Orders;
+             var queryresult = from j in storedorders where j.CId == id select j;
+             foreach (Order o in queryresult)
+             {
+                 db.Orders.Remove(o);
+             }
+             db.SaveChanges();  
+         }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using System.Web;
+
+namespace project.Models
+{
+    public class Database1Entities3 : DbContext
+    {
+        public Database1Entities3() : base("name=Database1Entities3") 
+        { 
+        
+        }
+
+    protected override void OnModelCreating(DbModelBuilder modelBuilder)
+    {
+        throw new UnintentionalCodeFirstException();
+    }
+    public DbSet<Comment> Comments { get; set; }
+    public DbSet<File> Files { get; set; }
+    public DbSet<Post> Posts { get; set; }
+    public DbSet<user> users { get; set; }
+    }
+        
+}

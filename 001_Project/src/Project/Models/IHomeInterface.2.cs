@@ -1,0 +1,9 @@
+using System.Web;
+
+namespace Project.Models
+{
+    interface IHomeInterface
+    {
+        void Registered(User u);
+    }
+}

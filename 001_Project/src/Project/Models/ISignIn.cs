@@ -1,0 +1,9 @@
+using System.Web;
+
+namespace Project.Models
+{
+    public interface ISignIn
+    {
+        bool validateData(loginClass c);
+    }
+}

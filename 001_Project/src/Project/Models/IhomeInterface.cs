@@ -1,0 +1,13 @@
+using System.Web;
+
+namespace Project.Models
+{
+    interface IhomeInterface
+    { 
+        void index();
+
+        void aboutus();
+
+        void contactus();
+    }
+}

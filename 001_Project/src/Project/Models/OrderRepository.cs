@@ -1,0 +1,8 @@
+using System.Web;
+
+namespace Project.Models
+{
+    public class OrderRepository
+    {
+    }
+}

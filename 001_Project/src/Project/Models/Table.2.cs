@@ -1,0 +1,7 @@
+namespace project.Models
+{
+    public class Table
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+namespace project.Models
+{
+    using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations;
+    public class Teacher
+    {
+        public Teacher()
+        {
+            this.attendances = new HashSet<attendance>();
+            this.enrolledStudents = new HashSet<enrolledStudent>();
+            this.TeacherCourses = new HashSet<TeacherCourse>();
+        }
+    
+        [Required]
+        public string usrName { get; set; }
+    
+        public virtual ICollection<attendance> attendances { get; set; }
+        public virtual ICollection<enrolledStudent> enrolledStudents { get; set; }
+        public virtual users1 users1 { get; set; }
+        public virtual ICollection<TeacherCourse> TeacherCourses { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Data.Entity;
+using System.Linq;
+using System.Web;
+
+namespace Project.Models
+{
+    public class adminPanelRepo : IAdminPanel
+    {
+        Database1Entities1 db = new Database1Entities1();
+
+        public void AddElement(productData p)
+        {
+            int c = db.Products.Count();
+            c = c + 1;
+            Product p1 = new Product
+            {
+                Id = c,
+                name = p.name,
+                cName = p.category,
+                description = p.description,
+                image = p.image
+            };
+
+            db.Products.Add(p1);
+            db.SaveChanges();
+        }
+
+        public void UpdateElement(productData p)
+        {
+            Product p1 = db.Products.Where(f => f.name == p.name).First();
+            p1.description = p.description;
+            if (p.image != null)
+            {
+                p1.image = p.image;
+            }
+            db.SaveChanges();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace project.Models
+{
+    using System.Data.Entity;
+    using System.Data.Entity.Infrastructure;
+    
+    public class mydatabaseEntities7 : DbContext
+    {
+        /// <summary>
+        /// The connection string name must exist in config, or construction fails.
+        /// </summary>
+        public mydatabaseEntities7()
+            : base("name=mydatabaseEntities7")
+        {
+        }
+    
+        protected override void OnModelCreating(DbModelBuilder modelBuilder)
+        {
+            // EF calls this only when building a model from code; throwing keeps the context bound
+            // to the mapping in its named connection string.
+            throw new UnintentionalCodeFirstException();
+        }
+    
+        public DbSet<Booking> Bookings { get; set; }
+        public DbSet<Customar> Customars { get; set; }
+        public DbSet<Transport> Transports { get; set; }
+        public DbSet<User> Users { get; set; }
+    }
+}
