@@ -150,8 +150,7 @@ namespace Eldetro
 
             try
             {
-                string programPath = typeof(Program).Assembly.CodeBase;
-                programPath = programPath.Substring(8, programPath.LastIndexOf('/') - 7).Replace('/', '\\');
+                string programPath = AppDomain.CurrentDomain.BaseDirectory;
 
                 reader = new System.IO.StreamReader(new System.IO.BufferedStream(System.IO.File.OpenRead(programPath + "includePaths.txt")));
                 while (!reader.EndOfStream)

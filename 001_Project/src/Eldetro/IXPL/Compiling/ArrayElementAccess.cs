@@ -7,7 +7,7 @@ namespace Eldetro.IXPL.Compiling
 	/// <summary>
 	/// Reads one element of an array by an index expression.
 	/// </summary>
-	public class ArrayElementAccess : TypedExpression, IIncDecExpression
+	public class ArrayElementAccess : TypedExpression, IBaseExpression
 	{
 		public IBaseExpression LValue;
 		public IAssignmentExpression Index;

@@ -6,7 +6,7 @@ namespace Eldetro.IXPL.Compiling
 	/// Call of a built-in array function on LValue; its type is a shallow copy of the given return
 	/// type, so later edits to it do not reach the declared type.
 	/// </summary>
-	public class ArrayFunctionCall : TypedExpression, IIncDecExpression
+	public class ArrayFunctionCall : TypedExpression, IBaseExpression
 	{
 		public IBaseExpression LValue;
 		public ArrayFunction FType;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Eldetro.IXPL;
-using Eldetro.IXPL.Parsing;
 
 
 namespace Eldetro.IXPL.Compiling

@@ -26,7 +26,7 @@ namespace Eldetro.IXPL.Compiling
         /// The group takes its name from the first entry, so funcs must be non-empty; all entries
         /// are expected to share that name.
         /// </summary>
-        void addSystemFunctionGroup(FunctionDef[] funcs)
+        void addSystemFunctionGroup(params FunctionDef[] funcs)
         {
             FunctionDefGroup fdg = new FunctionDefGroup(funcs[0].Name, currentScope);
             foreach (FunctionDef fd in funcs)
@@ -189,7 +189,7 @@ namespace Eldetro.IXPL.Compiling
             }
             return s;
         }
-        static int processIntLiteral(Token tok, bool minus)
+        static int processIntLiteral(Token tok, bool minus = false)
         {
             // The hex form is detected by its second character. The digits after the two-character
             // prefix are converted, and the sign is applied afterwards by negation.
@@ -212,7 +212,7 @@ namespace Eldetro.IXPL.Compiling
         /// example, "12L" is parsed as "12". For the hex form, Substring(2, Length - 3) drops both
         /// the two-character prefix and the suffix.
         /// </summary>
-        static long processLongLiteral(Token tok, bool minus)
+        static long processLongLiteral(Token tok, bool minus = false)
         {
             if (tok.Image.Length >= 2 && tok.Image[1] == 'x')
             {
@@ -361,7 +361,7 @@ namespace Eldetro.IXPL.Compiling
             }
         }
 
-        TypeDefContent processType(RuleInstance rule, bool isRef)
+        TypeDefContent processType(RuleInstance rule, bool isRef = false)
         {
             Node[] _ = rule.Children;
             Node theType = _[0];

@@ -6,20 +6,10 @@ namespace Eldetro.IXPL.Compiling
 {
     public partial class Compiler
     {
-        private const int name_angle = 2;
         private const int name_resize = 5;
-        private const int name_clear = 7;
         private const int name_cross = 12;
         private const int name_copy = 15;
-        private const int name_heading = 20;
-        private const int name_indexOf = 21;
-        private const int name_insert = 22;
-        private const int name_lastIndexOf = 23;
-        private const int name_length = 24;
-        private const int name_negate = 28;
-        private const int name_pitch = 29;
         private const int name_slice = 32;
-        private const int name_rotate = 35;
         private const int name_rotate_z = 36;
         private const int name_scale_z = 37;
         private const int name_scale_x = 38;
@@ -27,7 +17,6 @@ namespace Eldetro.IXPL.Compiling
         private const int name_scale_y = 40;
         private const int name_rotate_x = 41;
         private const int name_rotate_y = 42;
-        private const int name_squaredLength = 51;
 
         /// <summary>
         /// Maps a method call on a Vec3 or Array value to a built-in operation. Children[0] is the
@@ -55,7 +44,7 @@ namespace Eldetro.IXPL.Compiling
 
                             case name_cross:
                                 {
-                                    result = new Vec3FunctionCall(obj, Vec3Function.Cross, new BaseType(EType.Vec3), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Vec3)));
+                                    result = new Vec3FunctionCall(obj, Vec3Function.CrossP, new BaseType(EType.Vec3), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Vec3)));
                                     success = true;
                                     break;
                                 }
@@ -119,43 +108,43 @@ namespace Eldetro.IXPL.Compiling
                                     }
                                 case name_rotate_x:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateX, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateH, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
                                 case name_rotate_y:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateY, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateP, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
                                 case name_rotate_z:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateZ, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateB, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
                                 case name_scale:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.Scale, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float), new BaseType(EType.Float), new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateDegOrtho, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float), new BaseType(EType.Float), new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
                                 case name_scale_x:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.ScaleX, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateDegHOrtho, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
                                 case name_scale_y:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.ScaleY, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateDegPOrtho, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
                                 case name_scale_z:
                                     {
-                                        result = new Vec3FunctionCall(obj, Vec3Function.ScaleZ, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
+                                        result = new Vec3FunctionCall(obj, Vec3Function.RotateDegBOrtho, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Float)));
                                         success = true;
                                         break;
                                     }
@@ -173,7 +162,7 @@ namespace Eldetro.IXPL.Compiling
                                 {
                                     // Copy takes int, an array of the same type as the object,
                                     // int, int, and returns an int.
-                                    result = new ArrayFunctionCall(obj, ArrayFunction.Copy, new BaseType(EType.Int), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int), obj.Type, new BaseType(EType.Int), new BaseType(EType.Int)));
+                                    result = new ArrayFunctionCall(obj, ArrayFunction.Equals, new BaseType(EType.Int), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int), obj.Type, new BaseType(EType.Int), new BaseType(EType.Int)));
                                     success = true;
                                     break;
                                 }
@@ -181,7 +170,7 @@ namespace Eldetro.IXPL.Compiling
                                 {
                                     // Slice returns a clone of the object's own array type, so the
                                     // result keeps the element type.
-                                    result = new ArrayFunctionCall(obj, ArrayFunction.Slice, obj.Type.ShallowClone(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int), new BaseType(EType.Int)));
+                                    result = new ArrayFunctionCall(obj, ArrayFunction.Range, obj.Type.ShallowClone(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int), new BaseType(EType.Int)));
                                     success = true;
                                     break;
                                 }
@@ -291,7 +280,7 @@ namespace Eldetro.IXPL.Compiling
                                 case name_resize:
                                     {
                                         // Resize takes a single int, and clear takes no arguments.
-                                        result = new ArrayFunctionCall(obj, ArrayFunction.Resize, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int)));
+                                        result = new ArrayFunctionCall(obj, ArrayFunction.Capacity, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int)));
                                         success = true;
                                         break;
                                     }
@@ -308,11 +297,11 @@ namespace Eldetro.IXPL.Compiling
                                     {
                                         if (((RuleInstance)children[1]).Children.Length == 3)
                                         {
-                                            result = new ArrayFunctionCall(obj, ArrayFunction.Remove_Index, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int)));
+                                            result = new ArrayFunctionCall(obj, ArrayFunction.Erase_Element, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int)));
                                         }
                                         else
                                         {
-                                            result = new ArrayFunctionCall(obj, ArrayFunction.Remove_Range, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int), new BaseType(EType.Int)));
+                                            result = new ArrayFunctionCall(obj, ArrayFunction.Erase_Range, new VoidType(), processFunctionCallArguments((RuleInstance)children[1], new BaseType(EType.Int), new BaseType(EType.Int)));
                                         }
                                         success = true;
                                         break;

@@ -7,7 +7,7 @@ namespace Eldetro.IXPL.Compiling
     /// A call to a named function, whether a built-in or user-defined; the base type is a shallow
     /// copy of the function's return type made with false.
     /// </summary>
-    public class FunctionCall : TypedExpression, IAssignmentExpression
+    public class FunctionCall : TypedExpression, IBaseExpression
     {
         public FunctionDef Function;
         public IAssignmentExpression[] Arguments;

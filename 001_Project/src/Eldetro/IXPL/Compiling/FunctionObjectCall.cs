@@ -6,7 +6,7 @@ namespace Eldetro.IXPL.Compiling
     /// A call through a function value such as a variable, not by name; the function is found from
     /// LValue's type.
     /// </summary>
-    public class FunctionObjectCall : TypedExpression, IAssignmentExpression
+    public class FunctionObjectCall : TypedExpression, IBaseExpression
     {
         public IBaseExpression LValue;
         public IAssignmentExpression[] Arguments;

@@ -30,4 +30,25 @@ namespace Eldetro.IXPL.Compiling
 		/// </summary>
 		IAssignmentExpression OptConstMathOpt2(ref bool changed);
 	}
+
+	/// <summary>
+	/// One interface per precedence level, each higher level also standing for every lower one, so
+	/// an operand of a stronger binding fits wherever a weaker expression is expected.
+	/// </summary>
+	public interface IBaseExpression : IIncDecExpression { }
+	public interface IIncDecExpression : IPowerExpression { }
+	public interface IPowerExpression : IUnaryExpression { }
+	public interface IUnaryExpression : IMultiplicativeExpression { }
+	public interface IMultiplicativeExpression : IAdditiveExpression { }
+	public interface IAdditiveExpression : IShiftExpression { }
+	public interface IShiftExpression : IRelationalExpression { }
+	public interface IRelationalExpression : IEqualityExpression { }
+	public interface IEqualityExpression : IAndExpression { }
+	public interface IAndExpression : IXORExpression { }
+	public interface IXORExpression : IOrExpression { }
+	public interface IOrExpression : IBoolAndExpression { }
+	public interface IBoolAndExpression : IBoolXORExpression { }
+	public interface IBoolXORExpression : IBoolOrExpression { }
+	public interface IBoolOrExpression : IConditionalExpression { }
+	public interface IConditionalExpression : IAssignmentExpression { }
 }

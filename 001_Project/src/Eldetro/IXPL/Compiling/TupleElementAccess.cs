@@ -5,7 +5,7 @@ namespace Eldetro.IXPL.Compiling
 	/// <summary>
 	/// Reads one element of a tuple; the node's type is the element type at that position.
 	/// </summary>
-	public class TupleElementAccess : TypedExpression, IIncDecExpression
+	public class TupleElementAccess : TypedExpression, IBaseExpression
 	{
 		public IBaseExpression LValue;
 		public int Element;

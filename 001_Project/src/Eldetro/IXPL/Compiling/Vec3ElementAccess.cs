@@ -3,7 +3,7 @@ namespace Eldetro.IXPL.Compiling
 	/// <summary>
 	/// Reads one float component of a vec3 value.
 	/// </summary>
-	public class Vec3ElementAccess : TypedExpression, IIncDecExpression
+	public class Vec3ElementAccess : TypedExpression, IBaseExpression
 	{
 		public IBaseExpression LValue;
 		public char Element;

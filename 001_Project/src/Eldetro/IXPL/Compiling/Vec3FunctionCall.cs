@@ -6,7 +6,7 @@ namespace Eldetro.IXPL.Compiling
     /// A function applied to a vector value such as length, cross product or rotation; the return
     /// type is given by the caller, not taken from FType.
     /// </summary>
-    public class Vec3FunctionCall : TypedExpression, IAssignmentExpression
+    public class Vec3FunctionCall : TypedExpression, IBaseExpression
     {
         public IBaseExpression LValue;
         public Vec3Function FType;

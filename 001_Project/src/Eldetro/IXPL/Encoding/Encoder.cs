@@ -681,11 +681,11 @@ namespace Eldetro.IXPL.Encoding
 							svd.Variable.DeclInLoop)
 						{
 							// A loop variable rebound by reference skips the address push, because
-							// it is stored with StoreRefLocalPop and its Tag operand instead.
+							// it is stored with RefStoreVarLocalPop and its Tag operand instead.
 							if (!svd.Variable.DeclInLoop ||
 								!svd.Variable.UsedAsRR)
 							{
-								code.Add(svd.Variable.Public ? Instruction.PushGlobal : Instruction.PushLocal);
+								code.Add(svd.Variable.Public ? Instruction.GlobalVarCopy : Instruction.LocalVarCopy);
 								code.Add(svd.Variable.Tag);
 							}
 						}
@@ -712,7 +712,7 @@ namespace Eldetro.IXPL.Encoding
 					if (svd.Variable.DataType.IsRef ||
 						(svd.Variable.DeclInLoop && svd.Variable.UsedAsRR))
 					{
-						code.Add(svd.Variable.Public ? Instruction.StoreRefGlobalPop : Instruction.StoreRefLocalPop);
+						code.Add(svd.Variable.Public ? Instruction.RefStoreVarGlobalPop : Instruction.RefStoreVarLocalPop);
 						code.Add(svd.Variable.Tag);
 					}
 					else
@@ -940,11 +940,11 @@ namespace Eldetro.IXPL.Encoding
 						// The right-hand value is cloned, so a plain assignment copies rather than
 						// aliases.
 						writeExpression(ae.B, true, true, false, false);
-						code.Add(resultUsed ? Instruction.StoreRefPushTop : Instruction.StoreRefPop);
+						code.Add(resultUsed ? Instruction.StoreValue : Instruction.StoreValuePop);
 						break;
 					case NodeType.Tok_AssignIntOr:
 						writeExpression(ae.B, true, false, false, false);
-						code.Add(ae.A.Type.Type == EType.Int ? Instruction.OrI : Instruction.OrL);
+						code.Add(ae.A.Type.Type == EType.Int ? Instruction.BitOrI : Instruction.BitOrL);
 						if (!resultUsed)
 						{
 							code.Add(Instruction.Pop);
@@ -952,7 +952,7 @@ namespace Eldetro.IXPL.Encoding
 						break;
 					case NodeType.Tok_AssignIntXOR:
 						writeExpression(ae.B, true, false, false, false);
-						code.Add(ae.A.Type.Type == EType.Int ? Instruction.XORI : Instruction.XORL);
+						code.Add(ae.A.Type.Type == EType.Int ? Instruction.BitXORI : Instruction.BitXORL);
 						if (!resultUsed)
 						{
 							code.Add(Instruction.Pop);
@@ -960,7 +960,7 @@ namespace Eldetro.IXPL.Encoding
 						break;
 					case NodeType.Tok_AssignIntAnd:
 						writeExpression(ae.B, true, false, false, false);
-						code.Add(ae.A.Type.Type == EType.Int ? Instruction.AndI : Instruction.AndL);
+						code.Add(ae.A.Type.Type == EType.Int ? Instruction.BitAndI : Instruction.BitAndL);
 						if (!resultUsed)
 						{
 							code.Add(Instruction.Pop);
@@ -968,7 +968,7 @@ namespace Eldetro.IXPL.Encoding
 						break;
 					case NodeType.Tok_AssignShiftL:
 						writeExpression(ae.B, true, false, false, false);
-						code.Add(ae.A.Type.Type == EType.Int ? Instruction.ShiftLI : Instruction.ShiftLL);
+						code.Add(ae.A.Type.Type == EType.Int ? Instruction.ShiftLII : Instruction.ShiftLLI);
 						if (!resultUsed)
 						{
 							code.Add(Instruction.Pop);
@@ -976,7 +976,7 @@ namespace Eldetro.IXPL.Encoding
 						break;
 					case NodeType.Tok_AssignShiftR:
 						writeExpression(ae.B, true, false, false, false);
-						code.Add(ae.A.Type.Type == EType.Int ? Instruction.ShiftRI : Instruction.ShiftRL);
+						code.Add(ae.A.Type.Type == EType.Int ? Instruction.ShiftRII : Instruction.ShiftRLI);
 						if (!resultUsed)
 						{
 							code.Add(Instruction.Pop);
@@ -995,7 +995,7 @@ namespace Eldetro.IXPL.Encoding
 									if (ae.B is IntLiteral &&
 										Math.Abs(((IntLiteral)ae.B).Value) == 1)
 									{
-										code.Add(((IntLiteral)ae.B).Value == 1 ? Instruction.Inc : Instruction.Dec);
+										code.Add(((IntLiteral)ae.B).Value == 1 ? Instruction.IncrementI : Instruction.DecrementI);
 									}
 									else
 									{
@@ -1007,7 +1007,7 @@ namespace Eldetro.IXPL.Encoding
 									if (ae.B is LongLiteral &&
 										Math.Abs(((LongLiteral)ae.B).Value) == 1)
 									{
-										code.Add(((LongLiteral)ae.B).Value == 1 ? Instruction.IncL : Instruction.DecL);
+										code.Add(((LongLiteral)ae.B).Value == 1 ? Instruction.IncrementL : Instruction.DecrementL);
 									}
 									else
 									{
@@ -1056,7 +1056,7 @@ namespace Eldetro.IXPL.Encoding
 								{
 									// Subtracting 1 emits Dec and subtracting -1 emits Inc, the
 									// mirror of the add case.
-									code.Add(((IntLiteral)ae.B).Value == 1 ? Instruction.Dec : Instruction.Inc);
+									code.Add(((IntLiteral)ae.B).Value == 1 ? Instruction.DecrementI : Instruction.IncrementI);
 								}
 								else
 								{
@@ -1068,7 +1068,7 @@ namespace Eldetro.IXPL.Encoding
 								if (ae.B is LongLiteral &&
 									Math.Abs(((LongLiteral)ae.B).Value) == 1)
 								{
-									code.Add(((LongLiteral)ae.B).Value == 1 ? Instruction.DecL : Instruction.IncL);
+									code.Add(((LongLiteral)ae.B).Value == 1 ? Instruction.DecrementL : Instruction.IncrementL);
 								}
 								else
 								{
@@ -1218,7 +1218,7 @@ namespace Eldetro.IXPL.Encoding
 							{
 								// When the target left no templates, a generic reference store is
 								// used.
-								code.Add(resultUsed ? Instruction.StoreRefPushTop : Instruction.StoreRefPop);
+								code.Add(resultUsed ? Instruction.StoreValue : Instruction.StoreValuePop);
 							}
 							break;
 						}
@@ -1319,7 +1319,7 @@ namespace Eldetro.IXPL.Encoding
 				writeExpression(boe.As[0], true, true, false, false);
 				// Only the first operand's type selects the Int or Long form, so all operands must
 				// share that type.
-				var instruction = boe.As[0].Type.Type == EType.Int ? Instruction.OrI : Instruction.OrL;
+				var instruction = boe.As[0].Type.Type == EType.Int ? Instruction.BitOrI : Instruction.BitOrL;
 				for (int i = 1; i != boe.As.Count; i++)
 				{
 					writeExpression(boe.As[i], true, false, false, false);
@@ -1334,7 +1334,7 @@ namespace Eldetro.IXPL.Encoding
 			{
 				var boe = (XORExpression)expr;
 				writeExpression(boe.As[0], true, true, false, false);
-				var instruction = boe.As[0].Type.Type == EType.Int ? Instruction.XORI : Instruction.XORL;
+				var instruction = boe.As[0].Type.Type == EType.Int ? Instruction.BitXORI : Instruction.BitXORL;
 				for (int i = 1; i != boe.As.Count; i++)
 				{
 					writeExpression(boe.As[i], true, false, false, false);
@@ -1349,7 +1349,7 @@ namespace Eldetro.IXPL.Encoding
 			{
 				var boe = (AndExpression)expr;
 				writeExpression(boe.As[0], true, true, false, false);
-				var instruction = boe.As[0].Type.Type == EType.Int ? Instruction.AndI : Instruction.AndL;
+				var instruction = boe.As[0].Type.Type == EType.Int ? Instruction.BitAndI : Instruction.BitAndL;
 				for (int i = 1; i != boe.As.Count; i++)
 				{
 					writeExpression(boe.As[i], true, false, false, false);
@@ -1522,11 +1522,11 @@ namespace Eldetro.IXPL.Encoding
 					var type = se.As[0].Type.Type;
 					if (type == EType.Int)
 					{
-						code.Add(se.Operators[i - 1] == NodeType.Tok_ShiftL ? Instruction.ShiftLI : Instruction.ShiftRI);
+						code.Add(se.Operators[i - 1] == NodeType.Tok_ShiftL ? Instruction.ShiftLII : Instruction.ShiftRII);
 					}
 					else
 					{
-						code.Add(se.Operators[i - 1] == NodeType.Tok_ShiftL ? Instruction.ShiftLL : Instruction.ShiftRL);
+						code.Add(se.Operators[i - 1] == NodeType.Tok_ShiftL ? Instruction.ShiftLLI : Instruction.ShiftRLI);
 					}
 				}
 				if (!resultUsed)
@@ -1552,8 +1552,8 @@ namespace Eldetro.IXPL.Encoding
 									// A literal of 1 or -1 becomes Inc or Dec depending on both
 									// its sign and the operator. For example, a - -1 emits Inc.
 									code.Add(((IntLiteral)ae.As[i]).Value == 1 ?
-										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.Inc : Instruction.Dec :
-										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.Dec : Instruction.Inc);
+										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.IncrementI : Instruction.DecrementI :
+										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.DecrementI : Instruction.IncrementI);
 								}
 								else
 								{
@@ -1571,8 +1571,8 @@ namespace Eldetro.IXPL.Encoding
 									Math.Abs(((LongLiteral)ae.As[i]).Value) == 1)
 								{
 									code.Add(((LongLiteral)ae.As[i]).Value == 1 ?
-										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.IncL : Instruction.DecL :
-										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.DecL : Instruction.IncL);
+										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.IncrementL : Instruction.DecrementL :
+										ae.Operators[i - 1] == NodeType.Tok_Plus ? Instruction.DecrementL : Instruction.IncrementL);
 								}
 								else
 								{
@@ -1827,7 +1827,7 @@ namespace Eldetro.IXPL.Encoding
 			{
 				var ine = (IntNotExpression)expr;
 				writeExpression(ine.A, true, true, false, false);
-				code.Add(ine.A.Type.Type == EType.Int ? Instruction.NotI : Instruction.NotL);
+				code.Add(ine.A.Type.Type == EType.Int ? Instruction.BitNotI : Instruction.BitNotL);
 				if (!resultUsed)
 				{
 					code.Add(Instruction.Pop);
@@ -1879,11 +1879,11 @@ namespace Eldetro.IXPL.Encoding
 				var type = p.A.Type.Type;
 				if (type == EType.Int)
 				{
-					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.Inc : Instruction.Dec);
+					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.IncrementI : Instruction.DecrementI);
 				}
 				else
 				{
-					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.IncL : Instruction.DecL);
+					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.IncrementL : Instruction.DecrementL);
 				}
 				// The updated value is cloned when the caller needs an independent copy. It is
 				// popped only when unused and not cloned.
@@ -1903,24 +1903,25 @@ namespace Eldetro.IXPL.Encoding
 				var type = p.A.Type.Type;
 				if (type == EType.Int)
 				{
-					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.Inc : Instruction.Dec);
+					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.IncrementI : Instruction.DecrementI);
 				}
 				else
 				{
-					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.IncL : Instruction.DecL);
+					code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.IncrementL : Instruction.DecrementL);
 				}
-				// A used post-increment adds PostInc or PostDec after the in-place step. An unused
-				// one simply pops, which makes it the same as a pre-increment.
+				// A used post-increment then steps a clone back (CloneDecrement or CloneIncrement),
+				// which gives the old value. An unused one simply pops, which makes it the same as
+				// a pre-increment.
 				if (resultUsed)
 				{
 					type = p.A.Type.Type;
 					if (type == EType.Int)
 					{
-						code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.PostInc : Instruction.PostDec);
+						code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.CloneDecrementI : Instruction.CloneIncrementI);
 					}
 					else
 					{
-						code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.PostIncL : Instruction.PostDecL);
+						code.Add(p.Operator == NodeType.Tok_DoublePlus ? Instruction.CloneDecrementL : Instruction.CloneIncrementL);
 					}
 				}
 				else
@@ -2312,7 +2313,7 @@ namespace Eldetro.IXPL.Encoding
 				if (cloneValue ||
 					(usedAsRR && !va.UsedAsRR))
 				{
-					code.Add(va.Variable.Public ? Instruction.PushGlobalClone : Instruction.PushLocalClone);
+					code.Add(va.Variable.Public ? Instruction.GlobalVarClone : Instruction.LocalVarClone);
 					code.Add(va.Variable.Tag);
 				}
 				else
@@ -2335,7 +2336,7 @@ namespace Eldetro.IXPL.Encoding
 					}
 					else
 					{
-						code.Add(va.Variable.Public ? Instruction.PushGlobal : Instruction.PushLocal);
+						code.Add(va.Variable.Public ? Instruction.GlobalVarCopy : Instruction.LocalVarCopy);
 						code.Add(va.Variable.Tag);
 						if (!resultUsed)
 						{
@@ -2681,7 +2682,7 @@ namespace Eldetro.IXPL.Encoding
 			{
 				var f = (FunctionObjectCall)expr;
 				// The function value is pushed first, then its arguments, then a call instruction
-				// whose operand is the parameter count. A void function type uses CallVoidFunc.
+				// whose operand is the parameter count. A void function type uses FunctionObjectCallVoid.
 				writeExpression(f.LValue, true, false, false, false);
 				var type = (FunctionType)f.LValue.Type;
 				for (int i = 0; i != f.Arguments.Length; i++)
@@ -2690,7 +2691,7 @@ namespace Eldetro.IXPL.Encoding
 				}
 				// This choice decides whether a result is left on the stack. The Pop below relies
 				// on the same test.
-				code.Add(((FunctionType)f.LValue.Type).ReturnType.Type == EType.Void ? Instruction.CallVoidFunc : Instruction.CallValueFunc);
+				code.Add(((FunctionType)f.LValue.Type).ReturnType.Type == EType.Void ? Instruction.FunctionObjectCallVoid : Instruction.FunctionObjectCallNonVoid);
 				code.Add(((FunctionType)f.LValue.Type).ParameterTypes.Length);
 				if (!resultUsed)
 				{

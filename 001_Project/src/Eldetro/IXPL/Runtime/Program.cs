@@ -354,7 +354,7 @@ namespace Eldetro.IXPL.Runtime
             }
         }
 
-        static readonly Encoding utf8 = Encoding.UTF8;
+        static readonly System.Text.Encoding utf8 = System.Text.Encoding.UTF8;
         private static CultureInfo invariantCulture = CultureInfo.InvariantCulture;
         /// <summary>
         /// The streams and buffer are static, so only one save and one load can be in progress at a

@@ -83,7 +83,7 @@ namespace Eldetro.IXPL.Runtime
             this.steps = 1;
         }
 
-        private static readonly Encoding utf32 = Encoding.UTF32;
+        private static readonly System.Text.Encoding utf32 = System.Text.Encoding.UTF32;
 
         /// <summary>
         /// Converts a script string into .NET text. Script strings are arrays of SE_Int, one UTF-32
@@ -1654,7 +1654,7 @@ namespace Eldetro.IXPL.Runtime
                                     break;
 
                                 case InstructionObjFunc.Vec3Angle:
-                                    Stack[iTOS - 2] = new SE_Float(((SE_Vec3)Stack[iTOS - 1]).Value.Angle(((SE_Vec3)Stack[iTOS - 1]).Value, ((SE_Float)Stack[iTOS]).Value));
+                                    Stack[iTOS - 2] = new SE_Float(((SE_Vec3)Stack[iTOS - 2]).Value.Angle(((SE_Vec3)Stack[iTOS - 1]).Value, ((SE_Float)Stack[iTOS]).Value));
                                     Stack.RemoveAt(iTOS--);
                                     Stack.RemoveAt(iTOS--);
                                     index++;

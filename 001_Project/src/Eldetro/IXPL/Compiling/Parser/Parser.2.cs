@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Eldetro.IXPL.Compiling.Lexer;
 
 namespace Eldetro.IXPL.Compiling.Parser
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Eldetro.IXPL.Compiling.Parser.Exceptions;
 
 namespace Eldetro.IXPL.Compiling.Parser {
     public partial class Parser {

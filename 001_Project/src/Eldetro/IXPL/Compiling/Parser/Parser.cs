@@ -1,7 +1,3 @@
-using Eldetro.IXPL.Compiling.Lexer;
-using Eldetro.IXPL.Compiling.Nodes;
-using Eldetro.IXPL.Compiling.AST;
-using Eldetro.IXPL.Compiling.Meta;
 
 namespace Eldetro.IXPL.Compiling.Parser
 {
