@@ -39,9 +39,11 @@ namespace Eldetro.IXPL.Compiling
             }
             while (scope != null);
             // The namespace is detached from its old parent before it is attached to the new one,
-            // so it appears in exactly one child list. The name is set last.
+            // so it appears in exactly one child list, and lookups from inside it go through the
+            // new parent. The name is set last.
             ns.Parent.Children.Remove(ns);
             parent.Children.Add(ns);
+            ns.Parent = parent;
             ns.Name = name;
         }
 

@@ -194,7 +194,7 @@ namespace Eldetro.IXPL.Compiling {
         public readonly List<Namespace> UsedNamespaces;
 
         protected Scope parent;
-        public Scope Parent { get { return parent; } }
+        public Scope Parent { get { return parent; } set { parent = value; } }
 
         /// <summary>
         /// Only namespaces count as global scopes; function and other scopes do not.
