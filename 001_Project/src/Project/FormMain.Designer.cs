@@ -649,7 +649,7 @@ namespace Project
             // FormMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.FromArgb(36, 49, 60);
             this.ClientSize = new System.Drawing.Size(504, 565);
             this.Controls.Add(this.CheckedConnection);

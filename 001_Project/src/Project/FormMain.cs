@@ -129,7 +129,7 @@ namespace Project
                     bunifuSeparator1.Left = menuSignIn.Left;
                     bunifuSeparator1.Width = menuSignIn.Width;
                 }
-                else if (slideB.Left == 990)
+                else if (slideB.Left == 981)
                 {
                     slideA.Visible = false;
                     slideC.Visible = false;
@@ -162,7 +162,7 @@ namespace Project
                 bunifuSeparator1.Left = menuSignUp.Left;
                 bunifuSeparator1.Width = menuSignUp.Width;
             }
-            else if (slideA.Left == 990)
+            else if (slideA.Left == 981)
             {
                 slideB.Visible = false;
                 slideB.Left = 507;
@@ -192,7 +192,7 @@ namespace Project
                 bunifuSeparator1.Left = menuSignIn.Left;
                 bunifuSeparator1.Width = menuSignIn.Width;
             }
-            else if (slideB.Left == 990)
+            else if (slideB.Left == 981)
             {
                 slideA.Visible = false;
                 slideC.Visible = false;
@@ -325,7 +325,7 @@ namespace Project
                     bunifuSeparator1.Left = menuSignIn.Left;
                     bunifuSeparator1.Width = menuSignIn.Width;
                 }
-                else if (slideB.Left == 990)
+                else if (slideB.Left == 981)
                 {
                     slideA.Visible = false;
                     slideC.Visible = false;
