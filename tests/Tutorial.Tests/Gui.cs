@@ -12,7 +12,7 @@ namespace Tutorial.Tests
 {
     /// <summary>
     /// Runs the forms on one thread with a message loop, as the program does. It answers every
-    /// message box and records its text, and closes every form of a type in Dialogs once shown,
+    /// message box and records its text, and closes every dialog of a type in Dialogs once shown,
     /// recording its type name.
     /// </summary>
     public sealed class Gui : IDisposable
@@ -61,15 +61,21 @@ namespace Tutorial.Tests
 
         public static T Field<T>(object form, string name)
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+            Type type = form.GetType();
+            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
         }
 
         private void answer(object sender, EventArgs e)
         {
+            // Mono raises Idle on every thread that has a message loop.
+            if (Thread.CurrentThread != thread)
+                return;
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
                 var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (text == null && !Dialogs.Contains(form.GetType()))
+                if (text == null && !(form.Modal && Dialogs.Contains(form.GetType())))
                     continue;
                 lock (Shown) Shown.Add(text != null ? (string)text.GetValue(form) : form.GetType().Name);
                 form.Close();
@@ -78,6 +84,7 @@ namespace Tutorial.Tests
 
         public void Dispose()
         {
+            Application.Idle -= answer;
             marshal.BeginInvoke((Action)(() => Application.ExitThread()));
             thread.Join(5000);
         }

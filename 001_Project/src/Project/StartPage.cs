@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Project.CSharp.Beginner;
+using Project.CSharp.Intermidiate;
 
 namespace Project
 {
@@ -33,8 +35,20 @@ namespace Project
             course(buttonIntermediate, "C# Intermediate", 190);
             windowButton(buttonMinimize, "_", 430);
             windowButton(buttonClose, "X", 464);
+            buttonBasic.Click += (s, e) => open(new CSharpBasicForm1());
+            buttonIntermediate.Click += (s, e) => open(new CSharpIFirstPage());
             buttonMinimize.Click += (s, e) => WindowState = FormWindowState.Minimized;
             buttonClose.Click += (s, e) => Application.Exit();
+        }
+
+        /// <summary>
+        /// Hides this page while the course is open, and shows it again once the course closes.
+        /// </summary>
+        private void open(Form course)
+        {
+            Hide();
+            course.ShowDialog();
+            Show();
         }
 
         private void course(Button button, string text, int top)

@@ -8,8 +8,9 @@ using System.Text;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Speech.Synthesis;
-using TutourialLibrary;
-using Project.CSharp.Basic;
+using TutorialLibrary;
+using Project.CSharp.Beginner;
+using Project.CSharp.CSharpCompiler;
 
 namespace Project.CSharp.Intermidiate
 {
@@ -55,7 +56,7 @@ namespace Project.CSharp.Intermidiate
             PW = SlidePanel.Width;
             // The menu starts fully open.
             HIDED = false;
-            FileAccessss F = new FileAccessss();
+            FileAccesshbfgh F = new FileAccesshbfgh();
             key = F.generateKey();
             // The database is at a fixed absolute path and needs the ACE 12.0 OLE DB provider.
             // Chapters load only where both are present.
@@ -252,7 +253,7 @@ namespace Project.CSharp.Intermidiate
 
         void Button_Click(object sender, EventArgs e)
         {
-            BasicCode load = new BasicCode();
+            CSharpBasicProgramCompare load = new CSharpBasicProgramCompare();
             load.ShowDialog();
         }
 
@@ -1269,7 +1270,7 @@ namespace Project.CSharp.Intermidiate
         /// </summary>
         private void button8_Click(object sender, EventArgs e)
         {
-            Compiler load = new Compiler();
+            CSharpCompiler1 load = new CSharpCompiler1();
             load.ShowDialog();
         }
 
@@ -1280,7 +1281,7 @@ namespace Project.CSharp.Intermidiate
         {
             voice.SpeakAsyncCancelAll();
             this.Hide();
-            LoginPage load = new LoginPage();
+            FormMain load = new FormMain();
             load.ShowDialog();
         }
 

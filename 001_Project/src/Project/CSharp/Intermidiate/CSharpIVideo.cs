@@ -1,0 +1,10 @@
+namespace Project.CSharp.Intermidiate
+{
+    public class CSharpIVideo : VideoPage
+    {
+        public CSharpIVideo()
+            : base("C# Intermediate", () => new CSharpIFirstPage())
+        {
+        }
+    }
+}
