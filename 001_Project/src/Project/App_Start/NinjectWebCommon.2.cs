@@ -63,6 +63,17 @@ namespace Project.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             kernel.Bind<IDBFunctions>().To<DBFunctions>();
+            kernel.Bind<Itutorpage>().To<Ctutorpage>();
+            kernel.Bind<ICustomerRepository>().To<CustomerRepository>();
+            kernel.Bind<IProductsRepository>().To<ProductsRepository>();
+            kernel.Bind<IAdminRepository>().To<AdminRepository>();
+            kernel.Bind<IClient>().To<ClientDbContext>();
+            kernel.Bind<IMain>().To<MainDbContext>();
+            kernel.Bind<IComputerInterface>().To<IComputerController>();
+            kernel.Bind<ProductInterface>().To<DBEntitiesProducts>();
+            kernel.Bind<orderInterface>().To<orderClass>();
+            kernel.Bind<IProduct>().To<productRepo>();
+            kernel.Bind<ICategories>().To<categoriesRepo>();
         }        
     }
 }

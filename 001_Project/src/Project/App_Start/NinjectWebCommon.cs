@@ -63,6 +63,8 @@ namespace project.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             kernel.Bind<IStore>().To<Store>();
+            kernel.Bind<IUserRepository>().To<UserRepository>();
+            kernel.Bind<ITeacherRepository>().To<TeacherRepository>();
         }
     }
 }

@@ -16,25 +16,25 @@ namespace Project.Controllers
         {
             get
             {
-                object value = HttpContext.Current.Session["userLoggedIn"];
+                object value = System.Web.HttpContext.Current.Session["userLoggedIn"];
                 return value is bool && (bool)value;
             }
-            set { HttpContext.Current.Session["userLoggedIn"] = value; }
+            set { System.Web.HttpContext.Current.Session["userLoggedIn"] = value; }
         }
         private static int orderRequested //it tells which product order is requested by user.
         {
             get { return ReadSessionInt("orderRequested"); }
-            set { HttpContext.Current.Session["orderRequested"] = value; }
+            set { System.Web.HttpContext.Current.Session["orderRequested"] = value; }
         }
         private static int orderid //it is used to store the orderID in Model:Receipt from model:Order.
         {
             get { return ReadSessionInt("orderid"); }
-            set { HttpContext.Current.Session["orderid"] = value; }
+            set { System.Web.HttpContext.Current.Session["orderid"] = value; }
         }
 
         private static int ReadSessionInt(string key)
         {
-            object value = HttpContext.Current.Session[key];
+            object value = System.Web.HttpContext.Current.Session[key];
             return value is int ? (int)value : 0;
         }
         public CategoryController(IProductsRepository cat)

@@ -14,12 +14,12 @@ namespace Project.Controllers
         {
             get
             {
-                object value = HttpContext.Current.Session["UserId"];
+                object value = System.Web.HttpContext.Current.Session["UserId"];
                 return value == null ? 0 : Convert.ToInt32(value);
             }
             set
             {
-                HttpContext.Current.Session["UserId"] = value;
+                System.Web.HttpContext.Current.Session["UserId"] = value;
             }
         }
         private IClient client = null;

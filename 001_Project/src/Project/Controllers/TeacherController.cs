@@ -114,7 +114,7 @@ namespace project.Controllers
             student.tName = Request["t"];
 
 
-            cx.Entry(student).State = System.Data.EntityState.Modified;
+            cx.Entry(student).State = System.Data.Entity.EntityState.Modified;
             cx.SaveChanges();
             List<TeacherCourse> userscs1 = repo.returnCourses(Session["userName"].ToString());
 

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Project.Models
 {
-    public class AdminDbContext : IAdmin
+    public class AdminDbContext
     {
         public List<Mobile> getMobileListByName(string name)
         {

@@ -37,7 +37,7 @@ namespace Project.Models
         {
             var product = db.AllProducts.Find(c.Id);
             product.Price = c.Price;
-            db.Entry(product).State = System.Data.EntityState.Modified;
+            db.Entry(product).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
         }
 

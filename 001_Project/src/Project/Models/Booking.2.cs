@@ -1,7 +1,9 @@
 namespace project.Models 
 {
+    using System.ComponentModel.DataAnnotations;
     public class Booking
     {
+        [Key]
         public int B_Id { get; set; }
         public string cus_Name { get; set; }
         public string Days { get; set; }

@@ -7,6 +7,7 @@ namespace Project.Models
 {
     public class Cart
     {
+        public int Id { get; set; }
         public int status;
         public string description_of_product;
         public int pro_id;

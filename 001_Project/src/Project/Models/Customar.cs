@@ -1,7 +1,9 @@
 namespace project.Models 
 {
+    using System.ComponentModel.DataAnnotations;
     public class Customar
     {
+        [Key]
         public int cus_Id { get; set; }
         /// <summary>
         /// Links a customer to a vehicle by name, not by id.

@@ -14,6 +14,7 @@ namespace Project.Models
 
         [Required(ErrorMessage = "This Field can't be left Empty")]
 
+        [Key]
         public long CNIC { get; set; }
         [Required(ErrorMessage = "This Field can't be left Empty")]
         public string Name { get; set; }
@@ -26,6 +27,9 @@ namespace Project.Models
         public string Email { get; set; }
         public Nullable<int> Travel_Times { get; set; }
         public Nullable<int> Booking_Number { get; set; }
+        public string Email_ID { get; set; }
+        public string First_Name { get; set; }
+        public string Password { get; set; }
 
         public virtual Booking Booking { get; set; }
         public virtual ICollection<Wheeler> Wheelers { get; set; }

@@ -54,5 +54,45 @@ namespace Project.Models
              }
              db.SaveChanges();  
          }
+    
+
+        /// <summary>
+        /// The tour site's customers and hotels, kept in its own database.
+        /// </summary>
+        public void save(Customer c)
+        {
+            using (var tm = new Tour_Management_SystemEntities3())
+            {
+                tm.Customers.Add(c);
+                tm.SaveChanges();
+            }
+        }
+
+        public void save(Hotel h)
+        {
+            using (var tm = new Tour_Management_SystemEntities3())
+            {
+                tm.Hotels.Add(h);
+                tm.SaveChanges();
+            }
+        }
+
+        public void edit(Customer c)
+        {
+            using (var tm = new Tour_Management_SystemEntities3())
+            {
+                tm.Entry(c).State = System.Data.Entity.EntityState.Modified;
+                tm.SaveChanges();
+            }
+        }
+
+        public void edit(Hotel h)
+        {
+            using (var tm = new Tour_Management_SystemEntities3())
+            {
+                tm.Entry(h).State = System.Data.Entity.EntityState.Modified;
+                tm.SaveChanges();
+            }
+        }
     }
 }

@@ -13,7 +13,6 @@ namespace Project.Models
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
 
 

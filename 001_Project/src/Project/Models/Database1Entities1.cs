@@ -12,7 +12,6 @@ namespace project.Models
     
         protected override void OnModelCreating(System.Data.Entity.DbModelBuilder modelBuilder)
         {
-            throw new System.Data.Entity.Infrastructure.UnintentionalCodeFirstException();
         }
     
         public System.Data.Entity.DbSet<ad> ads { get; set; }

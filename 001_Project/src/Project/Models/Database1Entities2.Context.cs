@@ -15,7 +15,6 @@ namespace Project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Mobile> Mobiles { get; set; }

@@ -13,7 +13,6 @@ namespace project.Models
 
     protected override void OnModelCreating(DbModelBuilder modelBuilder)
     {
-        throw new UnintentionalCodeFirstException();
     }
     public DbSet<Comment> Comments { get; set; }
     public DbSet<File> Files { get; set; }

@@ -20,7 +20,6 @@ namespace Project.Models
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Admin> Admins { get; set; }

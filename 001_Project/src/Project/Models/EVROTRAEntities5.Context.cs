@@ -12,7 +12,6 @@ namespace project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<attendance> attendances { get; set; }

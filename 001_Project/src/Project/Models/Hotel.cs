@@ -30,6 +30,7 @@ namespace Project.Models
         public string Phone_Number { get; set; }
          [Required]
         public string Address { get; set; }
+        public int Customer_ID { get; set; }
 
         public virtual ICollection<Booking> Bookings { get; set; }
         public virtual ICollection<Service> Services { get; set; }

@@ -11,6 +11,10 @@ namespace Project.Models
         List<Admin> adminlist();
         void emptycart(int id);
         List<Register> getUserData();
+        void save(Customer c);
+        void save(Hotel h);
+        void edit(Customer c);
+        void edit(Hotel h);
 
     }
 }

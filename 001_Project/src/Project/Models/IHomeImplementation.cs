@@ -4,7 +4,7 @@ using System.Web;
 
 namespace Project.Models
 {
-    public class IHomeImplementation : IHome
+    public class IHomeImplementation
     {
 
         public void saveMessages(UserMessage msg)

@@ -31,7 +31,7 @@ namespace project.Models
         /// no match.
         /// </summary>
         User UserExist(User u);
-        void SaveContactform(UserMetaData u);
+        void SaveContactform(Contactu u);
         List<Category> GetAllcatagories();
         void Addcategoryindb(Category c);
         void EditcategoryInDb(Category b);

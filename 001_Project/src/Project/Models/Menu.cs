@@ -1,5 +1,6 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations;
     using System.Collections.Generic;
     
     public partial class Menu
@@ -9,6 +10,7 @@ namespace project.Models
             this.SubMenus = new HashSet<SubMenu>();
         }
     
+        [Key]
         public int MId { get; set; }
         public string MTitle { get; set; }
     

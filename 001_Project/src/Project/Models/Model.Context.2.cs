@@ -12,7 +12,6 @@ namespace Project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Category> Categories { get; set; }

@@ -1,5 +1,6 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System;
     using System.Collections.Generic;
     
@@ -19,6 +20,12 @@ namespace project.Models
         public Nullable<int> subcategoryId { get; set; }
         public string status { get; set; }
         public string Desciption { get; set; }
+        public string Type { get; set; }
+        public string Manufacturer { get; set; }
+        [NotMapped]
+        public string Name { get { return name; } set { name = value; } }
+        [NotMapped]
+        public string Status { get { return status; } set { status = value; } }
     
         public virtual Brand Brand { get; set; }
         public virtual Category Category { get; set; }

@@ -1,5 +1,6 @@
 namespace Project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System;
     using System.Collections.Generic;
     
@@ -13,7 +14,12 @@ namespace Project.Models
         public string Id { get; set; }
         public string LBusID { get; set; }
         public string BBusID { get; set; }
+        /// <summary>
+        /// SQLite's Entity Framework provider has no time type, so the times are not stored.
+        /// </summary>
+        [NotMapped]
         public Nullable<System.TimeSpan> DepartureTime { get; set; }
+        [NotMapped]
         public Nullable<System.TimeSpan> ArrivalTime { get; set; }
         public Nullable<int> Stops { get; set; }
         public string Status { get; set; }

@@ -79,7 +79,7 @@ namespace project.Models
 
             var productToDelete = se.Products.Where(x => x.Id == id).Select(x => x).First();
             productToDelete.status = "Not available";
-            se.Entry(productToDelete).State = System.Data.EntityState.Modified;
+            se.Entry(productToDelete).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
         }
 
@@ -102,7 +102,7 @@ namespace project.Models
             result.price = p.price;
             result.Desciption = p.Desciption;
 
-            se.Entry(result).State = System.Data.EntityState.Modified;
+            se.Entry(result).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
         }
 
@@ -114,7 +114,7 @@ namespace project.Models
             result.password = u.password;
             result.type = u.type;
             result.email = u.email;
-            se.Entry(result).State = System.Data.EntityState.Modified;
+            se.Entry(result).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
 
             return result;
@@ -141,7 +141,7 @@ namespace project.Models
         {
             var result = se.Categories.Where(x => x.Id == b.Id).Select(x => x).First();
             result.name = b.name;
-            se.Entry(result).State = System.Data.EntityState.Modified;
+            se.Entry(result).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
         }
 
@@ -199,7 +199,7 @@ namespace project.Models
         {
             var result = se.Subcategories.Where(x => x.Id == b.Id).Select(x => x).First();
             result.name = b.name;
-            se.Entry(result).State = System.Data.EntityState.Modified;
+            se.Entry(result).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
         }
 
@@ -219,7 +219,7 @@ namespace project.Models
         {
             var result = se.Brands.Where(x => x.Id == b.Id).Select(x => x).First();
             result.name = b.name;
-            se.Entry(result).State = System.Data.EntityState.Modified;
+            se.Entry(result).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
         }
 
@@ -302,7 +302,7 @@ namespace project.Models
 
                     p.soldQuantity += lst.ElementAt(i).quantity;
 
-                    se.Entry(p).State = System.Data.EntityState.Modified;
+                    se.Entry(p).State = System.Data.Entity.EntityState.Modified;
                     se.SaveChanges();
                 }
                 catch (Exception)
@@ -319,7 +319,7 @@ namespace project.Models
 
         public bool SaveUser(User u)
         {
-            var x = se.Users.Where(x1 => x1.username.Equals(u.username)).Select(x => x);
+            var x = se.Users.Where(x1 => x1.username.Equals(u.username)).Select(y => y);
 
             if (x.Count() <= 0)
             {
@@ -346,7 +346,7 @@ namespace project.Models
         public User UserExist(User u)
         {
             User result = null;
-            var x = se.Users.Where(x1 => x1.username.Equals(u.username) && x1.password.Equals(u.password)).Select(x => x);
+            var x = se.Users.Where(x1 => x1.username.Equals(u.username) && x1.password.Equals(u.password)).Select(y => y);
             if (x.Count() > 0)
             {
                 result = x.First();
@@ -357,7 +357,7 @@ namespace project.Models
                 return null;
             }
         }
-        public void SaveContactform(UserMetaData c)
+        public void SaveContactform(Contactu c)
         {
             if (c.name.Trim() != null && c.Message != null && c.email != null)
             {

@@ -12,12 +12,11 @@ namespace project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Brand> Brands { get; set; }
         public DbSet<Category> Categories { get; set; }
-        public DbSet<UserMetaData> Contactus { get; set; }
+        public DbSet<Contactu> Contactus { get; set; }
         public DbSet<Order> Orders { get; set; }
         public DbSet<Popular> Populars { get; set; }
         public DbSet<Product> Products { get; set; }

@@ -1,5 +1,6 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations;
     using System;
     using System.Collections.Generic;
     
@@ -10,6 +11,7 @@ namespace project.Models
             this.Recipes = new HashSet<Recipe>();
         }
     
+        [Key]
         public int SmId { get; set; }
         public string SmTitle { get; set; }
         public Nullable<int> mId { get; set; }

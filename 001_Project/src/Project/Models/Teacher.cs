@@ -1,5 +1,6 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     public class Teacher
@@ -12,6 +13,7 @@ namespace project.Models
         }
     
         [Required]
+        [Key, ForeignKey("users1")]
         public string usrName { get; set; }
     
         public virtual ICollection<attendance> attendances { get; set; }

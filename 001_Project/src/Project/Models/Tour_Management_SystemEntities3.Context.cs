@@ -22,7 +22,6 @@ namespace Project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Booking> Bookings { get; set; }

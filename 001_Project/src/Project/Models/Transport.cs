@@ -1,9 +1,11 @@
 namespace project.Models 
 {
+    using System.ComponentModel.DataAnnotations;
     using System;
     
     public class Transport
     {
+        [Key]
         public int T_Id { get; set; }
         public string t_Name { get; set; }
         public string Type { get; set; }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 namespace Project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
 
@@ -16,6 +17,13 @@ namespace Project.Models
         public int Id { get; set; }
         public string UserName { get; set; }
         public string Password { get; set; }
+        public string Email { get; set; }
+        public string Passward { get; set; }
+        public string Type { get; set; }
+        [NotMapped]
+        public string name { get { return UserName; } set { UserName = value; } }
+        [NotMapped]
+        public string password { get { return Password; } set { Password = value; } }
     
         public virtual ICollection<UserMobile> UserMobiles { get; set; }
     }

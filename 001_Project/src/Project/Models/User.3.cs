@@ -3,13 +3,12 @@ namespace project.Models
     using System.ComponentModel.DataAnnotations;
     using System.Web.Mvc;
 
-    [MetadataType(typeof(UserMetadata))]
     public partial class User
     {
 
     }
 
-    public class UserMetadata
+    public class RecipeUserMetadata
     {
         [Required]
         [StringLength(50, MinimumLength = 3, ErrorMessage = "Name must be between 3 and 50 characters!")]
@@ -43,11 +42,22 @@ namespace project.Models
             }
         }
 
-        
+        /// <summary>
+        /// A blog author, kept in the blog's database.
+        /// </summary>
+        public void save(user u)
+        {
+            using (Database1Entities3 db = new Database1Entities3())
+            {
+                db.users.Add(u);
+                db.SaveChanges();
+            }
+        }
     }
 
     public interface IUserRepository
     {
         void SaveAccount(User u);
+        void save(user u);
     }
 }

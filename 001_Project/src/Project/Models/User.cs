@@ -1,11 +1,12 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     using System.Web;
     using System.Web.Mvc;
 
-    [MetadataType(typeof(UserMetaData))]
+    [MetadataType(typeof(LmsUserMetaData))]
     public partial class User
     {
         public User()
@@ -27,6 +28,15 @@ namespace project.Models
         public string Gender { get; set; }
         public string UserType { get; set; }
         public string Image { get; set; }
+        public string Name { get; set; }
+        public string Category { get; set; }
+        public string Profile { get; set; }
+        public string username { get; set; }
+        public string type { get; set; }
+        [NotMapped]
+        public string email { get { return Email; } set { Email = value; } }
+        [NotMapped]
+        public string password { get { return Password; } set { Password = value; } }
     
         public virtual ICollection<AnsLike> AnsLikes { get; set; }
         public virtual ICollection<Answer> Answers { get; set; }
@@ -42,9 +52,9 @@ namespace project.Models
     /// Only the attributes on matching property names are used; its own fields and constructor
     /// never store user data.
     /// </summary>
-    public class UserMetaData
+    public class LmsUserMetaData
     {
-        public UserMetaData()
+        public LmsUserMetaData()
         {
             this.Answers = new HashSet<Answer>();
             this.Comments = new HashSet<Comment>();

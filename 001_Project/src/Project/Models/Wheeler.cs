@@ -3,8 +3,10 @@ using System.Web;
 
 namespace Project.Models
 {
+    using System.ComponentModel.DataAnnotations;
     public class Wheeler
     {
+        [Key]
         public long WID { get; set; }
         public string Password { get; set; }
         public Nullable<long> CNIC { get; set; }

@@ -1,8 +1,12 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
+    using System.ComponentModel.DataAnnotations;
     public class attendance
     {
+        [Key, Column(Order = 0)]
         public string studentId { get; set; }
+        [Key, Column(Order = 1)]
         public string courseId { get; set; }
         public int presents { get; set; }
         public int absents { get; set; }

@@ -4,6 +4,7 @@ namespace Project.Models
 {
     public class contact
     {
+        public int Id { get; set; }
 
         public string country { get; set; }
         public string Phone { get; set; }

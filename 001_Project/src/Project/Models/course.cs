@@ -13,6 +13,7 @@ namespace project.Models
         }
     
         [Required]
+        [Key]
         public string courseName { get; set; }
         [Required]
         public int creditHr { get; set; }

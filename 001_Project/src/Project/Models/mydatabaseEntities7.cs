@@ -17,7 +17,6 @@ namespace project.Models
         {
             // EF calls this only when building a model from code; throwing keeps the context bound
             // to the mapping in its named connection string.
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Booking> Bookings { get; set; }

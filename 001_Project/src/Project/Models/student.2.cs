@@ -1,5 +1,6 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations.Schema;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     public class student
@@ -11,6 +12,7 @@ namespace project.Models
         }
     
         [Required]
+        [Key, ForeignKey("users1")]
         public string studentId { get; set; }
         [Required]
         public int semester { get; set; }

@@ -1,5 +1,6 @@
 namespace project.Models
 {
+    using System.ComponentModel.DataAnnotations;
     using System.Collections.Generic;
     
     public class users1
@@ -9,6 +10,7 @@ namespace project.Models
             this.enrolledStudents = new HashSet<enrolledStudent>();
         }
     
+        [Key]
         public string userName { get; set; }
         public string pwd { get; set; }
         public string type { get; set; }

@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.Mvc;
 using AttributeRouting;
 using AttributeRouting.Web.Mvc;
+using RouteAttribute = AttributeRouting.Web.Mvc.RouteAttribute;
 using Amazon.S3;
 using Amazon.S3.Model;
 using Amazon;

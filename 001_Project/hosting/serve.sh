@@ -1,0 +1,43 @@
+#!/usr/bin/env bash
+# Serves the web app of 001_Project/src/Project (built first with dotnet build) on
+# 127.0.0.1:PORT (default 8080): nginx in front of Mono's fastcgi-mono-server4, until stopped.
+set -euo pipefail
+PORT=${1:-8080}
+SITE=$(cd "$(dirname "$0")/../src/Project" && pwd)
+RUN=$(mktemp -d)
+mkdir -p "$RUN/logs" "$RUN/tmp"
+cat > "$RUN/nginx.conf" <<CONF
+worker_processes 1;
+daemon off;
+pid $RUN/nginx.pid;
+error_log $RUN/logs/error.log;
+events { worker_connections 64; }
+http {
+    access_log $RUN/logs/access.log;
+    client_body_temp_path $RUN/tmp/body;
+    fastcgi_temp_path $RUN/tmp/fastcgi;
+    proxy_temp_path $RUN/tmp/proxy;
+    uwsgi_temp_path $RUN/tmp/uwsgi;
+    scgi_temp_path $RUN/tmp/scgi;
+    client_max_body_size 10m;
+    server {
+        listen 127.0.0.1:$PORT;
+        server_name localhost;
+        root $SITE;
+        location / {
+            fastcgi_pass unix:$RUN/fcgi.sock;
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+            fastcgi_param PATH_INFO "";
+        }
+    }
+}
+CONF
+[ "$(id -u)" = 0 ] && sed -i '1i user root;' "$RUN/nginx.conf"
+LD_LIBRARY_PATH="$SITE/bin" fastcgi-mono-server4 /applications=/:"$SITE" /socket=unix:"$RUN/fcgi.sock" > "$RUN/logs/fastcgi.log" 2>&1 &
+FCGI=$!
+nginx -c "$RUN/nginx.conf" &
+NGINX=$!
+trap 'kill $NGINX $FCGI 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
+echo "Serving $SITE on http://127.0.0.1:$PORT/"
+wait

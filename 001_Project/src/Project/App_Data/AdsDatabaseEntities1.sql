@@ -1,0 +1,48 @@
+-- AdsDatabaseEntities1: the tables of the contexts that connect under this name, as their entity classes map them.
+CREATE TABLE [Ads] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Catagory] TEXT,
+    [SellerAddress] TEXT,
+    [Picture] BLOB
+);
+CREATE TABLE [Mobiles] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Name] TEXT NOT NULL,
+    [Brand] TEXT NOT NULL,
+    [OS] TEXT NOT NULL,
+    [Processor] TEXT NOT NULL,
+    [Color] TEXT NOT NULL,
+    [Image] TEXT NOT NULL,
+    [RAM] TEXT NOT NULL,
+    [InternalMemory] TEXT NOT NULL,
+    [Camera] INT NOT NULL,
+    [Price] INT NOT NULL,
+    [ScreenSize] REAL NOT NULL,
+    [IsMp3] TEXT,
+    [isMp4] TEXT,
+    [IsBluetooth] TEXT,
+    [IsWifi] TEXT,
+    [IsUsbPort] TEXT,
+    [IsDualSim] TEXT,
+    [IsLedflash] TEXT,
+    [IsSdCardSlot] TEXT,
+    [IsRadio] TEXT
+);
+CREATE TABLE [UserMessages] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserName] TEXT,
+    [Message] TEXT
+);
+CREATE TABLE [UserMobiles] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserId] INT NOT NULL,
+    [MobileId] INT NOT NULL
+);
+CREATE TABLE [Users] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserName] TEXT NOT NULL,
+    [Password] TEXT NOT NULL,
+    [Email] TEXT,
+    [Passward] TEXT,
+    [Type] TEXT
+);

@@ -1,0 +1,54 @@
+-- Database1Entities8: the tables of the contexts that connect under this name, as their entity classes map them.
+CREATE TABLE [Admins] (
+    [AId] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [UserName] TEXT,
+    [Password] TEXT,
+    [name] TEXT
+);
+CREATE TABLE [AllProducts] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Pid] INT,
+    [Name] TEXT,
+    [Price] INT,
+    [Image] TEXT,
+    [Product_Id] INT
+);
+CREATE TABLE [Orders] (
+    [OId] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Description] TEXT,
+    [Quantity] INT,
+    [CId] INT,
+    [Address] TEXT,
+    [Pid] INT,
+    [Amount] INT NOT NULL,
+    [CustomerName] TEXT,
+    [Date] TEXT,
+    [PurchaseProducts] TEXT,
+    [Product_Id] INT
+);
+CREATE TABLE [Products] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Name] TEXT,
+    [Price] INT NOT NULL,
+    [Description] TEXT,
+    [Image] TEXT,
+    [Category] TEXT,
+    [cName] TEXT
+);
+CREATE TABLE [Receipts] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Oid] INT,
+    [Price] INT,
+    [Name] TEXT,
+    [Address] TEXT,
+    [ProductName] TEXT,
+    [Rate] INT,
+    [Quantity] INT
+);
+CREATE TABLE [Registers] (
+    [CId] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [FirstName] TEXT,
+    [LastName] TEXT,
+    [Email] TEXT,
+    [Password] TEXT
+);

@@ -1,0 +1,19 @@
+-- myDatabaseEntities: the tables of the contexts that connect under this name, as their entity classes map them.
+CREATE TABLE [admins] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [username] TEXT,
+    [password] TEXT
+);
+CREATE TABLE [categories] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE [customers] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE [orders] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+);
+CREATE TABLE [products] (
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [name] TEXT
+);

@@ -1,0 +1,7 @@
+namespace Project.Models
+{
+    public class Coment
+    {
+        public int Id { get; set; }
+    }
+}

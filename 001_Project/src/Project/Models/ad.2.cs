@@ -1,0 +1,7 @@
+namespace project.Models
+{
+    public class ad
+    {
+        public int Id { get; set; }
+    }
+}

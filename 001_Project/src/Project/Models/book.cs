@@ -1,0 +1,8 @@
+namespace Project.Models
+{
+    public class book
+    {
+        public int Id { get; set; }
+        public string name { get; set; }
+    }
+}

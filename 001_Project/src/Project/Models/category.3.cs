@@ -1,0 +1,7 @@
+namespace PROJECT.Models
+{
+    public class category
+    {
+        public int Id { get; set; }
+    }
+}

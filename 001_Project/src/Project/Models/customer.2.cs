@@ -1,0 +1,7 @@
+namespace PROJECT.Models
+{
+    public class customer
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Project.Models
+{
+    public class item
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

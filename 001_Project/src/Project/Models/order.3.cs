@@ -1,0 +1,7 @@
+namespace PROJECT.Models
+{
+    public class order
+    {
+        public int Id { get; set; }
+    }
+}

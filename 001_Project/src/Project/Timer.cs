@@ -1,0 +1,9 @@
+namespace Project
+{
+    /// <summary>
+    /// What the tester makes; it holds nothing.
+    /// </summary>
+    public class Timer
+    {
+    }
+}
