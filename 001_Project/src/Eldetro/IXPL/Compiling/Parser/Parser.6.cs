@@ -314,21 +314,12 @@ namespace Eldetro.IXPL.Compiling.Parser
             if (keyword)
                 laOffset++;
             lookaheadToken(NodeType.Tok_LPar);
-            lookaheadTupleElement();
             if (!keyword)
-                lookaheadToken(NodeType.Tok_Comma);
-            else if (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Comma)
-                laOffset++;
-            else
-            {
-                lookaheadToken(NodeType.Tok_RPar);
-                return;
-            }
-            do
             {
                 lookaheadTupleElement();
+                lookaheadToken(NodeType.Tok_Comma);
             }
-            while (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Comma && ++laOffset != 0);
+            lookaheadCommaList(lookaheadTupleElement);
             lookaheadToken(NodeType.Tok_RPar);
         }
 
@@ -353,30 +344,14 @@ namespace Eldetro.IXPL.Compiling.Parser
         {
             lookaheadType();
             lookaheadToken(NodeType.Tok_LBrace);
-            if (laSuccess.Peek() && peekToken(laOffset).Type != NodeType.Tok_RBrace)
-            {
-                do
-                {
-                    lookaheadExpressionIfSuccess();
-                }
-                while (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Comma && ++laOffset != 0);
-            }
-            lookaheadToken(NodeType.Tok_RBrace);
+            lookaheadOptionalList(lookaheadExpressionIfSuccess, NodeType.Tok_RBrace);
         }
 
         // "lookahead_functionCallArguments" -> ""(" ( expression ( "," expression )* )? ")""
         private void lookaheadFunctionCallArguments()
         {
             lookaheadToken(NodeType.Tok_LPar);
-            if (laSuccess.Peek() && peekToken(laOffset).Type != NodeType.Tok_RPar)
-            {
-                do
-                {
-                    lookaheadExpressionIfSuccess();
-                }
-                while (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Comma && ++laOffset != 0);
-            }
-            lookaheadToken(NodeType.Tok_RPar);
+            lookaheadOptionalList(lookaheadExpressionIfSuccess, NodeType.Tok_RPar);
         }
 
         // "lookahead_functionObject" -> "lookahead_qName "<" ( type Token_Name? ( "," type Token_Name? )* )? ">""
@@ -384,17 +359,31 @@ namespace Eldetro.IXPL.Compiling.Parser
         {
             lookaheadQName();
             lookaheadToken(NodeType.Tok_Less);
-            if (laSuccess.Peek() && peekToken(laOffset).Type != NodeType.Tok_Greater)
+            lookaheadOptionalList(() =>
             {
-                do
-                {
-                    lookaheadType();
-                    if (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Name)
-                        laOffset++;
-                }
-                while (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Comma && ++laOffset != 0);
+                lookaheadType();
+                if (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Name)
+                    laOffset++;
+            }, NodeType.Tok_Greater);
+        }
+
+        // item ( "," item )*, as far as the lookahead holds.
+        private void lookaheadCommaList(Action item)
+        {
+            item();
+            while (laSuccess.Peek() && peekToken(laOffset).Type == NodeType.Tok_Comma)
+            {
+                laOffset++;
+                item();
             }
-            lookaheadToken(NodeType.Tok_Greater);
+        }
+
+        // ( item ( "," item )* )? close: no items when close comes at once.
+        private void lookaheadOptionalList(Action item, NodeType close)
+        {
+            if (laSuccess.Peek() && peekToken(laOffset).Type != close)
+                lookaheadCommaList(item);
+            lookaheadToken(close);
         }
     }
 }
