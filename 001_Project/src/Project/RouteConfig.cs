@@ -10,10 +10,11 @@ namespace Project
         {
             routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
             routes.MapAttributeRoutes();
+            // "/" is the WebApi area's (its RouteAttribute), so links to Home/Index read "/Home".
             routes.MapRoute(
                 name: "Default",
                 url: "{controller}/{action}/{id}",
-                defaults: new { controller = "Home", action = "Index", id = UrlParameter.Optional }
+                defaults: new { action = "Index", id = UrlParameter.Optional }
             );
         }
     }

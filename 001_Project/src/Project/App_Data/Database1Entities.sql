@@ -151,16 +151,21 @@ CREATE TABLE [SubMenus] (
 );
 CREATE TABLE [Users] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [FirstN] TEXT NOT NULL,
-    [LastN] TEXT NOT NULL,
-    [Email] TEXT NOT NULL,
-    [Password] TEXT NOT NULL,
-    [Gender] TEXT NOT NULL,
-    [UserType] TEXT NOT NULL,
-    [Image] TEXT NOT NULL,
+    [FirstN] TEXT,
+    [LastN] TEXT,
+    [Email] TEXT,
+    [Password] TEXT,
+    [Gender] TEXT,
+    [UserType] TEXT,
+    [Image] TEXT,
     [Name] TEXT,
     [Category] TEXT,
     [Profile] TEXT,
     [username] TEXT,
     [type] TEXT
 );
+-- Seed rows: a menu with a sub-menu and its recipe, and the recipe site's admin.
+INSERT INTO [Menus] ([MId], [MTitle]) VALUES (1, 'Desserts');
+INSERT INTO [SubMenus] ([SmId], [SmTitle], [mId]) VALUES (1, 'Chocolate cake', 1);
+INSERT INTO [Recipes] ([RTitle], [Ingredients], [Description], [SubMenuId]) VALUES ('Chocolate cake', 'Flour, sugar, cocoa, eggs, butter', 'Mix everything and bake for 40 minutes.', 1);
+INSERT INTO [Users] ([Name], [Email], [Password], [Category], [Profile]) VALUES ('Admin', 'admin@example.org', 'admin1', 'Admin', 'default.jpg');

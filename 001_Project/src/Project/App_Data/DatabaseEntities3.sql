@@ -87,16 +87,24 @@ CREATE TABLE [Students] (
 );
 CREATE TABLE [Users] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
-    [FirstN] TEXT NOT NULL,
-    [LastN] TEXT NOT NULL,
-    [Email] TEXT NOT NULL,
-    [Password] TEXT NOT NULL,
-    [Gender] TEXT NOT NULL,
-    [UserType] TEXT NOT NULL,
-    [Image] TEXT NOT NULL,
+    [FirstN] TEXT,
+    [LastN] TEXT,
+    [Email] TEXT,
+    [Password] TEXT,
+    [Gender] TEXT,
+    [UserType] TEXT,
+    [Image] TEXT,
     [Name] TEXT,
     [Category] TEXT,
     [Profile] TEXT,
     [username] TEXT,
     [type] TEXT
 );
+-- Seed rows: an instructor with a class, its announcement and resource, and a student in that class.
+INSERT INTO [Users] ([Id], [FirstN], [LastN], [Email], [Password], [Gender], [UserType]) VALUES (1, 'Irene', 'Ingram', 'irene@example.org', 'teach1', 'female', 'instructor'), (2, 'Sam', 'Stone', 'sam@example.org', 'learn1', 'male', 'student');
+INSERT INTO [Instructors] ([Id], [User_Id]) VALUES (1, 1);
+INSERT INTO [Students] ([Id], [User_Id]) VALUES (1, 2);
+INSERT INTO [SClasses] ([Id], [NameOfClass], [Instructor_Id]) VALUES (1, 'Algebra', 1);
+INSERT INTO [StudentClasses] ([Student_Id], [Class_Id]) VALUES (1, 1);
+INSERT INTO [Announcements] ([Subject], [Announcement1], [Class_Id]) VALUES ('Quiz', 'The first quiz is on Monday.', 1);
+INSERT INTO [Resources] ([Category], [Data], [Class_Id]) VALUES ('Notes', 'Chapter 1: linear equations', 1);

@@ -58,3 +58,11 @@ CREATE TABLE [users1] (
     [name] TEXT,
     PRIMARY KEY ([userName])
 );
+-- Seed rows: a teacher with a course and two enrolled students.
+INSERT INTO [users1] ([userName], [pwd], [type], [name]) VALUES ('tahir', 'teach1', 'teacher', 'Tahir Khan'), ('s101', 'pass1', 'student', 'Ali'), ('s102', 'pass2', 'student', 'Sara');
+INSERT INTO [Teachers] ([usrName]) VALUES ('tahir');
+INSERT INTO [courses] ([courseName], [creditHr], [season], [isLab]) VALUES ('OOP', 3, 'Fall', 0);
+INSERT INTO [students] ([studentId], [semester]) VALUES ('s101', 3), ('s102', 3);
+INSERT INTO [TeacherCourses] ([courseName], [teacherName], [semester], [type]) VALUES ('OOP', 'tahir', 'Fall', 'theory');
+INSERT INTO [attendances] ([studentId], [courseId], [presents], [absents], [tName]) VALUES ('s101', 'OOP', 0, 0, 'tahir'), ('s102', 'OOP', 0, 0, 'tahir');
+INSERT INTO [enrolledStudents] ([courseName], [userName], [mid], [final], [sessional], [tName]) VALUES ('OOP', 's101', 20, 40, 15, 'tahir'), ('OOP', 's102', 18, 35, 12, 'tahir');

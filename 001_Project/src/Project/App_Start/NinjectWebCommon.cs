@@ -65,6 +65,7 @@ namespace project.App_Start
             kernel.Bind<IStore>().To<Store>();
             kernel.Bind<IUserRepository>().To<UserRepository>();
             kernel.Bind<ITeacherRepository>().To<TeacherRepository>();
+            kernel.Bind<IUser>().To<AccountRepository>();
         }
     }
 }

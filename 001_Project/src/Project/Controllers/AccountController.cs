@@ -107,7 +107,7 @@ namespace project.Controllers
             {
                 HttpPostedFileBase files = Request.Files[i];
                 filename = Path.GetFileName(files.FileName);
-                files.SaveAs(Server.MapPath("~\\Files\\" + filename));
+                files.SaveAs(Server.MapPath("~/Files/" + filename));
             }
             string id = Request["mid"];
             string title = Request["title"];
@@ -187,7 +187,7 @@ namespace project.Controllers
             {
                 HttpPostedFileBase files = Request.Files[i];
                 filename = Path.GetFileName(files.FileName);
-                files.SaveAs(Server.MapPath("~\\Files\\" + filename));
+                files.SaveAs(Server.MapPath("~/Files/" + filename));
             }
             int id = Int32.Parse(Request["pro"]);
             User us = de.Users.First(x => x.Id == id);
@@ -208,7 +208,7 @@ namespace project.Controllers
             {
                 HttpPostedFileBase files = Request.Files[i];
                 r.Image = Path.GetFileName(files.FileName);
-                files.SaveAs(Server.MapPath("~\\Files\\" + r.Image));
+                files.SaveAs(Server.MapPath("~/Files/" + r.Image));
             }
             de.SaveChanges();
             return RedirectToAction("AdminSelection");

@@ -144,7 +144,7 @@ namespace project.Controllers
                 var file = Request.Files[i]; //Uploaded file
 
                 //To save file, use SaveAs method
-                file.SaveAs(Server.MapPath("~\\Files\\" + System.IO.Path.GetFileName(file.FileName) + ".csv"));
+                file.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(file.FileName) + ".csv"));
             }
             return RedirectToAction("TeacherHome");
         }

@@ -7,6 +7,8 @@ namespace project.Models
         public DatabaseEntities3()
             : base("name=DatabaseEntities3")
         {
+            // User carries the recipe site's validation (it shares the class); the class Q&A checks its own input.
+            Configuration.ValidateOnSaveEnabled = false;
         }
 
         public DbSet<Announcement> Announcements { get; set; }

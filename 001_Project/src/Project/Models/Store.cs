@@ -111,9 +111,9 @@ namespace project.Models
 
             var result = se.Users.Where((x) => x.Id == u.Id).Select(x => x).First();
             result.username = u.username;
-            result.password = u.password;
+            result.Password = u.Password;
             result.type = u.type;
-            result.email = u.email;
+            result.Email = u.Email;
             se.Entry(result).State = System.Data.Entity.EntityState.Modified;
             se.SaveChanges();
 
@@ -323,7 +323,7 @@ namespace project.Models
 
             if (x.Count() <= 0)
             {
-                if (u.email != null && u.username != null && u.password != null)
+                if (u.Email != null && u.username != null && u.Password != null)
                 {
 
                     u.type = "user";
@@ -346,7 +346,7 @@ namespace project.Models
         public User UserExist(User u)
         {
             User result = null;
-            var x = se.Users.Where(x1 => x1.username.Equals(u.username) && x1.password.Equals(u.password)).Select(y => y);
+            var x = se.Users.Where(x1 => x1.username.Equals(u.username) && x1.Password.Equals(u.Password)).Select(y => y);
             if (x.Count() > 0)
             {
                 result = x.First();
@@ -421,14 +421,14 @@ namespace project.Models
         }
         public System.Collections.Generic.List<User> Searchuser(string search)
         {
-            var result = se.Users.Where(x => x.type.Equals("user") && (x.username.Contains(search.Trim()) || x.email.Contains(search.Trim())))
+            var result = se.Users.Where(x => x.type.Equals("user") && (x.username.Contains(search.Trim()) || x.Email.Contains(search.Trim())))
                 .Select(x => x).ToList();
             return result;
         }
 
         public System.Collections.Generic.List<User> Searchadmin(string search)
         {
-            var result = se.Users.Where(x => x.type.Equals("Admin") && (x.username.Contains(search.Trim()) || x.email.Contains(search.Trim())))
+            var result = se.Users.Where(x => x.type.Equals("Admin") && (x.username.Contains(search.Trim()) || x.Email.Contains(search.Trim())))
                 .Select(x => x).ToList();
             return result;
         }

@@ -62,7 +62,7 @@ namespace project.Models
             EVROTRAEntities8 cx = new EVROTRAEntities8();
             try
             {
-                string[] roll = list.Split(',');
+                string[] roll = (list ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 for (var i = 0; i < roll.Count(); i++)
                 {
                     var p = cx.attendances.ToList();
@@ -71,6 +71,11 @@ namespace project.Models
                     cx.Entry(at).State = System.Data.Entity.EntityState.Modified;
                     cx.SaveChanges();
                 }
+                foreach (attendance absent in cx.attendances.ToList().FindAll(x => !roll.Contains(x.studentId) && x.tName.Equals(tName) && x.courseId.Equals(cName)))
+                {
+                    absent.absents = absent.absents + 1;
+                }
+                cx.SaveChanges();
                 return 1;
             }
             finally { if (cx != null) ((IDisposable)cx).Dispose(); }

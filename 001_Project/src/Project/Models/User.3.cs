@@ -3,6 +3,7 @@ namespace project.Models
     using System.ComponentModel.DataAnnotations;
     using System.Web.Mvc;
 
+    [MetadataType(typeof(RecipeUserMetadata))]
     public partial class User
     {
 

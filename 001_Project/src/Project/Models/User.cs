@@ -1,12 +1,10 @@
 namespace project.Models
 {
-    using System.ComponentModel.DataAnnotations.Schema;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     using System.Web;
     using System.Web.Mvc;
 
-    [MetadataType(typeof(LmsUserMetaData))]
     public partial class User
     {
         public User()
@@ -33,10 +31,6 @@ namespace project.Models
         public string Profile { get; set; }
         public string username { get; set; }
         public string type { get; set; }
-        [NotMapped]
-        public string email { get { return Email; } set { Email = value; } }
-        [NotMapped]
-        public string password { get { return Password; } set { Password = value; } }
     
         public virtual ICollection<AnsLike> AnsLikes { get; set; }
         public virtual ICollection<Answer> Answers { get; set; }
