@@ -152,3 +152,11 @@ CREATE TABLE [Users] (
     [username] TEXT,
     [type] TEXT
 );
+-- Seed rows: categories with their sub-categories, brands, and products of each.
+INSERT INTO [Categories] ([Id], [name]) VALUES (1, 'Mobiles'), (2, 'Laptops');
+INSERT INTO [Subcategories] ([Id], [name], [categoryId]) VALUES (1, 'Smartphones', 1), (2, 'Feature phones', 1), (3, 'Gaming laptops', 2);
+INSERT INTO [Brands] ([Id], [name]) VALUES (1, 'Samsung'), (2, 'Nokia'), (3, 'Dell');
+INSERT INTO [Products] ([name], [brandID], [categoryId], [price], [subcategoryId], [status], [Desciption]) VALUES
+    ('Galaxy S10', 1, 1, 500, 1, 'available', 'A smartphone with a 6.1 inch screen.'),
+    ('Nokia 3310', 2, 1, 60, 2, 'available', 'A phone whose battery lasts a week.'),
+    ('Dell G5', 3, 2, 900, 3, 'available', 'A gaming laptop.');

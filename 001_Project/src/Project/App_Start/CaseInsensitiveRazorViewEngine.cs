@@ -35,6 +35,12 @@ namespace Project.App_Start
             string resolved = "~";
             foreach (string part in virtualPath.TrimStart('~', '/').Split('/'))
             {
+                if (part == "..")
+                {
+                    folder = Path.GetDirectoryName(folder.TrimEnd('/'));
+                    resolved = resolved.Substring(0, resolved.LastIndexOf('/'));
+                    continue;
+                }
                 if (!Directory.Exists(folder))
                     return null;
                 string match = Directory.EnumerateFileSystemEntries(folder).Select(Path.GetFileName)

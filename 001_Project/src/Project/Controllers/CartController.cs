@@ -43,17 +43,18 @@ namespace Project.Controllers
             string fn = Request["fn"];
             r.FirstName = fn;
             db.SaveChanges();
-            return RedirectToAction("Update");
+            return RedirectToAction("Update", new { id });
         }
         public ActionResult Delete(int id)
         {
             Register r = db.Registers.Find(id);
             db.Registers.Remove(r);
             db.SaveChanges();
-            return RedirectToAction("Delete");
+            return RedirectToAction("Admin");
         }
 
 
+        [HttpPost]
         public ActionResult Admin(Ring r)
         {
             return View();

@@ -139,7 +139,7 @@ namespace project.Controllers
             return View("subsate", subcategories);
         }
 
-        public JsonResult DoSearch(string brand = "all", string cat = "", string sub = "", string mydata = "")
+        public JsonResult DoSearch(string brand = "0", string cat = "0", string sub = "0", string mydata = "")
         {
             int brandid = int.Parse(brand);
             int catid = int.Parse(cat);

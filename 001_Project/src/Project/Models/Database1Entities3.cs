@@ -13,6 +13,8 @@ namespace project.Models
 
     protected override void OnModelCreating(DbModelBuilder modelBuilder)
     {
+        // The class Q&A's User (reached through Comment) would share the name of the blog's users.
+        modelBuilder.Ignore<User>();
     }
     public DbSet<Comment> Comments { get; set; }
     public DbSet<File> Files { get; set; }

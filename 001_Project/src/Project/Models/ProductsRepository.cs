@@ -60,7 +60,7 @@ namespace Project.Models
        public List<AllProduct> getDatabyid(int id)
        {
            var pData = db.AllProducts;
-           var result = (from x in pData where x.Pid == id select x).ToList();
+           var result = (from x in pData where x.Id == id select x).ToList();
            return result;
        }
 

@@ -22,8 +22,6 @@ namespace Project.Models
         public string Type { get; set; }
         [NotMapped]
         public string name { get { return UserName; } set { UserName = value; } }
-        [NotMapped]
-        public string password { get { return Password; } set { Password = value; } }
     
         public virtual ICollection<UserMobile> UserMobiles { get; set; }
     }

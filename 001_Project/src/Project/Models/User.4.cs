@@ -20,7 +20,7 @@ namespace project.Models
         public bool varify(user acc)
         {
             user n = db.users.Find(acc.Id);
-            if (n != null && n.Password == acc.Password)
+            if (n != null && n.password == acc.password)
             {
                 return true;
             }

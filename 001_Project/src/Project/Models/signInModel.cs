@@ -18,7 +18,7 @@ namespace Project.Models
             foreach (User user in users)
             {
                 temp1 = user.name.Split(' ');
-                temp2 = user.password.Split(' ');
+                temp2 = user.Password.Split(' ');
                 if (c.Email == temp1[0] && c.password == temp2[0])
                 {
                     return true;
