@@ -1,6 +1,9 @@
 #!/usr/bin/env bash
 # Serves the web app of 001_Project/src/Project (built first with dotnet build) on
 # 127.0.0.1:PORT (default 8080): nginx in front of Mono's fastcgi-mono-server4, until stopped.
+# Beside it runs the SMTP stand-in (stubs/SmtpServer) on the port that Web.config names, keeping
+# each mail in App_Data/Mail/; its certificate is trusted by the web server alone (a Mono
+# certificate store of its own, in the run folder).
 set -euo pipefail
 PORT=${1:-8080}
 SITE=$(cd "$(dirname "$0")/../src/Project" && pwd)
@@ -34,10 +37,16 @@ http {
 }
 CONF
 [ "$(id -u)" = 0 ] && sed -i '1i user root;' "$RUN/nginx.conf"
+SMTP_PORT=$(sed -n 's/.*key="SmtpPort" value="\([0-9]*\)".*/\1/p' "$SITE/Web.config")
+mono "$SITE/../../../stubs/SmtpServer/bin/Debug/net48/SmtpServer.exe" "$SMTP_PORT" "$SITE/App_Data/Mail" "$RUN/smtp.pem" > "$RUN/logs/smtp.log" 2>&1 &
+SMTP=$!
+while [ ! -s "$RUN/smtp.pem" ] && kill -0 $SMTP 2>/dev/null; do sleep 0.1; done
+export XDG_CONFIG_HOME="$RUN/config"
+[ -s "$RUN/smtp.pem" ] && cert-sync --quiet --user "$RUN/smtp.pem" > /dev/null
 LD_LIBRARY_PATH="$SITE/bin" fastcgi-mono-server4 /applications=/:"$SITE" /socket=unix:"$RUN/fcgi.sock" > "$RUN/logs/fastcgi.log" 2>&1 &
 FCGI=$!
 nginx -c "$RUN/nginx.conf" &
 NGINX=$!
-trap 'kill $NGINX $FCGI 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
+trap 'kill $NGINX $FCGI $SMTP 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
 echo "Serving $SITE on http://127.0.0.1:$PORT/"
 wait

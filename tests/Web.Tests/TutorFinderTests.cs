@@ -94,6 +94,16 @@ namespace Web.Tests
         }
 
         [Fact]
+        public void TheSignedInTutorsOwnPage()
+        {
+            var browser = web.Browser();
+            string name = Pages.Unique("own");
+            register(browser, name, "pw", null, "option4");
+            Assert.Contains("<tr><th>Name</th><td>" + name + " Smith</td></tr>", Pages.Get(browser, "Home/tutorPage"));
+            Assert.Contains("href=\"/Signin/signin\"", Pages.Get(web.Browser(), "Home/tutorPage").Split(new[] { "<h1>" }, StringSplitOptions.None)[1]);
+        }
+
+        [Fact]
         public void DeleteRemovesTheSignedInTutor()
         {
             var browser = web.Browser();

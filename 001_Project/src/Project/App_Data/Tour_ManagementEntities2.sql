@@ -35,9 +35,9 @@ CREATE TABLE [Fares] (
 CREATE TABLE [Hotels] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [Hotel_Name] TEXT NOT NULL,
-    [Email_ID] TEXT NOT NULL,
+    [Email_ID] TEXT,
     [Password] TEXT NOT NULL,
-    [Confirm_Password] TEXT NOT NULL,
+    [Confirm_Password] TEXT,
     [Phone_Number] TEXT NOT NULL,
     [Address] TEXT NOT NULL,
     [Customer_ID] INT NOT NULL

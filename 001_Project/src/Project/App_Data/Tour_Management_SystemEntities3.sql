@@ -75,3 +75,5 @@ CREATE TABLE [Wheelers] (
     [Password] TEXT,
     [CNIC] INTEGER
 );
+-- Seed rows: a hotel to log in as, edit and add services to.
+INSERT INTO [Hotels] ([Id], [Hotel_Name], [Email_ID], [Password], [Confirm_Password], [Phone_Number], [Address], [Customer_ID]) VALUES (1, 'Pearl Continental', 'pc@example.org', 'hotel1', 'hotel1', '042-111-505-505', 'Shahrah-e-Quaid-e-Azam, Lahore', 0);

@@ -17,3 +17,8 @@ CREATE TABLE [products] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
     [name] TEXT
 );
+-- Seed rows: the back office's admin, and a category, a customer and an order to show.
+INSERT INTO [admins] ([username], [password]) VALUES ('admin', 'admin1');
+INSERT INTO [categories] ([Id]) VALUES (1);
+INSERT INTO [customers] ([Id]) VALUES (1);
+INSERT INTO [orders] ([Id]) VALUES (1);

@@ -34,7 +34,7 @@ namespace PROJECT.Controllers
       
         public ActionResult ViewOrders()
         {
-            return View();
+            return View(mdb.orders.ToList());
         }
        
         public ActionResult  ViewCategories()
@@ -81,25 +81,33 @@ namespace PROJECT.Controllers
                 return RedirectToAction("Login");
             }
         }
-        public ActionResult Add_Prod()
+        public ActionResult Add_Prod(product p)
         {
+            mdb.products.Add(p);
+            mdb.SaveChanges();
             return RedirectToAction("AddProducts");
         }
-        public ActionResult Add_Cat()
+        public ActionResult Add_Cat(category p)
         {
-            return View();
+            mdb.categories.Add(p);
+            mdb.SaveChanges();
+            return RedirectToAction("ViewCategories");
         }
         public ActionResult Editprod()
         {
             return View();
         }
-        public ActionResult Edit_Product()
+        public ActionResult Edit_Product(product p)
         {
-            return View("ViewProuct");
+            mdb.Entry(p).State = System.Data.Entity.EntityState.Modified;
+            mdb.SaveChanges();
+            return View("ViewProducts", mdb.products.ToList());
         }
         public ActionResult Deleteprod(int id)
         {
-            return RedirectToAction("ViewProducts", mdb.products.ToList());
+            mdb.products.Remove(mdb.products.First(it => it.Id == id));
+            mdb.SaveChanges();
+            return RedirectToAction("ViewProducts");
         }
         public ActionResult EditOrder()
         {
@@ -107,6 +115,8 @@ namespace PROJECT.Controllers
         }
         public ActionResult Edit_Order(order p)
         {
+            mdb.Entry(p).State = System.Data.Entity.EntityState.Modified;
+            mdb.SaveChanges();
             return View("ViewOrders", mdb.orders.ToList());
         }
        public ActionResult EditCat()
@@ -115,11 +125,15 @@ namespace PROJECT.Controllers
         }
        public ActionResult Edit_Cat(category p)
         {
+            mdb.Entry(p).State = System.Data.Entity.EntityState.Modified;
+            mdb.SaveChanges();
             return View("ViewCategories", mdb.categories.ToList());
         }
         public ActionResult DeleteCat(int id)
         {
-            return RedirectToAction("ViewCategories", mdb.categories.ToList());
+            mdb.categories.Remove(mdb.categories.First(it => it.Id == id));
+            mdb.SaveChanges();
+            return RedirectToAction("ViewCategories");
         }
     }
 }

@@ -66,7 +66,7 @@ namespace Project.Controllers
                 Image im = new Image();
                 HttpPostedFileBase file = Request.Files[i];
                 string fileName = Path.GetFileName(file.FileName);
-                string path = "~\\Files\\" + fileName;
+                string path = "~/Files/" + fileName;
                 im.Name = "/Files/" + fileName;
                 tm.Images.Add(im);
                 tm.SaveChanges();

@@ -3,6 +3,7 @@ using System;
 using System.Net;
 using System.Net.Mail;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Mvc;
 
 namespace Project.Controllers
@@ -16,7 +17,7 @@ namespace Project.Controllers
             return View();
         }
         [HttpPost]
-        public ActionResult SignIn(int id)
+        public ActionResult SignIn(int id = 0)
         {
             long wid;
             string password = Request["password"];
@@ -30,7 +31,7 @@ namespace Project.Controllers
                         Session["signedin"] = "true";
                         Session["Wheelername"] = username = w.Customer.Name;
                         Session["WheelerID"] = Request["wid"];
-                        return Redirect(Session["url"].ToString());
+                        return Redirect(Session["url"] != null ? Session["url"].ToString() : Url.Action("Index", "Home"));
                     }
                 }
             }
@@ -40,7 +41,7 @@ namespace Project.Controllers
         public ActionResult LogOut()
         {
             Session["Wheelername"] = null;
-            return Redirect(Request.UrlReferrer.ToString());
+            return Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Url.Action("SignIn"));
         }
         public ActionResult SignUp()
         {
@@ -79,8 +80,8 @@ namespace Project.Controllers
 
                 var smtp = new SmtpClient
                 {
-                    Host = "smtp.gmail.com",
-                    Port = 587,
+                    Host = WebConfigurationManager.AppSettings["SmtpHost"] ?? "smtp.gmail.com",
+                    Port = int.Parse(WebConfigurationManager.AppSettings["SmtpPort"] ?? "587"),
                     EnableSsl = true,
                     DeliveryMethod = SmtpDeliveryMethod.Network,
                     UseDefaultCredentials = false,
@@ -125,8 +126,8 @@ namespace Project.Controllers
 
                 var smtp = new SmtpClient
                 {
-                    Host = "smtp.gmail.com",
-                    Port = 587,
+                    Host = WebConfigurationManager.AppSettings["SmtpHost"] ?? "smtp.gmail.com",
+                    Port = int.Parse(WebConfigurationManager.AppSettings["SmtpPort"] ?? "587"),
                     EnableSsl = true,
                     DeliveryMethod = SmtpDeliveryMethod.Network,
                     UseDefaultCredentials = false,

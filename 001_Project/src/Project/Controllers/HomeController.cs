@@ -7,7 +7,7 @@ using System.Web.Mvc;
 
 namespace project.Controllers
 {
-    public class HomeController : Controller
+    public partial class HomeController : Controller
     {
         public ActionResult Index()
         {

@@ -36,7 +36,7 @@ namespace Project.Controllers
                 return RedirectToAction("Index","Home");
             }
 
-            return RedirectToAction("Index");
+            return RedirectToAction("Login2");
         }
         public ActionResult HRegister()
         {
@@ -90,7 +90,7 @@ namespace Project.Controllers
                 Image im = new Image();
                 HttpPostedFileBase file = Request.Files[i];
                 string fileName = Path.GetFileName(file.FileName);
-                string path = "~\\Files\\" + fileName;
+                string path = "~/Files/" + fileName;
                 im.Name = "/Files/" + fileName;
                 tm.Images.Add(im);
                 tm.SaveChanges();

@@ -1,11 +1,12 @@
 using Project.Models;
+using System.Linq;
 using System.Web.Mvc;
 
 namespace Project.Controllers
 {
     public class categoriesController : Controller
     {
-        private string categoryNAme;
+        private static string categoryNAme;
         private static int i = 1;
         private static int tempVar = 9;
 
@@ -38,7 +39,7 @@ namespace Project.Controllers
             Project.Models.Product[] data = p1.getData(categoryNAme);
             Project.Models.Product[] ret = new Project.Models.Product[9];
             int k = 0;
-            foreach (Product p in data)
+            foreach (Product p in data.Skip(i - 1))
             {
                 if (p == null || k == 9)
                     break;
@@ -46,13 +47,12 @@ namespace Project.Controllers
                 k++;
             }
             i += tempVar;
-            tempVar += tempVar;
             return ret;
         }
 
         public ActionResult next()
         {
-            return Redirect("/categories/categories");
+            return Redirect("/categories/categories/" + categoryNAme);
         }
     }
 }

@@ -3,6 +3,7 @@ namespace Project.Models
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
+    using System.ComponentModel.DataAnnotations.Schema;
 
 
     public class Customer
@@ -14,7 +15,7 @@ namespace Project.Models
 
         [Required(ErrorMessage = "This Field can't be left Empty")]
 
-        [Key]
+        [Key, DatabaseGenerated(DatabaseGeneratedOption.None)]
         public long CNIC { get; set; }
         [Required(ErrorMessage = "This Field can't be left Empty")]
         public string Name { get; set; }

@@ -9,6 +9,8 @@ namespace Project.Models
         public Tour_ManagementEntities2()
             : base("name=Tour_ManagementEntities2")
         {
+            // The older registration pages save hotels without the fields that Hotel now requires.
+            Configuration.ValidateOnSaveEnabled = false;
         }
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
