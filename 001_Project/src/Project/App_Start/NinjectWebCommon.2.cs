@@ -69,6 +69,7 @@ namespace Project.App_Start
             kernel.Bind<IAdminRepository>().To<AdminRepository>();
             kernel.Bind<IClient>().To<ClientDbContext>();
             kernel.Bind<IMain>().To<MainDbContext>();
+            kernel.Bind<IHomeRepository>().To<DBEntitiesHome>();
             kernel.Bind<IComputerInterface>().To<IComputerController>();
             kernel.Bind<ProductInterface>().To<DBEntitiesProducts>();
             kernel.Bind<orderInterface>().To<orderClass>();

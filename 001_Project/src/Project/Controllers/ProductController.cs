@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Project.Models;
@@ -70,7 +71,7 @@ namespace Project.Controllers
 
         public ActionResult Display()
         {
-            return View();
+            return View(dx.Products.ToList());
         }
 
         public ActionResult upload()

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Project.Models
 {
-    using System.ComponentModel.DataAnnotations.Schema;
     public class Product
     {
         public Product()
@@ -18,12 +17,6 @@ namespace Project.Models
         public string Image { get; set; }
         public string Category { get; set; }
         public string cName { get; set; }
-        [NotMapped]
-        public string name { get { return Name; } set { Name = value; } }
-        [NotMapped]
-        public string description { get { return Description; } set { Description = value; } }
-        [NotMapped]
-        public string image { get { return Image; } set { Image = value; } }
     
         public virtual ICollection<AllProduct> AllProducts { get; set; }
         public virtual ICollection<Order> Orders { get; set; }

@@ -16,10 +16,10 @@ namespace Project.Models
             Product p1 = new Product
             {
                 Id = c,
-                name = p.name,
+                Name = p.name,
                 cName = p.category,
-                description = p.description,
-                image = p.image
+                Description = p.description,
+                Image = p.image
             };
 
             db.Products.Add(p1);
@@ -28,11 +28,11 @@ namespace Project.Models
 
         public void UpdateElement(productData p)
         {
-            Product p1 = db.Products.Where(f => f.name == p.name).First();
-            p1.description = p.description;
+            Product p1 = db.Products.Where(f => f.Name == p.name).First();
+            p1.Description = p.description;
             if (p.image != null)
             {
-                p1.image = p.image;
+                p1.Image = p.image;
             }
             db.SaveChanges();
         }

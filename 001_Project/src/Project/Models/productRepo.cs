@@ -28,7 +28,7 @@ namespace Project.Models
 
         public Product getProductInfo(string id)
         {
-            Product hehe = db.Products.Where(x => x.name == id).First();
+            Product hehe = db.Products.Where(x => x.Name == id).First();
             return hehe;
         }
     }
