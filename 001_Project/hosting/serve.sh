@@ -1,12 +1,14 @@
 #!/usr/bin/env bash
-# Serves the web app of 001_Project/src/Project (built first with dotnet build) on
-# 127.0.0.1:PORT (default 8080): nginx in front of Mono's fastcgi-mono-server4, until stopped.
+# Serves the web apps of 001_Project/src/Project at / and 001_Project/src/UI at /ui/ (built
+# first with dotnet build) on 127.0.0.1:PORT (default 8080): nginx in front of Mono's
+# fastcgi-mono-server4, until stopped.
 # Beside it runs the SMTP stand-in (stubs/SmtpServer) on the port that Web.config names, keeping
 # each mail in App_Data/Mail/; its certificate is trusted by the web server alone (a Mono
 # certificate store of its own, in the run folder).
 set -euo pipefail
 PORT=${1:-8080}
 SITE=$(cd "$(dirname "$0")/../src/Project" && pwd)
+UI=$(cd "$(dirname "$0")/../src/UI" && pwd)
 RUN=$(mktemp -d)
 mkdir -p "$RUN/logs" "$RUN/tmp"
 cat > "$RUN/nginx.conf" <<CONF
@@ -43,7 +45,7 @@ SMTP=$!
 while [ ! -s "$RUN/smtp.pem" ] && kill -0 $SMTP 2>/dev/null; do sleep 0.1; done
 export XDG_CONFIG_HOME="$RUN/config"
 [ -s "$RUN/smtp.pem" ] && cert-sync --quiet --user "$RUN/smtp.pem" > /dev/null
-LD_LIBRARY_PATH="$SITE/bin" fastcgi-mono-server4 /applications=/:"$SITE" /socket=unix:"$RUN/fcgi.sock" > "$RUN/logs/fastcgi.log" 2>&1 &
+LD_LIBRARY_PATH="$SITE/bin" fastcgi-mono-server4 /applications=/:"$SITE",/ui:"$UI" /socket=unix:"$RUN/fcgi.sock" > "$RUN/logs/fastcgi.log" 2>&1 &
 FCGI=$!
 nginx -c "$RUN/nginx.conf" &
 NGINX=$!

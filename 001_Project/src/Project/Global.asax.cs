@@ -24,7 +24,7 @@ namespace Project
         /// <summary>
         /// Makes each database's SQLite file from its SQL script, where the file is not there yet.
         /// </summary>
-        private static void createDatabases(string folder)
+        public static void createDatabases(string folder)
         {
             DbProviderFactory sqlite = DbProviderFactories.GetFactory("System.Data.SQLite");
             foreach (string script in Directory.GetFiles(folder, "*.sql"))

@@ -3,7 +3,9 @@ CREATE TABLE [Admins] (
     [AId] INTEGER PRIMARY KEY AUTOINCREMENT,
     [UserName] TEXT,
     [Password] TEXT,
-    [name] TEXT
+    [name] TEXT,
+    [DisplayName] TEXT,
+    [Contact] TEXT
 );
 CREATE TABLE [BBus] (
     [Id] TEXT NOT NULL,

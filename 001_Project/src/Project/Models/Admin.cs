@@ -9,5 +9,7 @@ namespace Project.Models
         public string UserName { get; set; }
         public string Password { get; set; }
         public string name { get; set; }
+        public string DisplayName { get; set; }
+        public string Contact { get; set; }
     }
 }

@@ -60,7 +60,7 @@ namespace UI.Controllers
             applicantInfo x = clientIn.getClient(int.Parse(Request["Id"]));
             var cv = Request.Files[0];
             string cvName = Path.GetFileName(cv.FileName);
-            cv.SaveAs(Path.Combine(Server.MapPath("~\\CV\\"), cvName));
+            cv.SaveAs(Path.Combine(Server.MapPath("~/CV/"), cvName));
             x.CV = "/CV/" + cvName;
             x.fname = Request["fname"];
             x.lname = Request["lname"];
@@ -89,7 +89,7 @@ namespace UI.Controllers
         {
             var Cv = Request.Files[0];
             string cvName = Path.GetFileName(Cv.FileName);
-            Cv.SaveAs(Path.Combine(Server.MapPath("~\\CV\\"), cvName));
+            Cv.SaveAs(Path.Combine(Server.MapPath("~/CV/"), cvName));
             applicantInfo applicantinfo = new applicantInfo();
             applicantinfo.CV = "/CV/" + cvName;
             applicantinfo.Password = Request["Password"];

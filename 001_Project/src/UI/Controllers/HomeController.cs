@@ -87,10 +87,10 @@ namespace UI.Controllers
             admins = homeIn.getAdminInfoes();
             foreach (var ad in admins)
             {
-                if ((ad.name == email) && (ad.password == Password))
+                if ((ad.name == email) && (ad.Password == Password))
                 {
                     Session["login"] = 1;
-                    Session["id"] = ad.Id;
+                    Session["id"] = ad.AId;
                     Session["name"] = ad.name;
                     Session["dName"] = ad.DisplayName;
                     Session["loginAdmin"] = 1;
@@ -180,9 +180,9 @@ namespace UI.Controllers
             if (Session["loginAdmin"] != null && (int)Session["loginAdmin"] == 1)
             {
                 Admin x = homeIn.getAdminInfoes((int)Session["id"]);
-                if (x.password == Request["oldpassword"])
+                if (x.Password == Request["oldpassword"])
                 {
-                    x.password = Request["newpassword"];
+                    x.Password = Request["newpassword"];
                     homeIn.update();
                 }
             }

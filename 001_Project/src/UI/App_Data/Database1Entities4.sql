@@ -3,7 +3,9 @@ CREATE TABLE [Admins] (
     [AId] INTEGER PRIMARY KEY AUTOINCREMENT,
     [UserName] TEXT,
     [Password] TEXT,
-    [name] TEXT
+    [name] TEXT,
+    [DisplayName] TEXT,
+    [Contact] TEXT
 );
 CREATE TABLE [applicantInfoes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -23,7 +25,11 @@ CREATE TABLE [Categories] (
     [category1] TEXT NOT NULL
 );
 CREATE TABLE [Coments] (
-    [Id] INTEGER PRIMARY KEY AUTOINCREMENT
+    [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
+    [Name] TEXT,
+    [Email] TEXT,
+    [Message] TEXT,
+    [contactType] TEXT
 );
 CREATE TABLE [employerInfoes] (
     [Id] INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -66,3 +72,6 @@ CREATE TABLE [Notifications] (
     [applicantInfo_Id] INT,
     [employerInfo_Id] INT
 );
+-- Seed rows: the site admin and the job categories.
+INSERT INTO [Admins] ([name], [Password], [DisplayName], [Contact]) VALUES ('admin@jobs.example.org', 'admin1', 'Site admin', '042-1234567');
+INSERT INTO [Categories] ([category1]) VALUES ('IT'), ('Marketing');
