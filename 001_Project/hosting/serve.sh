@@ -1,14 +1,16 @@
 #!/usr/bin/env bash
-# Serves the web apps of 001_Project/src/Project at / and 001_Project/src/UI at /ui/ (built
-# first with dotnet build) on 127.0.0.1:PORT (default 8080): nginx in front of Mono's
+# Serves the web apps of 001_Project/src/Project at /, 001_Project/src/UI at /ui/ and
+# 001_Project/src/MvcApplication at /catalogue/ (built first with dotnet build) on 127.0.0.1:PORT (default 8080): nginx in front of Mono's
 # fastcgi-mono-server4, until stopped.
-# Beside it runs the SMTP stand-in (stubs/SmtpServer) on the port that Web.config names, keeping
-# each mail in App_Data/Mail/; its certificate is trusted by the web server alone (a Mono
-# certificate store of its own, in the run folder).
+# Beside them run the SMTP stand-in (stubs/SmtpServer) on the port that Web.config names, keeping
+# each mail in App_Data/Mail/, its certificate trusted by the web server alone (a Mono
+# certificate store of its own, in the run folder), and the S3 stand-in (stubs/S3Server) on the
+# port of Web.config's S3ServiceUrl, with the sample bucket of stubs/S3Server/buckets.
 set -euo pipefail
 PORT=${1:-8080}
 SITE=$(cd "$(dirname "$0")/../src/Project" && pwd)
 UI=$(cd "$(dirname "$0")/../src/UI" && pwd)
+CATALOGUE=$(cd "$(dirname "$0")/../src/MvcApplication" && pwd)
 RUN=$(mktemp -d)
 mkdir -p "$RUN/logs" "$RUN/tmp"
 cat > "$RUN/nginx.conf" <<CONF
@@ -42,13 +44,16 @@ CONF
 SMTP_PORT=$(sed -n 's/.*key="SmtpPort" value="\([0-9]*\)".*/\1/p' "$SITE/Web.config")
 mono "$SITE/../../../stubs/SmtpServer/bin/Debug/net48/SmtpServer.exe" "$SMTP_PORT" "$SITE/App_Data/Mail" "$RUN/smtp.pem" > "$RUN/logs/smtp.log" 2>&1 &
 SMTP=$!
+S3_PORT=$(sed -n 's/.*key="S3ServiceUrl" value="http:\/\/127.0.0.1:\([0-9]*\)".*/\1/p' "$SITE/Web.config")
+mono "$SITE/../../../stubs/S3Server/bin/Debug/net48/S3Server.exe" "$S3_PORT" "$SITE/../../../stubs/S3Server/buckets" > "$RUN/logs/s3.log" 2>&1 &
+S3=$!
 while [ ! -s "$RUN/smtp.pem" ] && kill -0 $SMTP 2>/dev/null; do sleep 0.1; done
 export XDG_CONFIG_HOME="$RUN/config"
 [ -s "$RUN/smtp.pem" ] && cert-sync --quiet --user "$RUN/smtp.pem" > /dev/null
-LD_LIBRARY_PATH="$SITE/bin" fastcgi-mono-server4 /applications=/:"$SITE",/ui:"$UI" /socket=unix:"$RUN/fcgi.sock" > "$RUN/logs/fastcgi.log" 2>&1 &
+LD_LIBRARY_PATH="$SITE/bin" fastcgi-mono-server4 /applications=/:"$SITE",/ui:"$UI",/catalogue:"$CATALOGUE" /socket=unix:"$RUN/fcgi.sock" > "$RUN/logs/fastcgi.log" 2>&1 &
 FCGI=$!
 nginx -c "$RUN/nginx.conf" &
 NGINX=$!
-trap 'kill $NGINX $FCGI $SMTP 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
+trap 'kill $NGINX $FCGI $SMTP $S3 2>/dev/null; wait; rm -rf "$RUN"' EXIT INT TERM
 echo "Serving $SITE on http://127.0.0.1:$PORT/"
 wait

@@ -66,6 +66,7 @@ namespace project.App_Start
             kernel.Bind<IUserRepository>().To<UserRepository>();
             kernel.Bind<ITeacherRepository>().To<TeacherRepository>();
             kernel.Bind<IUser>().To<AccountRepository>();
+            kernel.Bind<IHome>().To<HomeRepository>();
         }
     }
 }

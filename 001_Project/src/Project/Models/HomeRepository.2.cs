@@ -32,16 +32,16 @@ namespace project.Models
 
         public List<Product> getAllLatestProducts()
         {
-            return db.Products.Where(m => m.Status == "Latest").ToList();
+            return db.Products.Where(m => m.status == "Latest").ToList();
         }
 
         public List<Product> SearchProducts(string name)
         {
-            return db.Products.Where(m => m.Name.Contains(name)).ToList();
+            return db.Products.Where(m => m.name.Contains(name)).ToList();
         }
         public int SearchProductsCount(string name)
         {
-            return db.Products.Where(m => m.Name.Contains(name)).ToList().Count();
+            return db.Products.Where(m => m.name.Contains(name)).ToList().Count();
         }
 
         public List<Product> getAllProductsByManufacturer(string name)

@@ -1,6 +1,5 @@
 namespace project.Models
 {
-    using System.ComponentModel.DataAnnotations.Schema;
     using System;
     using System.Collections.Generic;
     
@@ -22,10 +21,6 @@ namespace project.Models
         public string Desciption { get; set; }
         public string Type { get; set; }
         public string Manufacturer { get; set; }
-        [NotMapped]
-        public string Name { get { return name; } set { name = value; } }
-        [NotMapped]
-        public string Status { get { return status; } set { status = value; } }
     
         public virtual Brand Brand { get; set; }
         public virtual Category Category { get; set; }

@@ -5,6 +5,7 @@ using AttributeRouting.Web.Mvc;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Web.Configuration;
 using System.Web.Mvc;
 
 namespace Project.Areas.WebApi.Controllers
@@ -24,7 +25,10 @@ namespace Project.Areas.WebApi.Controllers
             // matches.
             media_result.result = new List<object>(); // 定義しなくても宣言する事が必要
 
-            var client = new AmazonS3Client(awsAccessKey, awsSecretKey, RegionEndpoint.APNortheast1); // 利用する地域ID
+            var serviceUrl = WebConfigurationManager.AppSettings["S3ServiceUrl"];
+            var client = serviceUrl == null
+                ? new AmazonS3Client(awsAccessKey, awsSecretKey, RegionEndpoint.APNortheast1) // 利用する地域ID
+                : new AmazonS3Client(awsAccessKey, awsSecretKey, new AmazonS3Config { ServiceURL = serviceUrl, ForcePathStyle = true });
             S3DirectoryInfo directory = null;
             // The mode picks which prefix is listed: subtitle text for "ocr", face-emotion data
             // for "emotion".
@@ -47,7 +51,7 @@ namespace Project.Areas.WebApi.Controllers
                 {
                     // The URL reuses only the listed name, so the object is read over plain HTTP
                     // rather than through the S3 client.
-                    path = "http://media-bucket.example/videos-ocr/" + file.Name;
+                    path = (WebConfigurationManager.AppSettings["MediaUrl"] ?? "http://media-bucket.example/") + "videos-ocr/" + file.Name;
 
                     var fileStream = new WebClient();
                     // The whole file is read into memory as one string before searching.
@@ -61,7 +65,7 @@ namespace Project.Areas.WebApi.Controllers
                 }
                 if (search_mode == "emotion")
                 {
-                    path = "http://media-bucket.example/videos-faceemotion/" + file.Name;
+                    path = (WebConfigurationManager.AppSettings["MediaUrl"] ?? "http://media-bucket.example/") + "videos-faceemotion/" + file.Name;
 
                     var fileStream = new WebClient();
                     dynamic text = new StreamReader(fileStream.OpenRead(path)).ReadToEnd();
