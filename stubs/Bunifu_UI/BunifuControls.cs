@@ -100,6 +100,13 @@ namespace Bunifu.Framework.UI
         public HorizontalAlignment TextAlign { get { return box.TextAlign; } set { box.TextAlign = value; } }
         public bool isPassword { get { return box.UseSystemPasswordChar; } set { box.UseSystemPasswordChar = value; } }
 
+        // The box shows the control's background, which is its parent's unless set.
+        protected override void OnBackColorChanged(System.EventArgs e)
+        {
+            box.BackColor = BackColor;
+            base.OnBackColorChanged(e);
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -100,6 +100,9 @@ namespace IXPL.Tests
             write("overload.btpl", "float half(float f) return f / 2.0f;\nvoid main() { half(1); }\n");
             Assert.Equal(2, run(out output, "cx", "overload.btpl"));
             Assert.Contains("overload.btpl - Line 2, char 15: No suitable overload of function \"half\"", output);
+
+            Assert.Equal(2, run(out output, "cx", "missing.btpl"));
+            Assert.Contains("message: missing.btpl: Can't find file \"missing.btpl\"", output);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Project;
@@ -210,7 +211,19 @@ namespace Tutorial.Tests
 
             var video = courses.Show<CSharpBasicVideo>();
             Assert.Equal(new[] { "CSharpBasicForm1" }, courses.Click(video, "buttonBack"));
-            Assert.StartsWith("https://www.youtube.com/", courses.Gui.Run(() => Gui.Field<LinkLabel>(video, "link").Text));
+            var link = courses.Gui.Run(() => Gui.Field<LinkLabel>(video, "link"));
+            Assert.StartsWith("https://www.youtube.com/", courses.Gui.Run(() => link.Text));
+
+            // The link goes to the desktop's opener, xdg-open, which hands it to $BROWSER.
+            string opened = Path.GetTempFileName(), browser = opened + ".sh";
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", browser);
+            courses.Gui.Run(() => typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) }));
+            for (int i = 0; i < 50 && new FileInfo(opened).Length == 0; i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(courses.Gui.Run(() => link.Text) + "\n", File.ReadAllText(opened));
             courses.Gui.Run(() => video.Dispose());
         }
 

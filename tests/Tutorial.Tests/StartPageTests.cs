@@ -1,6 +1,6 @@
 using System;
-using System.Windows.Forms;
-using Project;
+using System.Diagnostics;
+using System.IO;
 using Xunit;
 
 namespace Tutorial.Tests
@@ -8,32 +8,23 @@ namespace Tutorial.Tests
     public class StartPageTests
     {
         /// <summary>
-        /// Ending the program ends every message loop of the process, so this runs in a domain of
-        /// its own.
+        /// The program, started as its own Main starts it (by tests/Tutorial.Driver), signed in, and
+        /// closed from the start page: its process ends.
         /// </summary>
         [Fact]
         public void CloseEndsTheProgram()
         {
-            var domain = AppDomain.CreateDomain("close", null, AppDomain.CurrentDomain.SetupInformation);
-            try
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Project.slnx")))
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            string driver = Path.Combine(dir, "tests/Tutorial.Driver/bin/Debug/net48/Tutorial.Driver.exe");
+            using (var program = Process.Start(new ProcessStartInfo("mono", "\"" + driver + "\" closer" + Guid.NewGuid().ToString("N").Substring(0, 8)) { UseShellExecute = false }))
             {
-                domain.DoCallBack(closeStartPage);
-                Assert.Equal("closed", domain.GetData("result"));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
-        private static void closeStartPage()
-        {
-            using (var gui = new Gui())
-            {
-                var hiddenLogin = gui.Run(() => { var f = new Form(); f.Show(); f.Hide(); return f; });
-                var page = gui.Run(() => { var p = new StartPage(); p.Show(); return p; });
-                gui.Run(() => Gui.Click(Gui.Field<Button>(page, "buttonClose")));
-                AppDomain.CurrentDomain.SetData("result", page.IsDisposed && hiddenLogin.IsDisposed ? "closed" : "open");
+                bool ended = program.WaitForExit(90000);
+                if (!ended)
+                    program.Kill();
+                Assert.True(ended, "The program went on after its start page closed.");
+                Assert.Equal(0, program.ExitCode);
             }
         }
     }

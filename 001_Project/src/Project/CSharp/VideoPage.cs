@@ -30,7 +30,8 @@ namespace Project.CSharp
             link.Text = "https://www.youtube.com/results?search_query=" + Uri.EscapeDataString(course + " tutorial");
             link.LinkColor = Color.LightSkyBlue;
             link.Bounds = new Rectangle(24, 90, 520, 40);
-            link.LinkClicked += (s, e) => Process.Start(link.Text);
+            // The desktop's opener gets the address (Mono's shell execute does not reach xdg-open).
+            link.LinkClicked += (s, e) => Process.Start("xdg-open", "\"" + link.Text + "\"");
             buttonBack.Text = "Back to the course";
             buttonBack.Bounds = new Rectangle(24, 160, 180, 36);
             buttonBack.BackColor = Color.FromArgb(46, 139, 87);

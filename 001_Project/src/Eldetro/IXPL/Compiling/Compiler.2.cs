@@ -16,14 +16,12 @@ namespace Eldetro.IXPL.Compiling
         /// </summary>
         public ICCode Compile(string filePath, string optionalActualSourceOverride, bool optimize)
         {
-            // This assignment has no lasting effect, because currentFileName is set back to null a
-            // few lines below, before anything reads it.
+            // The file's name heads the errors found before it is read, such as its being missing.
             currentFileName = filePath;
             // processedFiles starts empty on every call, so files seen by an earlier compilation
             // do not count as already processed in this one.
             processedFiles = new Dictionary<string, object>();
 
-            currentFileName = null;
             currentFilePath = null;
             toplevelFilePath = null;
             // The global namespace is the root scope, and every later scope hangs below it. It has
