@@ -26,6 +26,7 @@ namespace Project.Areas.WebApi.Controllers
             media_result.result = new List<object>(); // 定義しなくても宣言する事が必要
 
             var serviceUrl = WebConfigurationManager.AppSettings["S3ServiceUrl"];
+            var mediaUrl = WebConfigurationManager.AppSettings["MediaUrl"] ?? "http://media-bucket.example/";
             var client = serviceUrl == null
                 ? new AmazonS3Client(awsAccessKey, awsSecretKey, RegionEndpoint.APNortheast1) // 利用する地域ID
                 : new AmazonS3Client(awsAccessKey, awsSecretKey, new AmazonS3Config { ServiceURL = serviceUrl, ForcePathStyle = true });
@@ -51,7 +52,7 @@ namespace Project.Areas.WebApi.Controllers
                 {
                     // The URL reuses only the listed name, so the object is read over plain HTTP
                     // rather than through the S3 client.
-                    path = (WebConfigurationManager.AppSettings["MediaUrl"] ?? "http://media-bucket.example/") + "videos-ocr/" + file.Name;
+                    path = mediaUrl + "videos-ocr/" + file.Name;
 
                     var fileStream = new WebClient();
                     // The whole file is read into memory as one string before searching.
@@ -65,7 +66,7 @@ namespace Project.Areas.WebApi.Controllers
                 }
                 if (search_mode == "emotion")
                 {
-                    path = (WebConfigurationManager.AppSettings["MediaUrl"] ?? "http://media-bucket.example/") + "videos-faceemotion/" + file.Name;
+                    path = mediaUrl + "videos-faceemotion/" + file.Name;
 
                     var fileStream = new WebClient();
                     dynamic text = new StreamReader(fileStream.OpenRead(path)).ReadToEnd();
