@@ -42,10 +42,13 @@ http {
 CONF
 [ "$(id -u)" = 0 ] && sed -i '1i user root;' "$RUN/nginx.conf"
 SMTP_PORT=$(sed -n 's/.*key="SmtpPort" value="\([0-9]*\)".*/\1/p' "$SITE/Web.config")
-mono "$SITE/../../../stubs/SmtpServer/bin/Debug/net48/SmtpServer.exe" "$SMTP_PORT" "$SITE/App_Data/Mail" "$RUN/smtp.pem" > "$RUN/logs/smtp.log" 2>&1 &
+# Mono's mail client offers TLS 1.0 alone, which OpenSSL takes only at security level 0.
+printf 'openssl_conf = c\n[c]\nssl_conf = s\n[s]\nsystem_default = d\n[d]\nCipherString = DEFAULT@SECLEVEL=0\n' > "$RUN/openssl.cnf"
+OPENSSL_CONF="$RUN/openssl.cnf" dotnet "$SITE/../../../stubs/SmtpServer/bin/Debug/net10.0/LocalSmtp.dll" "$SMTP_PORT" "$SITE/App_Data/Mail" "$RUN/smtp.pem" > "$RUN/logs/smtp.log" 2>&1 &
 SMTP=$!
 S3_PORT=$(sed -n 's/.*key="S3ServiceUrl" value="http:\/\/127.0.0.1:\([0-9]*\)".*/\1/p' "$SITE/Web.config")
-mono "$SITE/../../../stubs/S3Server/bin/Debug/net48/S3Server.exe" "$S3_PORT" "$SITE/../../../stubs/S3Server/buckets" > "$RUN/logs/s3.log" 2>&1 &
+[ -d "$SITE/../../../stubs/S3Server/node_modules" ] || npm ci --silent --prefix "$SITE/../../../stubs/S3Server"
+node "$SITE/../../../stubs/S3Server/s3server.js" "$S3_PORT" "$SITE/../../../stubs/S3Server/buckets" > "$RUN/logs/s3.log" 2>&1 &
 S3=$!
 while [ ! -s "$RUN/smtp.pem" ] && kill -0 $SMTP 2>/dev/null; do sleep 0.1; done
 export XDG_CONFIG_HOME="$RUN/config"

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Net.Http;
 using Xunit;
 
 namespace Web.Tests
@@ -129,7 +130,7 @@ namespace Web.Tests
         private static string mailTo(string address)
         {
             string folder = Pages.SiteFile("App_Data/Mail");
-            return Directory.GetFiles(folder).OrderBy(file => file).Select(File.ReadAllText).Last(mail => mail.StartsWith("X-Recipients: " + address + "\r\n"));
+            return Directory.GetFiles(folder).OrderBy(file => file).Select(File.ReadAllText).Last(mail => mail.Contains("\r\nTo: " + address + "\r\n"));
         }
 
         [Fact]
@@ -146,7 +147,9 @@ namespace Web.Tests
             Assert.Contains("Invalid WheelerID or Password!", Pages.Post(browser, "Forms/SignIn", "wid", wid, "password", "wrong").Content.ReadAsStringAsync().Result);
             Assert.Equal("/Home", Pages.Location(Pages.Post(browser, "Forms/SignIn", "wid", wid, "password", "secret")));
             Assert.Contains("Log out</a> Ali Khan", Pages.Get(browser, "Forms/SignIn"));
-            Assert.Equal("/Forms/SignIn", Pages.Location(browser.GetAsync("Forms/LogOut").Result));
+            var logOut = new HttpRequestMessage(HttpMethod.Get, "Forms/LogOut");
+            logOut.Headers.Referrer = new Uri(browser.BaseAddress, "Forms/SignIn");
+            Assert.Equal(logOut.Headers.Referrer.ToString(), Pages.Location(browser.SendAsync(logOut).Result));
             Assert.DoesNotContain("Ali Khan", Pages.Get(browser, "Forms/SignIn"));
         }
 

@@ -110,7 +110,12 @@ namespace Web.Tests
             var acme = employer(Pages.Unique("acme"));
             string title = Pages.Unique("Developer");
             string id = post(acme, title, "1", "Lahore", "900");
-            Assert.Contains(">" + title + "</a>", Pages.Get(pete, "ui/Client/getAllNotification"));
+            string marketing = Pages.Unique("Marketer");
+            post(acme, marketing, "2", "Karachi", "500");
+            post(acme, Pages.Unique("Tester"), "1", "Lahore", "700");
+            string notifications = Pages.Get(pete, "ui/Client/getAllNotification");
+            Assert.Equal(2, notifications.Split(new[] { ">" + title + "</a>" }, System.StringSplitOptions.None).Length);
+            Assert.DoesNotContain(marketing, notifications);
 
             Assert.Equal("/ui/Home/allJobList", Pages.Location(pete.GetAsync("ui/Client/ApplyFor/" + id).Result));
             Assert.Equal(1L, Pages.Scalar(database, "SELECT COUNT(*) FROM JobApplicants WHERE Jid = @p0", long.Parse(id)));

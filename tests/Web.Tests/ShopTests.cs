@@ -136,7 +136,7 @@ namespace Web.Tests
             Pages.Post(browser, "Category/SignUp", "FirstName", "Bea", "LastName", "Buyer", "Email", email, "Password", "pw");
             Pages.Get(browser, "Category/SignIn?ref=" + diamond);
             Assert.Equal("/Category/Order", Pages.Location(Pages.Post(browser, "Category/SignIn", "Email", email, "Password", "pw")));
-            Assert.Contains("/images/diamond-ring.jpg", Pages.Get(browser, "Category/Order"));
+            Assert.Contains("name=\"mreference\" value=\"" + diamond + "\"", Pages.Get(browser, "Category/Order"));
             Assert.Contains("Please provide a valid address", Pages.Post(browser, "Category/Order", "mreference", diamond.ToString(), "Description", "Bea", "qty", "3").Content.ReadAsStringAsync().Result);
             Assert.Equal("/Category/Receipt", Pages.Location(Pages.Post(browser, "Category/Order", "mreference", diamond.ToString(), "Description", "Bea", "Address", "1 Main St", "qty", "3")));
             string receipt = Pages.Get(browser, "Category/Receipt");

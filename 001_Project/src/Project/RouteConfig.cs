@@ -1,6 +1,5 @@
 using System.Web.Mvc;
 using System.Web.Routing;
-using AttributeRouting.Web.Mvc;
 
 namespace Project
 {
@@ -9,7 +8,7 @@ namespace Project
         public static void RegisterRoutes(RouteCollection routes)
         {
             routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
-            routes.MapAttributeRoutes();
+            routes.MapMvcAttributeRoutes();
             // "/" is the WebApi area's (its RouteAttribute), so links to Home/Index read "/Home".
             routes.MapRoute(
                 name: "Default",

@@ -54,6 +54,6 @@ CREATE TABLE [Users] (
 -- Seed rows: the pages whose visits are counted, and computers of each make.
 INSERT INTO [pages] ([pages], [visits], [revenue]) VALUES ('Dell', 0, 0), ('HP', 0, 0), ('DInfo', 0, 0), ('HInfo', 0, 0);
 INSERT INTO [Data] ([Model], [Price], [Ram], [HD], [Status], [Image_path], [Category]) VALUES
-    ('Inspiron 15', '650', '8 GB', '1 TB', 'In stock', '/images/inspiron-15.jpg', 'Dell'),
-    ('XPS 13', '1200', '16 GB', '512 GB SSD', 'In stock', '/images/xps-13.jpg', 'Dell'),
-    ('Pavilion 14', '600', '8 GB', '256 GB SSD', 'In stock', '/images/pavilion-14.jpg', 'HP');
+    ('Inspiron 15', '650', '8 GB', '1 TB', 'In stock', '/images/blank.png', 'Dell'),
+    ('XPS 13', '1200', '16 GB', '512 GB SSD', 'In stock', '/images/blank.png', 'Dell'),
+    ('Pavilion 14', '600', '8 GB', '256 GB SSD', 'In stock', '/images/blank.png', 'HP');

@@ -168,4 +168,4 @@ CREATE TABLE [Users] (
 INSERT INTO [Menus] ([MId], [MTitle]) VALUES (1, 'Desserts');
 INSERT INTO [SubMenus] ([SmId], [SmTitle], [mId]) VALUES (1, 'Chocolate cake', 1);
 INSERT INTO [Recipes] ([RTitle], [Ingredients], [Description], [SubMenuId]) VALUES ('Chocolate cake', 'Flour, sugar, cocoa, eggs, butter', 'Mix everything and bake for 40 minutes.', 1);
-INSERT INTO [Users] ([Name], [Email], [Password], [Category], [Profile]) VALUES ('Admin', 'admin@example.org', 'admin1', 'Admin', 'default.jpg');
+INSERT INTO [Users] ([Name], [Email], [Password], [Category], [Profile]) VALUES ('Admin', 'admin@example.org', 'admin1', 'Admin', 'blank.png');

@@ -154,16 +154,16 @@ CREATE TABLE [users] (
 -- Seed rows: two categories, with eleven laptops (two pages) and two phones.
 INSERT INTO [Categories] ([Id], [category1]) VALUES (1, 'Laptops'), (2, 'Phones');
 INSERT INTO [Products] ([Name], [Price], [Description], [Image], [Category], [cName]) VALUES
-    ('Aspire 3', 400, 'A laptop.', '/images/laptop-1.jpg', 'Laptops', 'Laptops'),
-    ('Aspire 5', 550, 'A laptop.', '/images/laptop-2.jpg', 'Laptops', 'Laptops'),
-    ('Inspiron 15', 650, 'A laptop.', '/images/laptop-3.jpg', 'Laptops', 'Laptops'),
-    ('XPS 13', 1200, 'A laptop.', '/images/laptop-4.jpg', 'Laptops', 'Laptops'),
-    ('Pavilion 14', 600, 'A laptop.', '/images/laptop-5.jpg', 'Laptops', 'Laptops'),
-    ('Envy 13', 900, 'A laptop.', '/images/laptop-6.jpg', 'Laptops', 'Laptops'),
-    ('ThinkPad E14', 700, 'A laptop.', '/images/laptop-7.jpg', 'Laptops', 'Laptops'),
-    ('ThinkPad X1', 1500, 'A laptop.', '/images/laptop-8.jpg', 'Laptops', 'Laptops'),
-    ('IdeaPad 3', 450, 'A laptop.', '/images/laptop-9.jpg', 'Laptops', 'Laptops'),
-    ('MacBook Air', 1000, 'A laptop.', '/images/laptop-10.jpg', 'Laptops', 'Laptops'),
-    ('MacBook Pro', 2000, 'A laptop.', '/images/laptop-11.jpg', 'Laptops', 'Laptops'),
-    ('Galaxy S10', 700, 'A phone.', '/images/phone-1.jpg', 'Phones', 'Phones'),
-    ('iPhone XR', 750, 'A phone.', '/images/phone-2.jpg', 'Phones', 'Phones');
+    ('Aspire 3', 400, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('Aspire 5', 550, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('Inspiron 15', 650, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('XPS 13', 1200, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('Pavilion 14', 600, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('Envy 13', 900, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('ThinkPad E14', 700, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('ThinkPad X1', 1500, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('IdeaPad 3', 450, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('MacBook Air', 1000, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('MacBook Pro', 2000, 'A laptop.', '/images/blank.png', 'Laptops', 'Laptops'),
+    ('Galaxy S10', 700, 'A phone.', '/images/blank.png', 'Phones', 'Phones'),
+    ('iPhone XR', 750, 'A phone.', '/images/blank.png', 'Phones', 'Phones');

@@ -37,7 +37,7 @@ CREATE TABLE [Users] (
 );
 -- Seed rows: phones to search, filter and keep as favourites.
 INSERT INTO [Mobiles] ([Name], [Brand], [OS], [Processor], [Color], [Image], [RAM], [InternalMemory], [Camera], [Price], [ScreenSize], [IsBluetooth], [IsWifi], [IsDualSim]) VALUES
-    ('Galaxy S10', 'Samsung', 'Android', 'Exynos 9820', 'Black', 'galaxy-s10.jpg', '8 GB', '128 GB', 16, 700, 6.1, 'yes', 'yes', 'yes'),
-    ('Galaxy A10', 'Samsung', 'Android', 'Exynos 7884', 'Blue', 'galaxy-a10.jpg', '2 GB', '32 GB', 13, 150, 6.2, 'yes', 'yes', 'yes'),
-    ('iPhone XR', 'Apple', 'iOS', 'A12 Bionic', 'White', 'iphone-xr.jpg', '3 GB', '64 GB', 12, 750, 6.1, 'yes', 'yes', 'no'),
-    ('Nokia 8.1', 'Nokia', 'Android', 'Snapdragon 710', 'Silver', 'nokia-8-1.jpg', '4 GB', '64 GB', 12, 350, 6.18, 'yes', 'yes', 'yes');
+    ('Galaxy S10', 'Samsung', 'Android', 'Exynos 9820', 'Black', 'blank.png', '8 GB', '128 GB', 16, 700, 6.1, 'yes', 'yes', 'yes'),
+    ('Galaxy A10', 'Samsung', 'Android', 'Exynos 7884', 'Blue', 'blank.png', '2 GB', '32 GB', 13, 150, 6.2, 'yes', 'yes', 'yes'),
+    ('iPhone XR', 'Apple', 'iOS', 'A12 Bionic', 'White', 'blank.png', '3 GB', '64 GB', 12, 750, 6.1, 'yes', 'yes', 'no'),
+    ('Nokia 8.1', 'Nokia', 'Android', 'Snapdragon 710', 'Silver', 'blank.png', '4 GB', '64 GB', 12, 350, 6.18, 'yes', 'yes', 'yes');

@@ -261,7 +261,7 @@ CREATE TABLE [Wheelers] (
 );
 -- Seed rows for the electronics shop: catalogue items, a new tablet among the products, and a user.
 INSERT INTO [Items] ([Title], [Description], [Image], [Price]) VALUES
-    ('Canon EOS 200D', 'Camera', 'eos-200d.jpg', 550), ('Dell XPS 13', 'Laptop', 'xps-13.jpg', 1200), ('Galaxy Tab S6', 'Tablet', 'tab-s6.jpg', 650);
+    ('Canon EOS 200D', 'Camera', 'blank.png', 550), ('Dell XPS 13', 'Laptop', 'blank.png', 1200), ('Galaxy Tab S6', 'Tablet', 'blank.png', 650);
 INSERT INTO [Products] ([Name], [Price], [Description], [Image], [Category]) VALUES
-    ('Galaxy Tab S6', 650, 'new', 'tab-s6.jpg', 'Tablet'), ('iPad 2017', 300, 'used', 'ipad-2017.jpg', 'Tablet');
+    ('Galaxy Tab S6', 650, 'new', 'blank.png', 'Tablet'), ('iPad 2017', 300, 'used', 'blank.png', 'Tablet');
 INSERT INTO [Users] ([Email], [Password]) VALUES ('buyer@example.org', 'buy1');

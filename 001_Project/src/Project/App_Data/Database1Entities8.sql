@@ -57,5 +57,5 @@ CREATE TABLE [Registers] (
 -- Seed rows: the jewellery categories (AllProducts.Pid) and a piece of each kind.
 INSERT INTO [Products] ([Id], [Name], [Price]) VALUES (1, 'Rings', 0), (2, 'Pendants', 0), (3, 'Bracelets', 0), (4, 'Earrings', 0);
 INSERT INTO [AllProducts] ([Pid], [Name], [Price], [Image]) VALUES
-    (1, 'Gold ring', 300, 'gold-ring.jpg'), (1, 'Diamond ring', 900, 'diamond-ring.jpg'),
-    (2, 'Silver pendant', 120, 'silver-pendant.jpg'), (3, 'Pearl bracelet', 200, 'pearl-bracelet.jpg');
+    (1, 'Gold ring', 300, 'blank.png'), (1, 'Diamond ring', 900, 'blank.png'),
+    (2, 'Silver pendant', 120, 'blank.png'), (3, 'Pearl bracelet', 200, 'blank.png');

@@ -41,7 +41,7 @@ namespace Project.Controllers
         public ActionResult LogOut()
         {
             Session["Wheelername"] = null;
-            return Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : Url.Action("SignIn"));
+            return Redirect(Request.UrlReferrer.ToString());
         }
         public ActionResult SignUp()
         {

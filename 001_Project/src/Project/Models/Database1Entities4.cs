@@ -14,10 +14,6 @@ namespace Project.Models
         {
         }
     
-        /// <summary>
-        /// Throws so the model always comes from the designer mapping in the connection string;
-        /// code-first building is refused.
-        /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
         }

@@ -15,8 +15,6 @@ namespace project.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            // EF calls this only when building a model from code; throwing keeps the context bound
-            // to the mapping in its named connection string.
         }
     
         public DbSet<Booking> Bookings { get; set; }

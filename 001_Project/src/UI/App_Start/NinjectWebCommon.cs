@@ -29,8 +29,6 @@ namespace UI.App_Start
             var kernel = new StandardKernel();
             kernel.Bind<IAdmin>().To<EmployerRepository>();
             kernel.Bind<IHome>().To<HomeRepository>();
-            kernel.Bind<ClientRepository>().To<ClientRepository>();
-            kernel.Bind<webAdminRepository>().To<webAdminRepository>();
             return kernel;
         }
     }

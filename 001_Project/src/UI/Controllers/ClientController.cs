@@ -32,6 +32,7 @@ namespace UI.Controllers
         {
             ViewBag.jobs = clientIn.getAllJobs();
             ViewBag.emplyer = clientIn.getAllEmployer();
+            ViewBag.category = clientIn.getClient((int)Session["id"]).InterestCat;
             return View(clientIn.getAllNotify((int)Session["id"]));
         }
         public ActionResult ApplyFor(int id)
