@@ -426,7 +426,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
  new TypeMaterialProperty("UNIQUAC Volume Parameter",50,"EMPTY_UOM",389), 
  new TypeMaterialProperty("UNIQUAC Area Parameter",50,"EMPTY_UOM",390), 
  new TypeMaterialProperty("Liquid Molar Volume at TB",50,"MOLAR_VOLUME_UOM",391), 
- new TypeMaterialProperty("Difference Between Liquid And Solid Heat Capacity at the Triple Point",50,"MOLAR_VOLUME_UOM",392), 
+ new TypeMaterialProperty("Difference Between Liquid And Solid Heat Capacity at the Triple Point",50,"HEAT_CAPACITY_UOM",392), 
  new TypeMaterialProperty("Aniline Point",50,"EMPTY_UOM",393), 
  new TypeMaterialProperty("Research Octane Number",50,"EMPTY_UOM",394), 
  new TypeMaterialProperty("Motor Octane Number",50,"EMPTY_UOM",395), 
