@@ -210,7 +210,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
 
         private void LoadAllProperties(Equipment equipment, SortedDictionary<long, TypeEquipmentProperty> sdType)
         {
-            if (equipment == null)
+            if (equipment == null || equipmentWithAllProperties.Contains(equipment.EquipmentID))
                 return;
 
             IComponent component = m_DataBankInterface.MoveTo(user_component_id, Convert.ToInt32(equipment.EquipmentID));
@@ -324,7 +324,8 @@ namespace BelneLia.BatchPlus.ApplicationABPD
                 }
                 else if (EquipmentDataManager.IsActualCommonProperty(property.PropertyID))
                 {
-                    equipment.Properties[property.PropertyID].Value = property.PropertyValue.ToString();
+                    if (property.PropertyValue != null)
+                        equipment.Properties[property.PropertyID].Value = property.PropertyValue.ToString();
                 }
                 else if (EquipmentDataManager.IsBPProperty(property.PropertyID))
                 {
