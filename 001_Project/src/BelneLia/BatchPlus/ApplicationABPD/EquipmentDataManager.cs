@@ -786,10 +786,9 @@ namespace BelneLia.BatchPlus.ApplicationABPD
                 string plant = string.Format("{0} = {1}", "PlantID", plantID);
                 string commonEqID = string.Format("{0}.{1}", "ActualEquipmentCommon", "ActualEquipmentID");
                 string propEqID = string.Format("{0}.{1}", "ActualEquipmentProperty", "ActualEquipmentID");
-                // Putting the plant filter in the join condition instead of a WHERE clause limits
-                // only which properties are joined. Common rows from every plant are still
-                // returned.
-                string sql = string.Format("select {0} AS {1}, {2}, {3}, {4}, {5}, {6}, {7} from {8} left join {9} on ( {10} = {11} and ( {12} and ({13} or {14})))",
+                // The plant filter sits in the WHERE clause, so only common rows of the requested
+                // plant are returned.
+                string sql = string.Format("select {0} AS {1}, {2}, {3}, {4}, {5}, {6}, {7} from {8} left join {9} on ( {10} = {11} and ({13} or {14})) where {12}",
                     commonEqID, "ActualEquipmentID", "BPTag", "EquipmentClassID", "EquipmentPropertyID", "DoubleValue", "ValueUOM", "TextValue",
                     "ActualEquipmentCommon",
                     "ActualEquipmentProperty",
