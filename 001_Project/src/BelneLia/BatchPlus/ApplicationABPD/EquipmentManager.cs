@@ -429,6 +429,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
                 else if (kvp.Value.Status == PersistenceStatus.DMSTATUS_REMOVE)
                 {
                     removeList.Add(kvp.Value);
+                    removeKeyList.Add(kvp.Key);
                 }
                 else if (kvp.Value.Status == PersistenceStatus.DMSTATUS_EDIT)
                 {
@@ -458,6 +459,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             foreach (long kvp in removeKeyList)
             {
                 m_sdProjectPlants.Remove(kvp);
+                m_sdPlants.Remove(kvp);
             }
 
             // Resetting every entry means a later submit does not write the same rows again.
