@@ -537,19 +537,19 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             // must run before the removals below, while the removed materials are still in memory.
             mdmData.ImportMaterial(removeMaterialList, importList, replaceList, addCustomTypeList, false);
 
-            foreach (MaterialBase mb in removeMaterialList)
+            foreach (MaterialBase mb in removeMaterialList ?? new List<MaterialBase>())
             {
                 this.m_sdMaterialSet.Remove(mb.MaterialID);
             }
 
             // After the database write, every imported or replacing material and its properties
             // count as Unchanged.
-            foreach (MaterialReplace mr in replaceList)
+            foreach (MaterialReplace mr in replaceList ?? new List<MaterialReplace>())
             {
                 ResetMaterialStatus(mr.SourceMaterial);
             }
 
-            foreach (MaterialImport mi in importList)
+            foreach (MaterialImport mi in importList ?? new List<MaterialImport>())
             {
                 ResetMaterialStatus(mi.SourceMaterial);
             }
@@ -1232,10 +1232,10 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             {
                 try
                 {
-                    // FileMode.Truncate needs an existing file. A missing file raises an
-                    // IOException, which is reported. After that the path is still saved and the
+                    // FileMode.Create makes a missing file and empties an existing one. An
+                    // IOException is reported. After that the path is still saved and the
                     // method returns true.
-                    using (FileStream fs = File.Open(strPath, FileMode.Truncate, FileAccess.Write))
+                    using (FileStream fs = File.Open(strPath, FileMode.Create, FileAccess.Write))
                     {
                         using (StreamWriter sw = new StreamWriter(fs))
                         {
@@ -1904,7 +1904,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
                 {
                     NameIDDictionary = GetMaterialList(phaseID, lsExpectMatType, lsExpectPhase, findInList);
                 }
-                else
+                else if (NameIDDictionary == null)
                 {
                     NameIDDictionary = GetMaterailList(lsExpectMatType);
                 }
@@ -2042,12 +2042,13 @@ namespace BelneLia.BatchPlus.ApplicationABPD
 
         private void AddMaterialToDynamicList(List<KeyValuePair<string, string>> addPairList)
         {
-            foreach (KeyValuePair<string, SortedDictionary<string, string>> kpairDynamicTable in dynamicList)
+            foreach (KeyValuePair<string, SortedDictionary<string, string>> kpairDynamicTable in dynamicList.ToList())
             {
                 SortedDictionary<string, string> lst = kpairDynamicTable.Value;
+                SortedDictionary<string, string> fresh = BuildDynamicList(kpairDynamicTable.Key);
                 foreach (KeyValuePair<string, string> kp in addPairList)
                 {
-                    if (!lst.ContainsKey(kp.Key))
+                    if (!lst.ContainsKey(kp.Key) && fresh.ContainsKey(kp.Key))
                     {
                         lst.Add(kp.Key, kp.Value);
                     }
@@ -2057,17 +2058,36 @@ namespace BelneLia.BatchPlus.ApplicationABPD
 
         private void UpdateMaterialInDynamicList(List<KeyValuePair<string, string>> updatedPairList)
         {
-            foreach (KeyValuePair<string, SortedDictionary<string, string>> kpairDynamicTable in dynamicList)
+            foreach (KeyValuePair<string, SortedDictionary<string, string>> kpairDynamicTable in dynamicList.ToList())
             {
                 SortedDictionary<string, string> lst = kpairDynamicTable.Value;
+                SortedDictionary<string, string> fresh = BuildDynamicList(kpairDynamicTable.Key);
                 foreach (KeyValuePair<string, string> kp in updatedPairList)
                 {
+                    foreach (string oldName in lst.Where(p => p.Value == kp.Value && p.Key != kp.Key).Select(p => p.Key).ToList())
+                    {
+                        lst.Remove(oldName);
+                    }
+
                     if (lst.ContainsKey(kp.Key))
                     {
                         lst[kp.Key] = kp.Value;
                     }
+                    else if (fresh.ContainsKey(kp.Key))
+                    {
+                        lst.Add(kp.Key, kp.Value);
+                    }
                 }
             }
+        }
+
+        private SortedDictionary<string, string> BuildDynamicList(string filter)
+        {
+            SortedDictionary<string, string> cached = dynamicList[filter];
+            dynamicList.Remove(filter);
+            SortedDictionary<string, string> fresh = GetMaterialList(filter) ?? new SortedDictionary<string, string>(SortHelper.StringComparer);
+            dynamicList[filter] = cached;
+            return fresh;
         }
 
         /// <summary>
