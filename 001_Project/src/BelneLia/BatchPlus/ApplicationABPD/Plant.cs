@@ -743,10 +743,12 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             if (lstToUpdate.Count > 0)
             {
                 eqDataManager.UpdateEquipments(lstToUpdate);
+                RemoveFromFilteredList(lstToUpdate.ConvertAll(e => e.EquipmentID));
                 lstNeedPutIntoFilterList.AddRange(lstToUpdate);
             }
             //add or update equipment
-            PutIntoFilteredList(lstNeedPutIntoFilterList);
+            if (m_filteredList.Count > 0)
+                PutIntoFilteredList(lstNeedPutIntoFilterList);
 
             // Replacements are written after the plain inserts and deletes. The staged replace
             // list is still intact at this point and is cleared only at the end.
@@ -870,6 +872,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
                 if ((m_sdEquipment.TryGetValue(eqID, out eq)) && (eq != null))
                     AddReloadIDToList(eq, equipmentIDList);
             }
+            equipmentIDList.RemoveAll(loadedEquipmentList.Contains);
             
             EquipmentDataManager eqDataManager = EquipmentDataManager.GetEquipmentDataManagerSingleton();
             eqDataManager.DBPath = m_eqmManager.Project.Locations.FullPathEquipment;
@@ -888,7 +891,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
         {
             if (equipment == null || toList == null)
                 return;
-            if (!toList.Contains(equipment.EquipmentID) && !loadedEquipmentList.Contains(equipment.EquipmentID))
+            if (!toList.Contains(equipment.EquipmentID))
                 toList.Add(equipment.EquipmentID);
             List<Equipment>[] eqList = new List<Equipment>[]{equipment.AssociatedEquipment,equipment.EquipmentInPool};
             foreach (List<Equipment> eqSubList in eqList)
@@ -1017,12 +1020,15 @@ namespace BelneLia.BatchPlus.ApplicationABPD
         /// <returns>true if the area is used by a specific measurement equipment, false otherwise</returns>
         public bool IsAreaInUsed(long id)
         {
-            // Reads property 424 by indexer on every loaded item, so an item without that property
-            // throws instead of being skipped.
+            // Reads property 424 on every loaded item. An item without that property, or with an
+            // empty value, is skipped.
             foreach (var ep in m_sdEquipment)
             {
-                object val = ep.Value.Properties[424L].Value;
-                if (null != val && Convert.ToInt64(val) == id)
+                EquipmentProperty prop = null;
+                if (!ep.Value.Properties.TryGetValue(424L, out prop) || prop == null)
+                    continue;
+                object val = prop.Value;
+                if (null != val && val.ToString().Length > 0 && Convert.ToInt64(val) == id)
                 {
                     return true;
                 }
@@ -1040,7 +1046,10 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             // Same pattern with property 426.
             foreach (var ep in m_sdEquipment)
             {
-                object val = ep.Value.Properties[426L].Value;
+                EquipmentProperty prop = null;
+                if (!ep.Value.Properties.TryGetValue(426L, out prop) || prop == null)
+                    continue;
+                object val = prop.Value;
                 if (null != val && Convert.ToInt64(val) == id)
                 {
                     return true;
@@ -1059,7 +1068,10 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             // Same pattern with property 425.
             foreach (var ep in m_sdEquipment)
             {
-                object val = ep.Value.Properties[425L].Value;
+                EquipmentProperty prop = null;
+                if (!ep.Value.Properties.TryGetValue(425L, out prop) || prop == null)
+                    continue;
+                object val = prop.Value;
                 if (null != val && Convert.ToInt64(val) == id)
                 {
                     return true;
