@@ -297,10 +297,9 @@ namespace BelneLia.BatchPlus.ApplicationABPD
 					continue;
 				}
 
-				// GetString throws on a DBNull name, label or value, and that exception is not an
-				// OleDbException, so the callers' catch blocks do not handle it.
-				string operationName = reader.GetString(operationNameIndex);
-				string operationLabel = reader.GetString(operationLabelIndex);
+				// A DBNull name, label or value is read as null.
+				string operationName = reader.IsDBNull(operationNameIndex) ? null : reader.GetString(operationNameIndex);
+				string operationLabel = reader.IsDBNull(operationLabelIndex) ? null : reader.GetString(operationLabelIndex);
 
 				SQLHelper.GetValue(reader, groupTypeIndex, ref tempObj);
 				int groupType;
@@ -323,7 +322,7 @@ namespace BelneLia.BatchPlus.ApplicationABPD
 					continue;
 				}
 
-				string fieldValue = reader.GetString(stringValueIndex);
+				string fieldValue = reader.IsDBNull(stringValueIndex) ? null : reader.GetString(stringValueIndex);
 
 				StreamInformation info = new StreamInformation(operationID, operationName, operationLabel
 					, groupType, groupIndex, fieldTypeID, fieldValue);
