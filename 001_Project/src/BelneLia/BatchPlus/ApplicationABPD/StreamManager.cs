@@ -137,6 +137,8 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             StreamInformation streamInformation = FindStreamInformatin(fromName, false);
             if (streamInformation == null || String.IsNullOrEmpty(fromName) || String.IsNullOrEmpty(toName))
                 return false;
+            if (String.Compare(fromName, toName, true) != 0 && Exists(toName))
+                return false;
 
             // In the unmanaged runtime, the name change is first sent through the callback. The
             // local entry is renamed only if that call succeeds, and otherwise the error is
