@@ -54,9 +54,9 @@ namespace BelneLia.BatchPlus.ApplicationABPD
             SortedDictionary<long, MaterialBase> materials = new SortedDictionary<long, MaterialBase>();
 
             #region initilize interested Properties
-            // Restrict the store to the four header properties so listing components does not pull
-            // every property.
-            int[] iPropsFilter = { COMPONENT_NAME_ID, COMPONENT_ID, COMPONENT_TYPE_ID, TIMESTAMP_ID };
+            // Restrict the store to the four header properties and the composition so listing
+            // components does not pull every property.
+            int[] iPropsFilter = { COMPONENT_NAME_ID, COMPONENT_ID, COMPONENT_TYPE_ID, TIMESTAMP_ID, COMPOSITION_ID };
             DataBank.SelectProperties(iPropsFilter);
             #endregion
 
