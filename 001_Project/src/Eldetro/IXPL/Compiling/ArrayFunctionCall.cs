@@ -74,6 +74,14 @@ namespace Eldetro.IXPL.Compiling
 					return true;
 				}
 
+				foreach (IAssignmentExpression a in Arguments)
+				{
+					if (a.OptScanHasSideEffects())
+					{
+						return true;
+					}
+				}
+
 				// These functions count as side-effecting whatever their operands are; any other
 				// function has none of its own.
 				switch (FType)
