@@ -48,8 +48,9 @@ namespace Eldetro.IXPL.Compiling
         }
         /// <summary>
         /// Operands are walked from last to first. Once a nonzero literal is seen, every operand to
-        /// its right is dropped and operands to its left are dropped unless they have side effects,
-        /// since the result is fixed at 1.
+        /// its right is dropped and operands to its left are dropped unless they have side effects
+        /// or are nonzero literals themselves (which cut off what follows them in turn), since the
+        /// result is fixed at 1.
         /// </summary>
         public override IAssignmentExpression OptConstMathOpt2(ref bool changed)
         {
@@ -63,7 +64,7 @@ namespace Eldetro.IXPL.Compiling
                     As[i] = (IBoolXORExpression)((EnclosedExpression)As[i]).A;
                     changed = true;
                 }
-                if (clearing && !As[i].OptScanHasSideEffects())
+                if (clearing && !As[i].OptScanHasSideEffects() && !(As[i] is IntLiteral && ((IntLiteral)As[i]).Value != 0))
                 {
                     As.RemoveAt(i);
                     changed = true;
@@ -234,7 +235,7 @@ namespace Eldetro.IXPL.Compiling
         /// <summary>
         /// Mirrors BoolOrExpression with the roles of 0 and 1 swapped. A zero literal fixes the
         /// result at 0; operands to its right are dropped, and operands to its left are dropped
-        /// unless they have side effects.
+        /// unless they have side effects or are zero literals themselves.
         /// </summary>
         public override IAssignmentExpression OptConstMathOpt2(ref bool changed)
         {
@@ -248,7 +249,7 @@ namespace Eldetro.IXPL.Compiling
                     As[i] = (IOrExpression)((EnclosedExpression)As[i]).A;
                     changed = true;
                 }
-                if (clearing && !As[i].OptScanHasSideEffects())
+                if (clearing && !As[i].OptScanHasSideEffects() && !(As[i] is IntLiteral && ((IntLiteral)As[i]).Value == 0))
                 {
                     As.RemoveAt(i);
                     changed = true;
