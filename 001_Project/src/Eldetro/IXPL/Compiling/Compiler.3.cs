@@ -459,7 +459,7 @@ namespace Eldetro.IXPL.Compiling
 
             // The start index depends on whether the tuple opens directly with "(" or has a
             // leading token first.
-            for (int i = _[0].Type == NodeType.Tok_LPar ? 1 : 2; i != _.Length; i += 2)
+            for (int i = _[0].Type == NodeType.Tok_LPar ? 1 : 2; i < _.Length - 1; i += 2)
             {
                 bool tupleMemberIsRef = _[i + 1].Type == NodeType.Tok_And;
                 types.Add(processType((RuleInstance)_[i], tupleMemberIsRef));
