@@ -266,7 +266,7 @@ namespace Eldetro.IXPL.Runtime
 		
 		public override void AssignValueFrom(StackElement other)
 		{
-			var ov = ((SE_Array)other).Value;
+			var ov = ((SE_Array)other).Value.ToArray();
 			// The list object itself is kept and refilled, so anything holding this list sees the
 			// new contents. The elements are shared with other, not cloned.
 			Value.Clear();
