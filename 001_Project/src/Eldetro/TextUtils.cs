@@ -122,6 +122,8 @@ namespace Eldetro
 				
 				// find next end or end-of-string
 				while(i != s.Length && s[i++] != '}');
+				if(s[i - 1] != '}')
+					break; // unclosed placeholder is kept as plain text
 				
 				// i is one past the '}'. For "x${ab}y", p = 1 and i = 6, so the name is
 				// Substring(3, 2) = "ab".
