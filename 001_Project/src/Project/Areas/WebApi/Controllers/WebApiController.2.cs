@@ -51,6 +51,7 @@ namespace Project.Areas.WebApi.Controllers
 
                                 for (var k = 0; k < media_result["fragments"][i]["events"][j].Count; k++)
                                 {
+                                    emotValue = "";
                                     // The checks run in a fixed order and each one overwrites
                                     // emotValue, so if several emotions equal 1, the last one wins
                                     // (happiness over surprise, and so on).
@@ -94,8 +95,8 @@ namespace Project.Areas.WebApi.Controllers
                                         // Fragment times are in timescale ticks. For example,
                                         // start 90000, duration 60000 and timescale 30000 give 3 s
                                         // to 5 s.
-                                        double start = (media_result["fragments"][i].start / media_result["timescale"]);
-                                        double end = ((media_result["fragments"][i].duration + media_result["fragments"][i].start) / media_result["timescale"]);
+                                        double start = ((double)media_result["fragments"][i].start / (double)media_result["timescale"]);
+                                        double end = (((double)media_result["fragments"][i].duration + (double)media_result["fragments"][i].start) / (double)media_result["timescale"]);
                                         // The start is rounded down and the end rounded up, so the
                                         // clip always covers the whole fragment. For example, 3.2
                                         // to 4.5 becomes 3 to 5.
