@@ -92,7 +92,7 @@ namespace Web.Tests
         public void OcrSearchFindsTheSceneOfThePhrase()
         {
             var browser = web.Browser();
-            Assert.Equal("{\"result\":[[{\"file_name\":\"lecture\",\"start\":5,\"end\":8,\"url\":\"http://media.example/videos/lecture.ogv#t=5,8\"}]]}",
+            Assert.Equal("{\"result\":[[{\"file_name\":\"lecture\",\"start\":5,\"end\":9,\"url\":\"http://media.example/videos/lecture.ogv#t=5,9\"}]]}",
                 Pages.Get(browser, "ocr?search_pattern=Quicksort"));
             Assert.Contains("\"file_name\":\"keynote\",\"start\":2,\"end\":3", Pages.Get(browser, "ocr?search_pattern=bucket"));
             Assert.Equal("{\"result\":[]}", Pages.Get(browser, "ocr?search_pattern=nowhere"));
@@ -104,7 +104,7 @@ namespace Web.Tests
             var browser = web.Browser();
             Assert.Equal("{\"result\":[[{\"file_name\":\"interview\",\"start\":3,\"end\":5,\"url\":\"http://video-storage.example/videos/interview.ogv#t=3,5\"}],[]]}",
                 Pages.Get(browser, "emotion?search_pattern=sadness"));
-            Assert.Contains("\"file_name\":\"keynote\",\"start\":2,\"end\":3", Pages.Get(browser, "emotion?search_pattern=happiness"));
+            Assert.Contains("\"file_name\":\"keynote\",\"start\":2,\"end\":4", Pages.Get(browser, "emotion?search_pattern=happiness"));
             Assert.Equal("{\"result\":[[],[]]}", Pages.Get(browser, "emotion?search_pattern=anger"));
         }
     }

@@ -65,8 +65,8 @@ namespace Project.Areas.WebApi.Controllers
                                     // Times are fragment ticks divided by timescale, e.g. start
                                     // 180000, duration 90000, timescale 90000 gives 2 to 3
                                     // seconds.
-                                    double start = media_result.fragments[i].start / media_result.timescale;
-                                    double end = (media_result.fragments[i].duration + media_result.fragments[i].start) / media_result.timescale;
+                                    double start = (double)media_result.fragments[i].start / (double)media_result.timescale;
+                                    double end = ((double)media_result.fragments[i].duration + (double)media_result.fragments[i].start) / (double)media_result.timescale;
                                     // Only the text before the first dot is kept, so "clip.v2.mp4"
                                     // becomes "clip".
                                     string url = "http://media.example/videos/" + filename.Split('.')[0] + ".ogv#t=" + Math.Floor(start) + "," + Math.Ceiling(end);
