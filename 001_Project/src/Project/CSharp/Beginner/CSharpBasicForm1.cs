@@ -375,6 +375,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
         //MethodCreation For Button Click Event
         private void Button_Click(object sender, EventArgs e)
@@ -619,7 +623,7 @@ Persist Security Info=False;";
             fsinput = new FileStream(input, FileMode.Open, FileAccess.Read);
             // The input is opened for reading twice, here and by ReadAllBytes below. Both are
             // read-only opens that allow shared reading, so they do not block each other.
-            fsoutput = new FileStream(output, FileMode.OpenOrCreate, FileAccess.Write);
+            fsoutput = new FileStream(output, FileMode.Create, FileAccess.Write);
             byte[] hashKey = m.ComputeHash(System.Text.Encoding.ASCII.GetBytes(strHash));
             // The whole file is read here only to size the buffer to the file length. The loop
             // then refills the buffer from fsinput, normally in a single pass.
