@@ -162,6 +162,10 @@ namespace Project.CSharp.Intermidiate
                 connec.Close();
             }
             catch { }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -247,6 +251,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
 
         }
