@@ -57,6 +57,8 @@ namespace Web.Tests
 
             string buyer = Pages.Unique("Bob");
             Assert.Equal("/Acount/Index1", Pages.Location(Pages.Post(browser, "Acount/placeOrder", "total", "1200", "prods", "Canon EOS 200D, Galaxy Tab S6", "uname", buyer, "d1", "2026-12-14", "add", "1 Main St")));
+            Assert.Equal("/Login/login", Pages.Location(browser.GetAsync("Acount/seeAdminOrder").Result));
+            Pages.Post(browser, "Acount/UserLogin", "e", "admin", "p", "admin");
             Assert.Contains("<td>" + buyer + "</td><td>2026-12-14</td><td>Canon EOS 200D, Galaxy Tab S6</td><td>1200</td>", Pages.Get(browser, "Acount/seeAdminOrder"));
             Assert.DoesNotContain("<td>Canon", Pages.Get(browser, "Acount/chekout"));
         }

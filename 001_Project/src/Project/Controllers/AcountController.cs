@@ -39,8 +39,12 @@ namespace Project.Controllers
           Session["abc"] = "abc";
           return View(li);
         }
-        public ViewResult seeAdminOrder()
+        public ActionResult seeAdminOrder()
         {
+            if (Session["admin"] == null)
+            {
+                return RedirectToAction("login", "Login");
+            }
 
             List<Order> s= oi.getOrder("Admin");
 
@@ -110,6 +114,7 @@ namespace Project.Controllers
 
             if (em == "admin" && ps == "admin")
             {
+                Session["admin"] = em;
                 return Redirect("Index"); 
             }
 
