@@ -68,12 +68,18 @@ namespace Project.Controllers.Admin
 
         public ActionResult fileupload()
         {
+            if (Session["fn"] == null) return RedirectToAction("Index");
             if (Request.Files.Count > 0)
             {
                 var f = Request.Files[0];
                 var name = Path.GetFileName(f.FileName);
-                f.SaveAs(Server.MapPath("~/images/" + name));
-                imagepath = "/images/" + name;
+                var ext = Path.GetExtension(name).ToLowerInvariant();
+                if (Array.IndexOf(new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }, ext) >= 0)
+                {
+                    name = Guid.NewGuid().ToString("N") + ext;
+                    f.SaveAs(Server.MapPath("~/images/" + name));
+                    Session["imagepath"] = "/images/" + name;
+                }
 
             }
             return View("AddItem");
@@ -85,7 +91,8 @@ namespace Project.Controllers.Admin
         {
             if (Session["fn"] != null)
             {
-                d.Image_path = imagepath;
+                d.Image_path = Session["imagepath"] as string;
+                Session.Remove("imagepath");
                 ci.insert(d);
                 return RedirectToAction("AIndex");
             }
@@ -147,6 +154,7 @@ namespace Project.Controllers.Admin
 
         public ActionResult DeleteItem(int Id)
         {
+            if (Session["fn"] == null) return RedirectToAction("Index");
             ai.del(Id);
             return RedirectToAction("ViewItem");
         }
