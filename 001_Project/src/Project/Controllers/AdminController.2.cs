@@ -48,6 +48,7 @@ namespace Project.Controllers
                     if (l1.UserName == c.UserName && l1.Password == c.Password)
                     {
                         admincheck = true;
+                        Session["Admin"] = l1.UserName;
                         return RedirectToAction("Menu", "Admin");
                     }
                 }
@@ -68,6 +69,8 @@ namespace Project.Controllers
         [HttpPost]
         public ActionResult add(AllProduct p)
         {
+            if (Session["Admin"] == null)
+                return RedirectToAction("Login", "Admin");
             if (p.Name == null)
             {
                 ModelState.AddModelError("name", "Please provide a valid Name");
@@ -110,6 +113,8 @@ namespace Project.Controllers
         [HttpPost]
         public ActionResult delete(AllProduct p)
         {
+            if (Session["Admin"] == null)
+                return RedirectToAction("Login", "Admin");
             if (p.Name == null)
             {
                 ModelState.AddModelError("name", "Please provide a valid Name");
@@ -136,6 +141,8 @@ namespace Project.Controllers
         [HttpPost]
         public ActionResult Update(AllProduct p)
         {
+            if (Session["Admin"] == null)
+                return RedirectToAction("Login", "Admin");
             bool flag = false;
             if (p.Name == null)
             {
