@@ -29,6 +29,10 @@ namespace PROJECT.Controllers
         }
         public ActionResult ViewCust()
         {
+            if (Session["name"] == null)
+            {
+                return RedirectToAction("Login");
+            }
             return View(mdb.customers.ToList());
         }
       
