@@ -150,6 +150,7 @@ namespace project.Controllers
             }catch(Exception e2)
             {
                 Console.WriteLine(e2.Message);
+                throw;
             }
             
             return View("Students");
@@ -189,6 +190,7 @@ namespace project.Controllers
             catch (Exception e2)
             {
                 Console.WriteLine(e2.Message);
+                throw;
             }
             
             return View("Instructors");
