@@ -30,7 +30,7 @@ namespace PROJECT.Controllers
         public ActionResult EditCat(int id)
         {
             var itestmethod = mdb.categories.First(it => it.Id == id);
-            return View();
+            return View(itestmethod);
         }
         public ActionResult Edit_Cat(category p)
         {
