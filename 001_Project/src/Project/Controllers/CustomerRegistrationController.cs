@@ -65,7 +65,12 @@ namespace Project.Controllers
             {
                 Image im = new Image();
                 HttpPostedFileBase file = Request.Files[i];
-                string fileName = Path.GetFileName(file.FileName);
+                string ext = (Path.GetExtension(file.FileName) ?? "").ToLowerInvariant();
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(ext))
+                {
+                    continue;
+                }
+                string fileName = Guid.NewGuid().ToString("N") + ext;
                 string path = "~/Files/" + fileName;
                 im.Name = "/Files/" + fileName;
                 tm.Images.Add(im);
