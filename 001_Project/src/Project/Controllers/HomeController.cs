@@ -54,10 +54,15 @@ namespace project.Controllers
             string cpass = Request["cpass"];
             u.Gender = Request["Gender"];
             u.UserType = Request["UserType"];
-            for(int i = 0; i < Request.Files.Count; i++)
+            for(int i = 0; i < Request.Files.Count && string.Equals(u.Password, cpass); i++)
             {
                 HttpPostedFileBase photo = Request.Files[i];
-                string fileName = Path.GetFileName(photo.FileName);
+                if (photo == null || photo.ContentLength == 0 || string.IsNullOrEmpty(photo.FileName))
+                    continue;
+                string ext = Path.GetExtension(photo.FileName).ToLowerInvariant();
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(ext))
+                    continue;
+                string fileName = Guid.NewGuid().ToString("N") + ext;
                 photo.SaveAs(Server.MapPath("~/Content/dp/" + fileName));
                 u.Image = fileName;
             }
