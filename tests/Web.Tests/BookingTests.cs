@@ -94,12 +94,19 @@ namespace Web.Tests
             var browser = web.Browser();
             string name = Pages.Unique("hotel") + ".png";
             Assert.Equal("/HotelRegistration/HRegister", Pages.Location(Pages.Upload(browser, "HotelRegistration/Save", name)));
-            Assert.True(File.Exists(Pages.SiteFile("Files/" + name)));
-            Assert.Equal(1L, Pages.Scalar("Tour_Management_SystemEntities3", "SELECT COUNT(*) FROM Images WHERE Name = @p0", "/Files/" + name));
-            string customer = Pages.Unique("customer") + ".png", older = Pages.Unique("older") + ".png";
-            Assert.Contains("<h1>Customer registration</h1>", Pages.Upload(browser, "CustomerRegistration/Save", customer).Content.ReadAsStringAsync().Result);
+            string hotelPicture = newestImage();
+            Assert.Contains("<h1>Customer registration</h1>", Pages.Upload(browser, "CustomerRegistration/Save", name).Content.ReadAsStringAsync().Result);
+            string customerPicture = newestImage();
+            Assert.NotEqual(hotelPicture, customerPicture);
+            Assert.True(File.Exists(Pages.SiteFile(hotelPicture.Substring(1))) && File.Exists(Pages.SiteFile(customerPicture.Substring(1))));
+            string older = Pages.Unique("older") + ".png";
             Assert.Contains("<h1>Customer registration</h1>", Pages.Upload(browser, "Registration/Save", older).Content.ReadAsStringAsync().Result);
-            Assert.True(File.Exists(Pages.SiteFile("Files/" + customer)) && File.Exists(Pages.SiteFile("Files/" + older)));
+            Assert.True(File.Exists(Pages.SiteFile("Files/" + older)));
+        }
+
+        private static string newestImage()
+        {
+            return (string)Pages.Scalar("Tour_Management_SystemEntities3", "SELECT Name FROM Images ORDER BY Id DESC LIMIT 1");
         }
 
         [Fact]
