@@ -86,6 +86,8 @@ namespace Project.Controllers
 
         public ActionResult Logout()
         {
+            Session.Remove("UserId");
+            Session.Abandon();
             return RedirectToAction("LogIn");
         }
     }
