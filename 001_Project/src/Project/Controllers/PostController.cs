@@ -12,6 +12,12 @@ namespace project.Controllers
     public class PostController : Controller
     {
         private Database1Entities3 db = new Database1Entities3();
+        private static readonly HashSet<string> BlockedExtensions = new HashSet<string>
+        {
+            ".aspx", ".asp", ".ashx", ".asmx", ".asax", ".ascx", ".axd", ".asa", ".cdx", ".cer",
+            ".cshtml", ".vbhtml", ".config", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd",
+            ".shtml", ".shtm", ".stm", ".soap", ".rem", ".svc", ".xamlx", ".php", ".pl", ".cgi", ".jsp"
+        };
         // GET: Post
         public ViewResult post()
         {
@@ -35,7 +41,12 @@ namespace project.Controllers
         public ActionResult fileUploadReply()
         {
             var file = Request.Files[0];
-            string fileName = System.IO.Path.GetFileName(file.FileName);
+            string fileName = System.IO.Path.GetFileName(file.FileName).TrimEnd('.', ' ');
+            string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
+            if (BlockedExtensions.Contains(extension))
+            {
+                return new HttpStatusCodeResult(400, "File type not allowed");
+            }
             file.SaveAs(Server.MapPath("../Files/" + fileName));
             string sPath = "../Files/" + fileName;
             ViewBag.x = sPath;
