@@ -88,6 +88,12 @@ namespace Project.Controllers
             {
                 // extract only the filename
                 var fileName = Path.GetFileName(file.FileName);
+                // server-executable or configuration files are not stored
+                string[] blocked = { ".aspx", ".ascx", ".ashx", ".asmx", ".asax", ".asp", ".axd", ".cshtml", ".vbhtml", ".config", ".svc", ".soap", ".rem", ".cer", ".shtml", ".stm", ".dll", ".exe" };
+                if (Array.IndexOf(blocked, Path.GetExtension(fileName.TrimEnd('.', ' ')).ToLowerInvariant()) >= 0)
+                {
+                    return View("Register");
+                }
                 // store the file inside ~/Files folder
                 var path = Path.Combine(Server.MapPath("~/Files"), fileName);
                 file.SaveAs(path);
