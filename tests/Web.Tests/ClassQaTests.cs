@@ -34,12 +34,17 @@ namespace Web.Tests
             return browser;
         }
 
+        private static string picture(string firstName)
+        {
+            return (string)Pages.Scalar("DatabaseEntities3", "SELECT Image FROM Users WHERE FirstN = @p0", firstName);
+        }
+
         [Fact]
         public void RegisterLogInByRoleAndLogOut()
         {
             string student = Pages.Unique("Stu"), instructor = Pages.Unique("Ins");
             var browser = register(student, "student");
-            Assert.True(File.Exists(Pages.SiteFile("Content/dp/" + student + ".png")));
+            Assert.True(File.Exists(Pages.SiteFile("Content/dp/" + picture(student))));
             Assert.Equal("/Student/ViewAnnouncement", Pages.Location(browser.GetAsync("Home/Index").Result));
             register(instructor, "instructor");
 
@@ -116,15 +121,17 @@ namespace Web.Tests
             Pages.Post(browser, "Student/ChangeU", "username", name + "@example.org", "new_username", name + "@example.com", "confirm_username", name + "@example.com");
             Assert.Equal("/Student/ViewAnnouncement", Pages.Location(Pages.Post(web.Browser(), "Home/Login", "username", name + "@example.com", "pass", "pw2")));
 
-            Assert.Contains("Change picture", Pages.Upload(browser, "Student/ChangePro", name + "-new.png").Content.ReadAsStringAsync().Result);
-            Assert.True(File.Exists(Pages.SiteFile("Content/dp/" + name + "-new.png")));
-            Assert.Equal(name + "-new.png", Pages.Scalar("DatabaseEntities3", "SELECT Image FROM Users WHERE FirstN = @p0", name));
+            string before = picture(name);
+            Assert.Contains("Change picture", Pages.Upload(browser, "Student/ChangePro", name + ".png").Content.ReadAsStringAsync().Result);
+            Assert.NotEqual(before, picture(name));
+            Assert.True(File.Exists(Pages.SiteFile("Content/dp/" + picture(name))));
         }
 
         [Fact]
         public void AnInstructorsAnnouncementsAsJson()
         {
-            string json = Pages.Get(web.Browser(), "Student/GetJsonData?ins=Irene");
+            Assert.Equal("[]", Pages.Get(web.Browser(), "Student/GetJsonData?ins=Irene"));
+            string json = Pages.Get(samLoggedIn(), "Student/GetJsonData?ins=Irene");
             Assert.StartsWith("[{", json);
             Assert.Contains("\"Subject\":\"Quiz\",\"Announcement1\":\"The first quiz is on Monday.\",\"Class_Id\":1", json);
         }

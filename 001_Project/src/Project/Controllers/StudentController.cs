@@ -175,6 +175,10 @@ namespace project.Controllers
 
         public JsonResult GetJsonData(string ins)
         {
+            if (Session["Student"] == null)
+            {
+                return Json(new List<Announcement>(), JsonRequestBehavior.AllowGet);
+            }
             User u = entities.Users.Where(x => x.FirstN.Equals(ins)).FirstOrDefault();
             Instructor s = entities.Instructors.Where(x => x.User_Id == u.Id).FirstOrDefault();
             IQueryable<SClass> classes = entities.SClasses.Where(x => x.Instructor_Id == s.Id).Select(x => x);
@@ -371,6 +375,12 @@ namespace project.Controllers
             {
                 HttpPostedFileBase file = Request.Files[i];
                 string fileName = Path.GetFileName(file.FileName);
+                string ext = Path.GetExtension(fileName ?? string.Empty).ToLowerInvariant();
+                if (string.IsNullOrEmpty(fileName) || !(ext == ".jpg" || ext == ".jpeg" || ext == ".png" || ext == ".gif"))
+                {
+                    continue;
+                }
+                fileName = Guid.NewGuid().ToString("N") + ext;
                 string baseDir = Path.GetFullPath(Server.MapPath("~/Content/dp/"));
                 if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
