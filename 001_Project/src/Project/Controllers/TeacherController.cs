@@ -59,6 +59,8 @@ namespace project.Controllers
         }
         public ActionResult Attendance(string n, string c)
         {
+            var i = Session["userName"] != null ? cx.users1.Find(Session["userName"]).type : null;
+            if (Session["userName"] == null || !i.Equals("teacher")) return RedirectToAction("index", "Home");
             List<attendance> al = repo.getAttendanceView(n, c);
             return View(al);
         }
@@ -87,6 +89,8 @@ namespace project.Controllers
         }
         public ActionResult Grades(string n, string c)
         {
+            var i = Session["userName"] != null ? cx.users1.Find(Session["userName"]).type : null;
+            if (Session["userName"] == null || !i.Equals("teacher")) return RedirectToAction("index", "Home");
             List<enrolledStudent> l = repo.getStudentsGrades(n, c);
             return View(l);
         }
@@ -109,6 +113,8 @@ namespace project.Controllers
         [HttpPost]
         public ActionResult Edit(enrolledStudent student)
         {
+            var i = Session["userName"] != null ? cx.users1.Find(Session["userName"]).type : null;
+            if (Session["userName"] == null || !i.Equals("teacher")) return RedirectToAction("index", "Home");
             student.courseName = Request["c"];
             student.userName = Request["r"];
             student.tName = Request["t"];
@@ -139,6 +145,8 @@ namespace project.Controllers
         [HttpPost]
         public ActionResult Save()
         {
+            var type = Session["userName"] != null ? cx.users1.Find(Session["userName"]).type : null;
+            if (Session["userName"] == null || !type.Equals("teacher")) return RedirectToAction("index", "Home");
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var file = Request.Files[i]; //Uploaded file
