@@ -62,7 +62,7 @@ namespace Project.Controllers
                 file = Request.Files[0];
                 file.SaveAs(Server.MapPath("~\\Files\\" + Path.GetFileName(file.FileName)));
             }
-            string path = "/Files/" + Path.GetFileName(file.FileName);
+            string path = file == null ? null : ("/Files/" + Path.GetFileName(file.FileName));
 
             productData p = new productData()
             {
@@ -89,7 +89,7 @@ namespace Project.Controllers
                 file = Request.Files[0];
                 file.SaveAs(Server.MapPath("~\\Files\\" + Path.GetFileName(file.FileName)));
             }
-            string path = file == null ? null : ("~\\Files\\" + Path.GetFileName(file.FileName));
+            string path = file == null ? null : ("/Files/" + Path.GetFileName(file.FileName));
 
             productData p = new productData()
             {
