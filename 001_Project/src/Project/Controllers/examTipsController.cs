@@ -19,8 +19,10 @@ namespace project.Controllers
         
       public ViewResult postSearch()
         {
-            var search = int.Parse(Request["search"]);
-            var listPost = db.Posts.Where(f => f.Id == search).ToList<Post>();
+            int search;
+            var listPost = int.TryParse(Request["search"], out search)
+                ? db.Posts.Where(f => f.Id == search).ToList<Post>()
+                : new List<Post>();
 
             ViewBag.listPost = listPost;
             return View();
