@@ -164,6 +164,7 @@ namespace Web.Tests
         {
             var admin = logIn("admin@jobs.example.org", "admin1", "/ui/webAdminn/admin");
             string name = Pages.Unique("adm");
+            Assert.Equal("/ui/Home/Login", Pages.Location(Pages.Post(web.Browser(), "ui/webAdminn/RegisterAdmin", "name", name, "Password", "pw")));
             Assert.Contains("<h1>Site admin</h1>", Pages.Post(admin, "ui/webAdminn/RegisterAdmin", "name", name + "@jobs.example.org", "Password", "pw", "DisplayName", name, "Contact", "123").Content.ReadAsStringAsync().Result);
             Assert.Contains("<td>" + name + "@jobs.example.org</td><td>" + name + "</td>", Pages.Get(admin, "ui/webAdminn/ShowAdmin"));
             Assert.Contains("<td>" + name + "</td>", Pages.Get(admin, "ui/webAdminn/ConformAdmSearching?name=" + name + "@jobs.example.org"));

@@ -17,6 +17,10 @@ namespace Project.Controllers
         }
         public ActionResult RegisterAdmin(Admin l)
         {
+            if (Session["loginAdmin"] == null || (int)Session["loginAdmin"] != 1)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             webAdmInn.savelgoin(l);
             return View("admin");
         }
