@@ -86,7 +86,12 @@ namespace Project.Models
             using (var db = new Database1Entities2())
             {
                 var UserMobiles = db.UserMobiles.Where(s => s.MobileId == mobileId && s.UserId == userId);
-                db.UserMobiles.Remove(UserMobiles.First());
+                var userMobile = UserMobiles.FirstOrDefault();
+                if (userMobile == null)
+                {
+                    return;
+                }
+                db.UserMobiles.Remove(userMobile);
                 db.SaveChanges();
             }
         }
