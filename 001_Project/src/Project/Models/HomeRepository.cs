@@ -48,8 +48,8 @@ namespace Project.Models
         //List five jobs ordered by date
         public List<JobInfo> topFiveJobs()
         {
-            // Ascending order puts the oldest dates first, so these are the five earliest jobs.
-            var recentJobs = context.JobInfoes.OrderBy(job => job.date);
+            // Descending order puts the newest dates first, so these are the five most recent jobs.
+            var recentJobs = context.JobInfoes.OrderByDescending(job => job.date);
             List<JobInfo> jobs = new List<JobInfo>();
             // count starts at 1 and the loop stops when it reaches 6, so at most five jobs are
             // taken; fewer jobs give a shorter list.
