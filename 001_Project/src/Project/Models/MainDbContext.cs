@@ -1,13 +1,14 @@
 using System;
 using System.Linq;
 using System.Web;
+using System.Web.Configuration;
 
 namespace Project.Models
 {
     public class MainDbContext : IMain
     {
 
-        User admin = new User() { UserName = "siteadmin", Password = "<ADMIN_PASSWORD>" };
+        User admin = new User() { UserName = "siteadmin", Password = WebConfigurationManager.AppSettings["AdminPassword"] };
 
         
             public bool isUserUnique(User user)
@@ -45,6 +46,7 @@ namespace Project.Models
             using (var db = new Database1Entities2())
             {
                 if (user.UserName == admin.UserName
+                    && admin.Password != null
                     && user.Password == admin.Password
                    )
                     return true;
