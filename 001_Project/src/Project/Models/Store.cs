@@ -283,11 +283,9 @@ namespace project.Models
             o.Date = DateTime.Now.ToString("M/d/yyyy");
             se.Orders.Add(o);
             se.SaveChanges();
-            var o2 = se.Orders.Select((x) => x).ToList();
-            var o1 = o2.Last<Order>();
             foreach (PurchaseProduct p in lst)
             {
-                p.orderId = o1.Id;
+                p.orderId = o.Id;
                 se.PurchaseProducts.Add(p);
                 se.SaveChanges();
 
@@ -359,7 +357,7 @@ namespace project.Models
         }
         public void SaveContactform(Contactu c)
         {
-            if (c.name.Trim() != null && c.Message != null && c.email != null)
+            if (c.name != null && c.Message != null && c.email != null)
             {
                 se.Contactus.Add(c);
                 se.SaveChanges();
