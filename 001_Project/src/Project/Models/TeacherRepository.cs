@@ -67,6 +67,7 @@ namespace project.Models
                 {
                     var p = cx.attendances.ToList();
                     attendance at = p.Find(x => x.studentId.Equals(roll[i]) && x.tName.Equals(tName) && x.courseId.Equals(cName));
+                    if (at == null) continue;
                     at.presents = at.presents + 1;
                     cx.Entry(at).State = System.Data.Entity.EntityState.Modified;
                     cx.SaveChanges();
