@@ -14,12 +14,10 @@ namespace Project.Models
         {
             User[] users = d.Users.Select(x => x).ToArray();
             string[] temp1;
-            string[] temp2;
             foreach (User user in users)
             {
                 temp1 = user.name.Split(' ');
-                temp2 = user.Password.Split(' ');
-                if (c.Email == temp1[0] && c.password == temp2[0])
+                if (c.Email == temp1[0] && c.password == user.Password.TrimEnd(' '))
                 {
                     return true;
                 }
