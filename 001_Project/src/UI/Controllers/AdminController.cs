@@ -33,6 +33,13 @@ namespace UI.Controllers
         }
         public ActionResult deleteJob(int id)
         {
+            JobInfo j = adminIn.getJob(id);
+            bool isSiteAdmin = Session["loginAdmin"] != null && (int)Session["loginAdmin"] == 1;
+            bool isOwner = j != null && Session["login"] != null && (int)Session["login"] == 2 && j.Eid == (int)Session["id"];
+            if (!isSiteAdmin && !isOwner)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             adminIn.deleteJob(id);
             return View("Welcome");
         }
