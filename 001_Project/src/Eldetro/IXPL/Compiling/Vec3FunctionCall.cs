@@ -67,6 +67,10 @@ namespace Eldetro.IXPL.Compiling
                 if (LValue.OptScanHasSideEffects())
                     return true;
 
+                foreach (IAssignmentExpression a in Arguments)
+                    if (a.OptScanHasSideEffects())
+                        return true;
+
                 // Negation and the rotations count as having side effects, apparently because they
                 // act on the vector itself rather than return a new one.
                 switch (FType)
