@@ -1,4 +1,5 @@
 using project.Models;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -21,8 +22,10 @@ namespace project.Controllers
         public ViewResult stuffSearch()
         {
 
-            var search = int.Parse(Request["search"]);
-            var singleFile = db.Files.Where(f => f.id == search).ToList<project.Models.File>();
+            int search;
+            var singleFile = int.TryParse(Request["search"], out search)
+                ? db.Files.Where(f => f.id == search).ToList<project.Models.File>()
+                : new List<project.Models.File>();
 
             ViewBag.singleFile = singleFile;
 
