@@ -121,6 +121,21 @@ namespace IXPL.Tests
         }
 
         [Fact]
+        public void OptimiserKeepsArgumentSideEffectsAndShortCircuits()
+        {
+            write("effects.btpl", "#include \"io.btpl\"\nint n = 0;\nint bump() { n++; return 1; }\nfloat fbump() { n++; return 0.0f; }\n" +
+                "void main()\n{\n    int[] a = int[]{3, 1, 2};\n    int k = a.indexOf(bump());\n" +
+                "    float f = vec3(1.0f, 0.0f, 0.0f).angle(vec3(0.0f, 1.0f, 0.0f), fbump());\n" +
+                "    io::println(toString(n));\n    n = 0;\n    int r = 1 || bump() || 1;\n    int s = 0 && bump() && 0;\n" +
+                "    io::println(toString(n) + \" \" + toString(r) + \" \" + toString(s));\n}\n");
+            foreach (string mode in new[] { "cx", "cxo" })
+            {
+                Assert.Equal(0, run(out var output, mode, "effects.btpl"));
+                Assert.Equal("2\n0 1 0\n", scriptOutput(output));
+            }
+        }
+
+        [Fact]
         public void RunsVoidMainAndAScriptError()
         {
             write("void.btpl", "#include \"io.btpl\"\nvoid main() { io::println(\"plain\"); error(\"stopped\"); }\n");
