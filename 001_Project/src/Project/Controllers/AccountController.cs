@@ -106,6 +106,8 @@ namespace project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase files = Request.Files[i];
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(files.FileName).ToLowerInvariant()))
+                    continue;
                 filename = Path.GetFileName(files.FileName);
                 files.SaveAs(Server.MapPath("~/Files/" + filename));
             }
@@ -186,6 +188,8 @@ namespace project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase files = Request.Files[i];
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(files.FileName).ToLowerInvariant()))
+                    continue;
                 filename = Path.GetFileName(files.FileName);
                 files.SaveAs(Server.MapPath("~/Files/" + filename));
             }
@@ -207,6 +211,8 @@ namespace project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase files = Request.Files[i];
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(files.FileName).ToLowerInvariant()))
+                    continue;
                 r.Image = Path.GetFileName(files.FileName);
                 files.SaveAs(Server.MapPath("~/Files/" + r.Image));
             }
