@@ -9,6 +9,8 @@ namespace UI.Controllers
     public class ClientController : Controller
     {
         ClientRepository clientIn;
+        // server-executable or configuration files are not stored
+        static readonly string[] blocked = { ".aspx", ".ascx", ".ashx", ".asmx", ".asax", ".asp", ".axd", ".cshtml", ".vbhtml", ".config", ".svc", ".soap", ".rem", ".cer", ".shtml", ".stm", ".dll", ".exe" };
         public ClientController(Project.Models.ClientRepository clientIn)
         {
             this.clientIn = clientIn;
@@ -61,6 +63,10 @@ namespace UI.Controllers
             applicantInfo x = clientIn.getClient(int.Parse(Request["Id"]));
             var cv = Request.Files[0];
             string cvName = Path.GetFileName(cv.FileName);
+            if (Array.IndexOf(blocked, Path.GetExtension(cvName.TrimEnd('.', ' ')).ToLowerInvariant()) >= 0)
+            {
+                return new HttpStatusCodeResult(400, "File type not allowed");
+            }
             cv.SaveAs(Path.Combine(Server.MapPath("~/CV/"), cvName));
             x.CV = "/CV/" + cvName;
             x.fname = Request["fname"];
@@ -90,6 +96,10 @@ namespace UI.Controllers
         {
             var Cv = Request.Files[0];
             string cvName = Path.GetFileName(Cv.FileName);
+            if (Array.IndexOf(blocked, Path.GetExtension(cvName.TrimEnd('.', ' ')).ToLowerInvariant()) >= 0)
+            {
+                return new HttpStatusCodeResult(400, "File type not allowed");
+            }
             Cv.SaveAs(Path.Combine(Server.MapPath("~/CV/"), cvName));
             applicantInfo applicantinfo = new applicantInfo();
             applicantinfo.CV = "/CV/" + cvName;
