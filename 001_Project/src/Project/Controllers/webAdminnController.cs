@@ -26,6 +26,10 @@ namespace Project.Controllers
         }
         public ActionResult RegisterCategory(Category c)
         {
+            if (Session["loginAdmin"] == null || (int)Session["loginAdmin"] != 1)
+            {
+                return RedirectToAction("Login", "Home");
+            }
             webAdmInn.addCat(c);
             return View("admin");
         }
