@@ -106,7 +106,7 @@ namespace project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase files = Request.Files[i];
-                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(files.FileName).ToLowerInvariant()))
+                if (!IsPicture(files))
                     continue;
                 filename = Path.GetFileName(files.FileName);
                 files.SaveAs(Server.MapPath("~/Files/" + filename));
@@ -188,7 +188,7 @@ namespace project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase files = Request.Files[i];
-                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(files.FileName).ToLowerInvariant()))
+                if (!IsPicture(files))
                     continue;
                 filename = Path.GetFileName(files.FileName);
                 files.SaveAs(Server.MapPath("~/Files/" + filename));
@@ -211,7 +211,7 @@ namespace project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase files = Request.Files[i];
-                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(files.FileName).ToLowerInvariant()))
+                if (!IsPicture(files))
                     continue;
                 r.Image = Path.GetFileName(files.FileName);
                 files.SaveAs(Server.MapPath("~/Files/" + r.Image));
@@ -220,5 +220,10 @@ namespace project.Controllers
             return RedirectToAction("AdminSelection");
         }
 
+        // Only pictures are stored in Files/.
+        private static bool IsPicture(HttpPostedFileBase file)
+        {
+            return new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(file.FileName).ToLowerInvariant());
+        }
     }
 }
