@@ -89,12 +89,12 @@ namespace Project.Controllers
             {
                 Image im = new Image();
                 HttpPostedFileBase file = Request.Files[i];
-                string fileName = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName).ToLowerInvariant();
-                string ext = (Path.GetExtension(fileName) ?? "").ToLowerInvariant();
+                string ext = (Path.GetExtension(file.FileName) ?? "").ToLowerInvariant();
                 if (ext != ".jpg" && ext != ".jpeg" && ext != ".png" && ext != ".gif" && ext != ".bmp")
                 {
                     continue;
                 }
+                string fileName = Guid.NewGuid().ToString("N") + ext;
                 string path = "~/Files/" + fileName;
                 im.Name = "/Files/" + fileName;
                 tm.Images.Add(im);
