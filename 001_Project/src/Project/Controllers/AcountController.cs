@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Mvc;
 
 namespace Project.Controllers
@@ -112,7 +113,8 @@ namespace Project.Controllers
 
 
 
-            if (em == "admin" && ps == "admin")
+            string adminPassword = WebConfigurationManager.AppSettings["ElectronicsAdminPassword"];
+            if (em == "admin" && adminPassword != null && ps == adminPassword)
             {
                 Session["admin"] = em;
                 return Redirect("Index"); 

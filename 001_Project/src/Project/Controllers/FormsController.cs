@@ -75,7 +75,7 @@ namespace Project.Controllers
             {
                 MailAddress fromAddress = new MailAddress("noreply@coachdesk.example", "COACH BOOKING DESK");
                 MailAddress toAddress = new MailAddress(destination);
-                const string fromPassword = "<smtp-password>";
+                string fromPassword = WebConfigurationManager.AppSettings["SmtpPassword"];
                 string body = msg;
 
                 var smtp = new SmtpClient
@@ -121,7 +121,7 @@ namespace Project.Controllers
             {
                 MailAddress fromAddress = new MailAddress("noreply@coachdesk.example", "COACH BOOKING DESK");
                 MailAddress toAddress = new MailAddress(Email);
-                const string fromPassword = "<smtp-password>";
+                string fromPassword = WebConfigurationManager.AppSettings["SmtpPassword"];
                 string body = msg;
 
                 var smtp = new SmtpClient
