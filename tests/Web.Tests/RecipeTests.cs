@@ -45,6 +45,7 @@ namespace Web.Tests
             Assert.Equal("/Account/Login", Pages.Location(Pages.Post(browser, "Account/Check", "email", email, "pass", "wrong")));
             Assert.Equal("/Account/AddRecipe", Pages.Location(Pages.Post(browser, "Account/Check", "email", email, "pass", "secret")));
             Assert.Contains("Signed in as Alice", Pages.Get(browser, "Account/AddRecipe"));
+            Assert.Equal("/Account/Login", Pages.Location(Pages.Post(browser, "Account/Update", "Rid", "1", "ingred", "Salt", "descrip", "None.")));
             admin();
         }
 
@@ -69,6 +70,8 @@ namespace Web.Tests
             Assert.Contains("/Files/" + title + "-2.jpg", shown);
 
             Assert.Contains("/Account/Delete/" + id, Pages.Get(browser, "Account/DeleteSm/1"));
+            Assert.Equal("/Account/Login", Pages.Location(web.Browser().GetAsync("Account/Delete/" + id).Result));
+            Assert.Contains(title, Pages.Get(browser, "Menu/SMenu/1"));
             Assert.Equal("/Account/AdminSelection", Pages.Location(browser.GetAsync("Account/Delete/" + id).Result));
             Assert.DoesNotContain(title, Pages.Get(browser, "Menu/SMenu/1"));
         }
@@ -82,6 +85,8 @@ namespace Web.Tests
             Pages.Post(browser, "Account/Check", "email", email, "pass", "secret");
             long id = (long)Pages.Scalar("Database1Entities", "SELECT Id FROM Users WHERE Email = @p0", email);
             Assert.Contains("name=\"pro\" value=\"" + id + "\"", Pages.Get(browser, "Account/AddRecipe"));
+            Assert.Equal("/Account/Login", Pages.Location(Pages.Upload(browser, "Account/SaveProfile", id + "-not.jpg", "pro", "1")));
+            Assert.False(File.Exists(Pages.SiteFile("Files/" + id + "-not.jpg")));
             Pages.Upload(browser, "Account/SaveProfile", id + "-me.jpg", "pro", id.ToString());
             Assert.True(File.Exists(Pages.SiteFile("Files/" + id + "-me.jpg")));
             Pages.Post(browser, "Account/Check", "email", email, "pass", "secret");

@@ -66,6 +66,7 @@ namespace project.Controllers
                         Session["Id"] = a.Id.ToString();
                         Session["Name"] = a.Name.ToString();
                         Session["Image"] = a.Profile.ToString();
+                        Session["Category"] = a.Category.ToString();
                     if (a.Category.ToString() == "Admin")
                     {
 
@@ -101,6 +102,8 @@ namespace project.Controllers
 
         public ActionResult Save()
         {
+            if (Session["Id"] == null)
+                return RedirectToAction("Login");
             //SAVE PICTURE
             string filename = "";
             for (int i = 0; i < Request.Files.Count; i++)
@@ -155,6 +158,8 @@ namespace project.Controllers
 
         public ActionResult Delete(int id)
         {
+            if (!"Admin".Equals(Session["Category"]))
+                return RedirectToAction("Login");
             Recipe re = new Recipe();
             re = de.Recipes.First(r => r.SubMenuId == id);
             de.Recipes.Remove(re);
@@ -183,6 +188,9 @@ namespace project.Controllers
 
         public ActionResult SaveProfile()
         {
+            // A user changes only their own picture.
+            if (Session["Id"] == null || Request["pro"] != Session["Id"].ToString())
+                return RedirectToAction("Login");
             //SAVE PICTURE
             string filename = "";
             for (int i = 0; i < Request.Files.Count; i++)
@@ -202,6 +210,8 @@ namespace project.Controllers
 
         public ActionResult Update()
         {
+            if (!"Admin".Equals(Session["Category"]))
+                return RedirectToAction("Login");
             Recipe r = new Recipe();
             int id = Int32.Parse(Request["Rid"]);
             r = de.Recipes.First(n => n.Id == id);
