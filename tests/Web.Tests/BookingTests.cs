@@ -65,6 +65,8 @@ namespace Web.Tests
             Pages.Post(browser, "HotelRegistration/Add_Services", "Hotel_ID", id.ToString(), "Stay", "yes", "Laundary", "no", "Transport", "yes", "Agent", "Ali");
             Assert.Equal("Ali", Pages.Scalar("Tour_Management_SystemEntities3", "SELECT Agent FROM Services WHERE Hotel_ID = @p0", id));
             var edit = hotel(name + " Lahore").Concat(new[] { "Id", id.ToString() }).ToArray();
+            Assert.Equal("/HotelRegistration/Login2", Pages.Location(Pages.Post(web.Browser(), "HotelRegistration/Edit", edit)));
+            Assert.Equal(name, Pages.Scalar("Tour_Management_SystemEntities3", "SELECT Hotel_Name FROM Hotels WHERE Id = @p0", id));
             Assert.Contains(name + " Lahore", Pages.Post(browser, "HotelRegistration/Edit", edit).Content.ReadAsStringAsync().Result);
             Assert.Equal(name + " Lahore", Pages.Scalar("Tour_Management_SystemEntities3", "SELECT Hotel_Name FROM Hotels WHERE Id = @p0", id));
 
@@ -83,6 +85,7 @@ namespace Web.Tests
             Pages.Post(browser, "CustomerRegistration/Add", customer(cnic, name, "pw1"));
             Assert.Contains(name, Pages.Get(browser, "User_Profile/user"));
             Assert.Contains("action=\"/User_Profile/Edit_Page\"", Pages.Get(browser, "User_Profile/Edit"));
+            Assert.Equal("/CustomerRegistration/Login1", Pages.Location(Pages.Post(web.Browser(), "User_Profile/Edit_Page", customer(cnic, "mallory", "pw3"))));
             Assert.Equal("/User_Profile/Edit", Pages.Location(Pages.Post(browser, "User_Profile/Edit_Page", customer(cnic, name + "x", "pw2"))));
             Assert.Contains(name + "x", Pages.Get(browser, "User_Profile/Edit"));
             Assert.Equal("pw2", Pages.Scalar("Tour_Management_SystemEntities3", "SELECT Password FROM Customers WHERE CNIC = @p0", long.Parse(cnic)));

@@ -32,6 +32,7 @@ namespace Project.Controllers
             if (c != null)
             {
                 Session["User_Name"] = c.First_Name;
+                Session["CNIC"] = c.CNIC;
                 return RedirectToAction("Index", "Home");
             }
 
@@ -53,6 +54,7 @@ namespace Project.Controllers
 
                     cr.save(c);
                     Session["User_Name"] = c.First_Name;
+                    Session["CNIC"] = c.CNIC;
                 
             }
 

@@ -33,6 +33,7 @@ namespace Project.Controllers
             if (c != null)
             {
                 Session["User_Name"] = c.Hotel_Name;
+                Session["Hotel_Id"] = c.Id;
                 return RedirectToAction("Index","Home");
             }
 
@@ -54,6 +55,7 @@ namespace Project.Controllers
             {
                 cr.save(h);
                 Session["User_Name"] = h.Hotel_Name;
+                Session["Hotel_Id"] = h.Id;
             }
             return RedirectToAction("Services");
         }
@@ -67,7 +69,9 @@ namespace Project.Controllers
 
         public ActionResult Edit(Hotel h)
         {
-
+            // A hotel edits only its own record.
+            if (!Equals(Session["Hotel_Id"], h.Id))
+                return RedirectToAction("Login2");
             cr.edit(h);
             Session["User_Name"] = h.Hotel_Name;
             return View();

@@ -28,7 +28,9 @@ namespace Project.Controllers
 
          public ActionResult Edit_Page(Customer c)
          {
-
+             // A customer edits only their own record.
+             if (!Equals(Session["CNIC"], c.CNIC))
+                 return RedirectToAction("Login1", "CustomerRegistration");
              cr.edit(c);
              Session["User_Name"] = c.First_Name;
              return RedirectToAction("Edit");
