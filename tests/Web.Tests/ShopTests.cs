@@ -156,6 +156,12 @@ namespace Web.Tests
             Assert.Contains("<h1>Log in</h1>", Pages.Post(browser, "User/Login", "email", email, "password", "no").Content.ReadAsStringAsync().Result);
 
             long id = (long)Pages.Scalar("Database1Entities8", "SELECT CId FROM Registers WHERE Email = @p0", email);
+            Assert.Equal("/User/Login", Pages.Location(browser.GetAsync("Cart/Delete/" + id).Result));
+            Assert.Equal("/User/Login", Pages.Location(Pages.Post(browser, "Cart/UpdateConfirm/" + id, "fn", "Superman")));
+            Assert.Equal("Clark", Pages.Scalar("Database1Entities8", "SELECT FirstName FROM Registers WHERE CId = @p0", id));
+
+            browser = web.Browser();
+            Assert.Equal("/Admin/Menu", Pages.Location(Pages.Post(browser, "User/Login", "email", "admin@example.org", "password", "jewel1")));
             Assert.Contains("<a href=\"/Cart/Update/" + id + "\">", Pages.Get(browser, "Cart/Admin"));
             Assert.Contains(email, Pages.Get(browser, "Cart/Add"));
             Assert.Equal("/Cart/Update/" + id, Pages.Location(Pages.Post(browser, "Cart/UpdateConfirm/" + id, "fn", "Superman")));

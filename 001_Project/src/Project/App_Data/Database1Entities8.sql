@@ -59,3 +59,5 @@ INSERT INTO [Products] ([Id], [Name], [Price]) VALUES (1, 'Rings', 0), (2, 'Pend
 INSERT INTO [AllProducts] ([Pid], [Name], [Price], [Image]) VALUES
     (1, 'Gold ring', 300, 'blank.png'), (1, 'Diamond ring', 900, 'blank.png'),
     (2, 'Silver pendant', 120, 'blank.png'), (3, 'Pearl bracelet', 200, 'blank.png');
+-- The jewellery admin, whose sign-in on /User/Login opens the customer list's changes.
+INSERT INTO [Admins] ([UserName], [Password], [name], [DisplayName]) VALUES ('admin@example.org', 'jewel1', 'Admin', 'Admin');

@@ -37,6 +37,8 @@ namespace Project.Controllers
         [HttpPost]
         public ActionResult UpdateConfirm(int id)
         {
+            if (Session["adminid"] == null)
+                return RedirectToAction("Login", "User");
             Register r = db.Registers.Find(id);
            
 
@@ -47,6 +49,8 @@ namespace Project.Controllers
         }
         public ActionResult Delete(int id)
         {
+            if (Session["adminid"] == null)
+                return RedirectToAction("Login", "User");
             Register r = db.Registers.Find(id);
             db.Registers.Remove(r);
             db.SaveChanges();
