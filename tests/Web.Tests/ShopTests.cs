@@ -303,6 +303,18 @@ namespace Web.Tests
             this.web = web;
         }
 
+        /// <summary>
+        /// A browser signed in as a new writer: only a signed-in writer deletes posts and files.
+        /// </summary>
+        private System.Net.Http.HttpClient writer()
+        {
+            var browser = web.Browser();
+            string name = Pages.Unique("writer");
+            Pages.Post(browser, "signup/save", "author", name, "password", "pw");
+            Pages.Post(browser, "signup/signIn", "author", name, "password", "pw");
+            return browser;
+        }
+
         [Fact]
         public void SignUpWithTheNameCheckThenSignIn()
         {
@@ -319,7 +331,7 @@ namespace Web.Tests
         [Fact]
         public void PostsCreatedListedSearchedAndDeleted()
         {
-            var browser = web.Browser();
+            var browser = writer();
             Assert.Contains("action=\"/Post/save\"", Pages.Get(browser, "Post/post"));
             string title = Pages.Unique("Tips");
             Assert.Contains("<h1>" + title + "</h1>", Pages.Post(browser, "Post/save", "Name", title, "Txt", "Sleep well", "Url", "http://example.org/").Content.ReadAsStringAsync().Result);
@@ -327,6 +339,7 @@ namespace Web.Tests
             Assert.Contains("<td>" + id + "</td><td>" + title + "</td><td>Sleep well</td>", Pages.Get(browser, "examTips/examTips"));
             Assert.Contains(title, Pages.Get(browser, "examTips/postSearch?search=" + id));
             Assert.DoesNotContain(title, Pages.Get(browser, "examTips/postSearch?search=" + (id + 1000)));
+            Assert.Contains(title, Pages.Get(web.Browser(), "examTips/postDelete?delete=" + id));
             string after = Pages.Get(browser, "examTips/postDelete?delete=" + id);
             Assert.Contains("<h1>Posts</h1>", after);
             Assert.DoesNotContain(title, after);
@@ -335,13 +348,14 @@ namespace Web.Tests
         [Fact]
         public void FilesUploadedListedSearchedAndDeleted()
         {
-            var browser = web.Browser();
+            var browser = writer();
             string name = Pages.Unique("notes") + ".txt";
             Assert.Contains("../Files/" + name, Pages.Upload(browser, "Post/fileUploadReply", name, "detail", "Chapter notes").Content.ReadAsStringAsync().Result);
             Assert.True(File.Exists(Pages.SiteFile("Files/" + name)));
             long id = (long)Pages.Scalar("Database1Entities3", "SELECT id FROM Files WHERE FilePath = @p0", "../Files/" + name);
             Assert.Contains("<td>" + id + "</td><td>../Files/" + name + "</td><td>Chapter notes</td>", Pages.Get(browser, "Stuff/thetaStuff"));
             Assert.Contains(name, Pages.Get(browser, "Stuff/stuffSearch?search=" + id));
+            Assert.Contains(name, Pages.Get(web.Browser(), "Stuff/stuffDelete?delete=" + id));
             string after = Pages.Get(browser, "Stuff/stuffDelete?delete=" + id);
             Assert.Contains("<h1>Files</h1>", after);
             Assert.DoesNotContain(name, after);

@@ -38,7 +38,7 @@ namespace project.Controllers
             var search = int.Parse(Request["delete"]);
             project.Models.File file = db.Files.Find(search);
 
-            if (file != null)
+            if (file != null && Session["author"] != null)
             {
                 db.Files.Remove(file);
                 db.SaveChanges();

@@ -32,7 +32,7 @@ namespace project.Controllers
             var search = int.Parse(Request["delete"]);
             Post post = db.Posts.Find(search);
 
-            if (post != null)
+            if (post != null && Session["author"] != null)
             {
                 db.Posts.Remove(post);
                 db.SaveChanges();

@@ -43,6 +43,7 @@ namespace project.Controllers
                 return View("signup");
 
             }
+            Session["author"] = r1.author;
             
             return View("signInReply");
            
