@@ -60,6 +60,11 @@ namespace Project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 file = Request.Files[0];
+                if (!IsPicture(file))
+                {
+                    file = null;
+                    continue;
+                }
                 file.SaveAs(Server.MapPath("~\\Files\\" + Path.GetFileName(file.FileName)));
             }
             string path = file == null ? null : ("/Files/" + Path.GetFileName(file.FileName));
@@ -87,6 +92,11 @@ namespace Project.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 file = Request.Files[0];
+                if (!IsPicture(file))
+                {
+                    file = null;
+                    continue;
+                }
                 file.SaveAs(Server.MapPath("~\\Files\\" + Path.GetFileName(file.FileName)));
             }
             string path = file == null ? null : ("/Files/" + Path.GetFileName(file.FileName));
@@ -102,6 +112,12 @@ namespace Project.Controllers
             interfaceObject.UpdateElement(p);
 
             return RedirectToAction("AdminPanel", "admin");
+        }
+
+        // Only pictures are stored in Files/.
+        private static bool IsPicture(HttpPostedFileBase file)
+        {
+            return new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(file.FileName).ToLowerInvariant());
         }
     }
 }
