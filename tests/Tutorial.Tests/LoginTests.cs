@@ -143,6 +143,11 @@ namespace Tutorial.Tests
             login.Type("txtNewPassword", "navy");
             Assert.Equal(new[] { "Enter Atleast 6 Character in it" }, login.Click("Modify"));
             login.Type("txtNewPassword", "compiler");
+            login.Type("txtOldPassword", "fortran");
+            Assert.Equal(new[] { "Username & password:Not Correct " }, login.Click("Modify"));
+            Assert.Equal("cobol59", login.Query("SELECT Password FROM PersonalInformation WHERE UserName = 'ghopper'"));
+            login.Click("menuPasswordChange");
+            login.Type("txtOldPassword", "cobol59");
             Assert.Equal(new[] { "Command changed" }, login.Click("Modify"));
             Assert.Equal("compiler", login.Query("SELECT Password FROM PersonalInformation WHERE UserName = 'ghopper'"));
             Assert.Equal(36, login.Left("slideB"));

@@ -32,6 +32,8 @@ namespace Project
         private System.Windows.Forms.Panel slideC;
         private Bunifu.Framework.UI.BunifuCustomLabel bunifuCustomLabel8;
         private Bunifu.Framework.UI.BunifuMetroTextbox txtNewPassword;
+        private Bunifu.Framework.UI.BunifuCustomLabel bunifuCustomLabel12;
+        private Bunifu.Framework.UI.BunifuMetroTextbox txtOldPassword;
         private Bunifu.Framework.UI.BunifuCustomLabel bunifuCustomLabel9;
         private Bunifu.Framework.UI.BunifuMetroTextbox txtEmailChangePassword;
         private Bunifu.Framework.UI.BunifuCustomLabel bunifuCustomLabel11;
@@ -88,6 +90,8 @@ namespace Project
             this.Modify = new Bunifu.Framework.UI.BunifuFlatButton();
             this.bunifuCustomLabel8 = new Bunifu.Framework.UI.BunifuCustomLabel();
             this.txtNewPassword = new Bunifu.Framework.UI.BunifuMetroTextbox();
+            this.bunifuCustomLabel12 = new Bunifu.Framework.UI.BunifuCustomLabel();
+            this.txtOldPassword = new Bunifu.Framework.UI.BunifuMetroTextbox();
             this.bunifuCustomLabel9 = new Bunifu.Framework.UI.BunifuCustomLabel();
             this.txtEmailChangePassword = new Bunifu.Framework.UI.BunifuMetroTextbox();
             this.bunifuCustomLabel11 = new Bunifu.Framework.UI.BunifuCustomLabel();
@@ -525,6 +529,8 @@ namespace Project
             this.slideC.Controls.Add(this.Modify);
             this.slideC.Controls.Add(this.bunifuCustomLabel8);
             this.slideC.Controls.Add(this.txtNewPassword);
+            this.slideC.Controls.Add(this.bunifuCustomLabel12);
+            this.slideC.Controls.Add(this.txtOldPassword);
             this.slideC.Controls.Add(this.bunifuCustomLabel9);
             this.slideC.Controls.Add(this.txtEmailChangePassword);
             this.slideC.Controls.Add(this.bunifuCustomLabel11);
@@ -597,6 +603,34 @@ namespace Project
             this.txtNewPassword.Size = new System.Drawing.Size(409, 38);
             this.txtNewPassword.TabIndex = 7;
             this.txtNewPassword.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
+            // 
+            // bunifuCustomLabel12
+            // 
+            this.bunifuCustomLabel12.AutoSize = true;
+            this.bunifuCustomLabel12.Font = new System.Drawing.Font("Century Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.bunifuCustomLabel12.ForeColor = System.Drawing.Color.White;
+            this.bunifuCustomLabel12.Location = new System.Drawing.Point(26, 272);
+            this.bunifuCustomLabel12.Name = "bunifuCustomLabel12";
+            this.bunifuCustomLabel12.Size = new System.Drawing.Size(93, 17);
+            this.bunifuCustomLabel12.TabIndex = 10;
+            this.bunifuCustomLabel12.Text = "Old Password";
+            // 
+            // txtOldPassword
+            // 
+            this.txtOldPassword.BorderColorFocused = System.Drawing.Color.Blue;
+            this.txtOldPassword.BorderColorIdle = System.Drawing.Color.DarkGray;
+            this.txtOldPassword.BorderColorMouseHover = System.Drawing.Color.Blue;
+            this.txtOldPassword.BorderThickness = 2;
+            this.txtOldPassword.Cursor = System.Windows.Forms.Cursors.IBeam;
+            this.txtOldPassword.Font = new System.Drawing.Font("Century Gothic", 9.75F);
+            this.txtOldPassword.ForeColor = System.Drawing.Color.DarkGray;
+            this.txtOldPassword.isPassword = true;
+            this.txtOldPassword.Location = new System.Drawing.Point(22, 293);
+            this.txtOldPassword.Margin = new System.Windows.Forms.Padding(4);
+            this.txtOldPassword.Name = "txtOldPassword";
+            this.txtOldPassword.Size = new System.Drawing.Size(409, 38);
+            this.txtOldPassword.TabIndex = 8;
+            this.txtOldPassword.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             // 
             // bunifuCustomLabel9
             // 

@@ -301,11 +301,14 @@ namespace Project
                     connection.Open();
                     OleDbCommand command = new OleDbCommand();
                     command.Connection = connection;
-                    command.CommandText = "update [PersonalInformation] set [Password] = ? where [UserName] = ?";
+                    command.CommandText = "update [PersonalInformation] set [Password] = ? where [UserName] = ? and [Password] = ?";
                     command.Parameters.AddWithValue("@Password", txtNewPassword.Text);
                     command.Parameters.AddWithValue("@UserName", txtEmailChangePassword.Text);
-                    command.ExecuteNonQuery();
-                    MessageBox.Show("Command changed");
+                    command.Parameters.AddWithValue("@OldPassword", txtOldPassword.Text);
+                    if (command.ExecuteNonQuery() > 0)
+                        MessageBox.Show("Command changed");
+                    else
+                        MessageBox.Show("Username & password:Not Correct ");
                     connection.Close();
                 }
                 catch (Exception ex)
