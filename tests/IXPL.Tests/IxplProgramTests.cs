@@ -14,7 +14,7 @@ namespace IXPL.Tests
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ixpl-" + Guid.NewGuid().ToString("N"));
 
         private const string LanguageOutput = "args 1 hi\nfact 3628800 fib 610\nloops 25 5 8\narray 4 9 1\ntuple 4\n" +
-            "vec3 1 1.570796 5\nstring ab\tcd 42\nstatic 100 5 2\npost 5 7 8\n";
+            "vec3 1 1.570796 5\nstring ab\tcd 42\nstatic 100 5 2\nusing 1\npost 5 7 8\n";
 
         public IxplProgramTests()
         {

@@ -127,7 +127,7 @@ namespace Eldetro.IXPL.Compiling
                         var n = (Token)nameSubject2.Children[nameSubject2.Children.Length - 1];
                         CompilationError("Can't use non-function symbol \"" + removeAtPrefix(n.Image) + "\" because there already is a non-function symbol with the same name.", n);
                     }
-                    ((Namespace)currentScope).Symbols.Add(symbol2.Name, symbol2);
+                    currentScope.Symbols.Add(symbol2.Name, symbol2);
                     return;
             }
         }
