@@ -161,6 +161,10 @@ namespace Web.Tests
             logOut.Headers.Referrer = new Uri(browser.BaseAddress, "Forms/SignIn");
             Assert.Equal(logOut.Headers.Referrer.ToString(), Pages.Location(browser.SendAsync(logOut).Result));
             Assert.DoesNotContain("Ali Khan", Pages.Get(browser, "Forms/SignIn"));
+
+            // A mistyped address can't be mailed: the next page says so.
+            Assert.Equal("/Home", Pages.Location(Pages.Post(browser, "Forms/SignUp", "CNIC", ToursTests.Cnic(), "Name", "Ali Khan", "Gender", "male", "Contact_Number", "3001234567", "Email", "ali.example.org", "password", "secret")));
+            Assert.Contains("Problem", Pages.Get(browser, "Home"));
         }
 
         [Fact]
@@ -175,6 +179,7 @@ namespace Web.Tests
             Assert.Contains("Please Enter Your Registered Email Address!", Pages.Post(browser, "Forms/SendPassword", "email", "other@example.org").Content.ReadAsStringAsync().Result);
             Assert.Equal("/Forms/SignIn", Pages.Location(Pages.Post(browser, "Forms/SendPassword", "email", email)));
             Assert.Contains("Your Password is <p style='font-size:22px;color:red'>hidden1", mailTo(email));
+            Assert.Contains("Please Enter Your Registered Email Address!", Pages.Post(web.Browser(), "Forms/SendPassword", "email", email).Content.ReadAsStringAsync().Result);
         }
     }
 

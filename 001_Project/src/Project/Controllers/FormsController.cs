@@ -98,7 +98,7 @@ namespace Project.Controllers
             }
             catch (Exception)
             {
-                ViewBag.Error = "Problem";
+                TempData["Error"] = "Problem";
             }
         }
         public ActionResult ForgotPassword(int wid)
@@ -111,7 +111,7 @@ namespace Project.Controllers
         {
             string Email = Request["email"];
             Wheeler w = db.Wheelers.Find(Session["wid_forgotpassword"]);
-            if (!Email.Equals(w.Customer.Email))    //validity check
+            if (w == null || !Email.Equals(w.Customer.Email))    //validity check
             {
                 ViewBag.InvalidEmail = "Please Enter Your Registered Email Address!";
                 return View("ForgotPassword");
@@ -144,7 +144,7 @@ namespace Project.Controllers
             }
             catch (Exception)
             {
-                ViewBag.Error = "Problem";
+                TempData["Error"] = "Problem";
             }
             return RedirectToAction("SignIn");
         }
