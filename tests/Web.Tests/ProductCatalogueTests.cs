@@ -95,7 +95,9 @@ namespace Web.Tests
             Assert.Equal("{\"result\":[[{\"file_name\":\"lecture\",\"start\":5,\"end\":9,\"url\":\"http://media.example/videos/lecture.ogv#t=5,9\"}]]}",
                 Pages.Get(browser, "ocr?search_pattern=Quicksort"));
             Assert.Contains("\"file_name\":\"keynote\",\"start\":2,\"end\":3", Pages.Get(browser, "ocr?search_pattern=bucket"));
-            Assert.Equal("{\"result\":[]}", Pages.Get(browser, "ocr?search_pattern=nowhere"));
+            // Each search lets go of its reads of the stored files, so the searches go on answering.
+            for (int i = 0; i != 30; i++)
+                Assert.Equal("{\"result\":[]}", Pages.Get(browser, "ocr?search_pattern=nowhere"));
         }
 
         [Fact]
@@ -105,7 +107,8 @@ namespace Web.Tests
             Assert.Equal("{\"result\":[[{\"file_name\":\"interview\",\"start\":3,\"end\":5,\"url\":\"http://video-storage.example/videos/interview.ogv#t=3,5\"}],[]]}",
                 Pages.Get(browser, "emotion?search_pattern=sadness"));
             Assert.Contains("\"file_name\":\"keynote\",\"start\":2,\"end\":4", Pages.Get(browser, "emotion?search_pattern=happiness"));
-            Assert.Equal("{\"result\":[[],[]]}", Pages.Get(browser, "emotion?search_pattern=anger"));
+            for (int i = 0; i != 30; i++)
+                Assert.Equal("{\"result\":[[],[]]}", Pages.Get(browser, "emotion?search_pattern=anger"));
         }
     }
 }

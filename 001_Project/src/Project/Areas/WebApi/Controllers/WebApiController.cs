@@ -54,9 +54,11 @@ namespace Project.Areas.WebApi.Controllers
                     // rather than through the S3 client.
                     path = mediaUrl + "videos-ocr/" + file.Name;
 
-                    var fileStream = new WebClient();
+                    dynamic text;
                     // The whole file is read into memory as one string before searching.
-                    dynamic text = new StreamReader(fileStream.OpenRead(path)).ReadToEnd();
+                    using (var fileStream = new WebClient())
+                    using (var reader = new StreamReader(fileStream.OpenRead(path)))
+                        text = reader.ReadToEnd();
                     // 動画に字幕(OCR)がある場合
                     if (GetSearchfile(text, search_pattern, file.Name) != null)
                     {
@@ -68,8 +70,10 @@ namespace Project.Areas.WebApi.Controllers
                 {
                     path = mediaUrl + "videos-faceemotion/" + file.Name;
 
-                    var fileStream = new WebClient();
-                    dynamic text = new StreamReader(fileStream.OpenRead(path)).ReadToEnd();
+                    dynamic text;
+                    using (var fileStream = new WebClient())
+                    using (var reader = new StreamReader(fileStream.OpenRead(path)))
+                        text = reader.ReadToEnd();
                     // 動画に感情がある場合
                     if (GetFaceSearchfile(text, search_pattern, file.Name) != null)
                     {
