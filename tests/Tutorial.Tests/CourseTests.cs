@@ -65,6 +65,15 @@ namespace Tutorial.Tests
             return rows;
         }
 
+        public void Sql(string sql)
+        {
+            using (var c = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Chapter.accdb")))
+            {
+                c.Open();
+                new SqliteCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
         public string[] Lesson(Form form)
         {
             return Gui.Run(() => Gui.Field<Panel>(form, "panel6").Controls.Cast<Control>().Select(c => c.Text).ToArray());
@@ -127,6 +136,31 @@ namespace Tutorial.Tests
                 Assert.Equal(rows[i], courses.Lesson(intermediate));
             }
             courses.Gui.Run(() => intermediate.Dispose());
+        }
+
+        [Fact]
+        public void ALessonTableThatCantBeReadIsReportedAndLaterLessonsStillLoad()
+        {
+            var basic = courses.Show<CSharpBasicForm1>();
+            var intermediate = courses.Show<CSharpIFirstPage>();
+            courses.Click(basic, "buttonHome");
+            courses.Sql("ALTER TABLE CSharpBasic RENAME TO Away1; ALTER TABLE CSharpIntermidiate RENAME TO Away2");
+            try
+            {
+                Assert.Contains("no such table", courses.Click(basic, "VoiceSenthesis").Single());
+                Assert.Contains("no such table", courses.Click(basic, "bunifuFlatButton5").Single());
+                Assert.Contains("no such table", courses.Click(intermediate, "button2").Single());
+                Assert.Contains("no such table", courses.Click(intermediate, "button12").Single());
+            }
+            finally
+            {
+                courses.Sql("ALTER TABLE Away1 RENAME TO CSharpBasic; ALTER TABLE Away2 RENAME TO CSharpIntermidiate");
+            }
+            courses.Click(basic, "bunifuFlatButton6");
+            Assert.Equal(courses.Rows("CSharpBasic")[4], courses.Lesson(basic).Take(2).ToArray());
+            courses.Click(intermediate, "button13");
+            Assert.Equal(courses.Rows("CSharpIntermidiate")[2], courses.Lesson(intermediate));
+            courses.Gui.Run(() => { basic.Dispose(); intermediate.Dispose(); });
         }
 
         [Fact]

@@ -200,8 +200,13 @@ Persist Security Info=False;";
                 dr.Close();
                 connec.Close();
             }
-            catch
-            { 
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -495,9 +500,13 @@ Persist Security Info=False;";
                 dr.Close();
                 connec.Close();
             }
-            catch
+            catch (Exception ex)
             {
-                
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
         //Environment
@@ -602,9 +611,13 @@ Persist Security Info=False;";
                 dr.Close();
                 connec.Close();
             }
-            catch
+            catch (Exception ex)
             {
-                
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
      
@@ -808,6 +821,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         private void bunifuImageButton3_Click(object sender, EventArgs e)
@@ -941,6 +958,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -1048,6 +1069,10 @@ Persist Security Info=False;";
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -1157,6 +1182,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -1264,6 +1293,10 @@ Persist Security Info=False;";
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -1373,6 +1406,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -1480,6 +1517,10 @@ Persist Security Info=False;";
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -1589,6 +1630,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -1697,6 +1742,10 @@ Persist Security Info=False;";
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -1804,6 +1853,10 @@ Persist Security Info=False;";
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -1935,6 +1988,10 @@ Persist Security Info=False;";
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 

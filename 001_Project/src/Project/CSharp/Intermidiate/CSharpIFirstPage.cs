@@ -126,7 +126,7 @@ namespace Project.CSharp.Intermidiate
 
         /// <summary>
         /// Reads the current chapter aloud. ID is 0 until a chapter button sets it. Any failure
-        /// while opening or reading is caught here, and nothing is spoken.
+        /// while opening or reading is caught and shown here, and nothing is spoken.
         /// </summary>
         private void button2_Click(object sender, EventArgs e)
         {
@@ -161,7 +161,10 @@ namespace Project.CSharp.Intermidiate
                 reader.Close();
                 connec.Close();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             finally
             {
                 connec.Close();
@@ -336,6 +339,10 @@ namespace Project.CSharp.Intermidiate
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
 
         }
 
@@ -409,6 +416,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
 
         }
@@ -490,6 +501,10 @@ namespace Project.CSharp.Intermidiate
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
 
         }
 
@@ -563,6 +578,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
 
 
@@ -639,6 +658,10 @@ namespace Project.CSharp.Intermidiate
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -711,6 +734,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -785,6 +812,10 @@ namespace Project.CSharp.Intermidiate
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -857,6 +888,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -931,6 +966,10 @@ namespace Project.CSharp.Intermidiate
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
 
         }
 
@@ -1004,6 +1043,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
 
 
@@ -1080,6 +1123,10 @@ namespace Project.CSharp.Intermidiate
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
             }
+            finally
+            {
+                connec.Close();
+            }
         }
 
         /// <summary>
@@ -1152,6 +1199,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
         }
 
@@ -1226,6 +1277,10 @@ namespace Project.CSharp.Intermidiate
             catch (Exception ex)
             {
                 MessageBox.Show("What the fuck are you doing" + ex);
+            }
+            finally
+            {
+                connec.Close();
             }
 
         }
