@@ -21,10 +21,11 @@ namespace Tutorial.Tests
     public sealed class Courses : IDisposable
     {
         public readonly Gui Gui = new Gui();
+        private static readonly string chapterFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Chapter.accdb");
 
         public Courses()
         {
-            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Chapter.accdb"));
+            File.Delete(chapterFile);
             Gui.Dialogs.AddRange(new[] { typeof(CSharpBasicForm1), typeof(CSharpIFirstPage), typeof(StartPage), typeof(CSharpLoad), typeof(FormMain),
                 typeof(CSharpBasicProgramCompare), typeof(CSharpCompiler1), typeof(CSharpBasicVideo), typeof(CSharpIVideo) });
         }
@@ -55,7 +56,7 @@ namespace Tutorial.Tests
         public List<string[]> Rows(string table)
         {
             var rows = new List<string[]>();
-            using (var c = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Chapter.accdb")))
+            using (var c = new SqliteConnection("Data Source=" + chapterFile))
             {
                 c.Open();
                 using (var reader = new SqliteCommand("SELECT Topic, Content, ID FROM " + table + " ORDER BY ID", c).ExecuteReader())
@@ -67,7 +68,7 @@ namespace Tutorial.Tests
 
         public void Sql(string sql)
         {
-            using (var c = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Chapter.accdb")))
+            using (var c = new SqliteConnection("Data Source=" + chapterFile))
             {
                 c.Open();
                 new SqliteCommand(sql, c).ExecuteNonQuery();
